@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class LocalizedGUIText : MonoBehaviour
+{
+    public string localizedKey = "INSERT_KEY_HERE";
+
+    // Use this for initialization
+    void Start()
+    {
+        // Subscribes to language changes, then applies the current language immediately.
+        LanguageManager instance = LanguageManager.Instance;
+        instance.OnChangeLanguage += new ChangeLanguageEventHandler(OnChangeLanguage);
+        OnChangeLanguage(instance);
+    }
+
+    void OnChangeLanguage(LanguageManager thisLanguageManager)
+    {
+        guiText.text = LanguageManager.Instance.GetTextValue(localizedKey);
+    }
+}
