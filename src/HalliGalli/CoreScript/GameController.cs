@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using TouchScript;
-using TouchScript.Behaviors;
-using TouchScript.Layers;
 using TouchScript.Debugging;
 using HalliGalli.GameScript;
 using HalliGalli.MenuScript;

@@ -2,7 +2,7 @@ using HalliGalli.CoreScript;
 using TouchScript;
 using UnityEngine;
 using System;
-using Deck;
+using DeckID = HalliGalli.GameScript.Deck.DeckID;
 
 namespace HalliGalli.GameScript
 {

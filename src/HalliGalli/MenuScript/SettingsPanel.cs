@@ -11,8 +11,8 @@ namespace HalliGalli.MenuScript{
 	public class SettingsPanel : BasePanel {
 		
 		public UIEventListener backButton;
-		public Slider audioEffectsVolumeSlider;
-		public Slider musicVolumeSlider;
+		public NoLabelSlider audioEffectsVolumeSlider;
+		public NoLabelSlider musicVolumeSlider;
 
 		Dropdown languageDropdown;
 		Dropdown resolutionDropdown;

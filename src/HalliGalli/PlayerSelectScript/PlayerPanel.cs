@@ -1,9 +1,7 @@
 using UnityEngine;
 using HalliGalli.CoreScript;
 using HalliGalli.GameScript;
-using TouchScript.Events;
 using TouchScript.Gestures.Simple;
-using TouchScript.Hit;
 
 namespace HalliGalli.PlayerSelectScript
 {
