@@ -1069,6 +1069,7 @@ namespace HalliGalli.CoreScript {
                     playersScreen.StartGame += new PlayersScreen.StartGameHandler(OnGameStarted);
                     // The deal timer handler is added when selection starts. It must be added only
                     // once per scene, and OnQuitToMainMenu removes it.
+                    dealTimer.timer -= new UnityTimer.TimerHandler(DealTimerHandler);
                     dealTimer.timer += new UnityTimer.TimerHandler(DealTimerHandler);
                     GameModel.Instance.isGameStopped = false;
                     InputUtils.EnableInput(playerSelectorPanel);

@@ -1,0 +1,35 @@
+using UnityEngine;
+using HalliGalli.LoadingScript;
+
+namespace Example.Scenes
+{
+	public static partial class Scenes
+	{
+		/// <summary>
+		/// SCENES.md 2.2: LoadingScreen (loads the remembered scene), the progress bar with its clipped
+		/// "LoadingBar" panel and turning sunburst, and a LocalizedGUIText showing "Loading".
+		/// </summary>
+		public static void Loading()
+		{
+			Camera cam;
+			GameObject root = Build.UIRoot("LoadingRoot", "LoadingCamera", 1, 0, true, out cam);
+			GameObject panel = Build.Obj("Panel", root);
+			Build.Panel(panel);
+
+			Build.Obj("LoadingObject", root).AddComponent<LoadingScreen>();
+
+			GameObject progressBar = Build.Obj("ProgressBarObject", panel, 0, -200);
+			UITexture sunburst = Build.Texture(progressBar, "Sunburst", 400, 400, 0, 250);
+			GameObject loadingBar = Build.Obj("LoadingBar", progressBar);
+			Build.Panel(loadingBar).clipRange = new Vector4(0, 1, 710, 60);
+			Build.Sprite(loadingBar, "Bar", 710, 60);
+			Build.Sprite(progressBar, "BarBackground", 720, 70);
+			Component bar = Build.AddByName(progressBar, "HalliGalli.LoadingScript.ProgressBar");
+			Build.Set(bar, "sunburst", sunburst.gameObject);
+
+			GameObject text = Build.Obj("LoadingText", root);
+			text.AddComponent<GUIText>();
+			text.AddComponent<LocalizedGUIText>().localizedKey = "Menu.Loading.Text";
+		}
+	}
+}

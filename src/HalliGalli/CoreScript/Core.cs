@@ -1,0 +1,44 @@
+using UnityEngine;
+
+namespace HalliGalli.CoreScript
+{
+    /// <summary>
+    /// Holds the shared controllers every scene reaches. It sits first on the persistent "Core"
+    /// object of the first scene, next to GameController, SceneController, SoundController and
+    /// PreferenceController, so its Awake fills the statics before any other script reads them.
+    /// </summary>
+    public class Core : MonoBehaviour
+    {
+        #region Shared controllers:
+        public static GameController gameController;
+        public static SceneController sceneController;
+        public static SoundController soundController;
+        public static PreferenceController preferenceController;
+        public static AdController adController;
+        public static int timesPlayed;
+        #endregion
+
+        private static Core instance;
+
+        #region MonoBehaviour implementation:
+        private void Awake() {
+            // A second Core (e.g. the first scene built again) is dropped; the first one stays.
+            if (instance != null && instance != this) {
+                Destroy(gameObject);
+                return;
+            }
+            instance = this;
+
+            gameController = GetComponent<GameController>();
+            sceneController = GetComponent<SceneController>();
+            soundController = GetComponent<SoundController>();
+            preferenceController = GetComponent<PreferenceController>();
+            adController = new AdController();
+            // The preference reads PlayerPrefs directly, so it is valid before its own Awake.
+            timesPlayed = preferenceController.TimesPlayed;
+
+            DontDestroyOnLoad(gameObject);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,136 @@
+// Stand-in for the localization library (LanguageManager): one language file per culture under Resources/Languages, the current language, its texts and textures.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+
+public delegate void ChangeLanguageEventHandler(LanguageManager thisLanguageManager);
+
+/// <summary>
+/// Reads every Resources/Languages/&lt;culture&gt;.txt (lines "key=value", '#' comments, "\n" in a value is a
+/// line break). Made on first use and kept across scenes; the starting language is English ("en").
+/// </summary>
+public class LanguageManager : MonoBehaviour
+{
+	public const string DefaultLanguage = "en";
+
+	static LanguageManager mInstance;
+
+	public event ChangeLanguageEventHandler OnChangeLanguage;
+
+	string mLanguage = DefaultLanguage;
+	List<CultureInfo> mCultures;
+	Dictionary<string, Dictionary<string, string>> mTexts;
+
+	public static LanguageManager Instance
+	{
+		get
+		{
+			if (mInstance == null)
+			{
+				GameObject go = new GameObject("LanguageManager");
+				DontDestroyOnLoad(go);
+				LanguageManager manager = go.AddComponent<LanguageManager>();
+				// Awake may be deferred while a scene is being built.
+				if (mInstance == null) mInstance = manager;
+			}
+			return mInstance;
+		}
+	}
+
+	public static bool HasInstance { get { return mInstance != null; } }
+
+	/// <summary>The current culture name, e.g. "en".</summary>
+	public string language { get { return mLanguage; } }
+
+	public List<CultureInfo> AvailableLanguagesCultureInfo
+	{
+		get { Load(); return mCultures; }
+	}
+
+	void Awake()
+	{
+		if (mInstance == null) mInstance = this;
+		else if (mInstance != this) Destroy(this);
+	}
+
+	void OnDestroy()
+	{
+		if (ReferenceEquals(mInstance, this)) mInstance = null;
+	}
+
+	public CultureInfo GetCultureInfo(string languageCode)
+	{
+		return AvailableLanguagesCultureInfo.Find(delegate (CultureInfo c) { return c.Name == languageCode; });
+	}
+
+	/// <summary>The text in the current language, else in English, else the key itself.</summary>
+	public string GetTextValue(string key)
+	{
+		string value = Lookup(key);
+		return value ?? key;
+	}
+
+	/// <summary>The texture whose Resources path the current language gives for the key (null when none).</summary>
+	public Texture GetTexture(string key)
+	{
+		string path = Lookup(key);
+		if (string.IsNullOrEmpty(path)) return null;
+		return Resources.Load(path) as Texture;
+	}
+
+	/// <summary>Switches to a loaded culture and raises OnChangeLanguage; unknown names are ignored.</summary>
+	public void ChangeLanguage(string cultureName)
+	{
+		Load();
+		if (cultureName == null || !mTexts.ContainsKey(cultureName)) return;
+		mLanguage = cultureName;
+		if (OnChangeLanguage == null) return;
+		foreach (Delegate d in OnChangeLanguage.GetInvocationList())
+		{
+			// Handlers of destroyed components (left subscribed) are dropped instead of called.
+			UnityEngine.Object owner = d.Target as UnityEngine.Object;
+			if (!ReferenceEquals(owner, null) && owner == null)
+			{
+				OnChangeLanguage -= (ChangeLanguageEventHandler)d;
+				continue;
+			}
+			((ChangeLanguageEventHandler)d)(this);
+		}
+	}
+
+	string Lookup(string key)
+	{
+		Load();
+		if (key == null) return null;
+		Dictionary<string, string> texts;
+		string value;
+		if (mTexts.TryGetValue(mLanguage, out texts) && texts.TryGetValue(key, out value)) return value;
+		if (mTexts.TryGetValue(DefaultLanguage, out texts) && texts.TryGetValue(key, out value)) return value;
+		return null;
+	}
+
+	void Load()
+	{
+		if (mTexts != null) return;
+		mTexts = new Dictionary<string, Dictionary<string, string>>();
+		mCultures = new List<CultureInfo>();
+		foreach (TextAsset file in Resources.LoadAll<TextAsset>("Languages"))
+		{
+			CultureInfo culture;
+			try { culture = CultureInfo.GetCultureInfo(file.name); }
+			catch (CultureNotFoundException) { continue; }
+			Dictionary<string, string> texts = new Dictionary<string, string>();
+			foreach (string raw in file.text.Split('\n'))
+			{
+				string line = raw.Trim();
+				if (line.Length == 0 || line[0] == '#') continue;
+				int eq = line.IndexOf('=');
+				if (eq <= 0) continue;
+				texts[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim().Replace("\\n", "\n");
+			}
+			mTexts[culture.Name] = texts;
+			mCultures.Add(culture);
+		}
+	}
+}

@@ -1,0 +1,71 @@
+// Stand-in for TouchScript: turns the mouse into one touch point for the MetaGestures under it (while enabled).
+using System.Collections.Generic;
+using UnityEngine;
+using TouchScript.Gestures.Simple;
+
+namespace TouchScript.InputSources
+{
+	public class MouseInput : MonoBehaviour
+	{
+		// One mouse, one touch: the state is shared so that only one MouseInput acts per frame.
+		static MouseInput actor;
+		static float actorTime = -1f;
+		static int nextId;
+		static TouchPoint touch;
+		static List<MetaGesture> receivers = new List<MetaGesture>();
+
+		void Update()
+		{
+			if (actor != null && actor != this && actorTime == Time.time) return;
+			actor = this;
+			actorTime = Time.time;
+
+			Vector3 m = Input.mousePosition;
+			Vector2 pos = new Vector2(m.x, m.y);
+
+			if (Input.GetMouseButtonDown(0))
+			{
+				if (touch != null) End(pos);
+				touch = new TouchPoint(nextId++, pos);
+				receivers = HitGestures(pos);
+				foreach (MetaGesture g in new List<MetaGesture>(receivers)) if (g != null) g.BeginTouch(touch);
+			}
+			else if (touch != null && Input.GetMouseButton(0) && (touch.Position.x != pos.x || touch.Position.y != pos.y))
+			{
+				touch.Position = pos;
+				foreach (MetaGesture g in new List<MetaGesture>(receivers)) if (g != null) g.MoveTouch(touch);
+			}
+			if (touch != null && (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0))) End(pos);
+		}
+
+		static void End(Vector2 pos)
+		{
+			TouchPoint t = touch;
+			List<MetaGesture> r = receivers;
+			touch = null;
+			receivers = new List<MetaGesture>();
+			t.Position = pos;
+			foreach (MetaGesture g in r) if (g != null) g.EndTouch(t);
+		}
+
+		// The gestures on the nearest object hit through any enabled camera, and on each of its ancestors.
+		static List<MetaGesture> HitGestures(Vector2 pos)
+		{
+			List<MetaGesture> found = new List<MetaGesture>();
+			Collider best = null;
+			float bestDistance = float.PositiveInfinity;
+			foreach (Camera cam in Camera.allCameras)
+			{
+				RaycastHit hit;
+				if (Physics.Raycast(cam.ScreenPointToRay(new Vector3(pos.x, pos.y, 0f)), out hit, float.PositiveInfinity) && hit.distance < bestDistance)
+				{
+					best = hit.collider;
+					bestDistance = hit.distance;
+				}
+			}
+			for (Transform t = best != null ? best.transform : null; t != null; t = t.parent)
+				found.AddRange(t.GetComponents<MetaGesture>());
+			return found;
+		}
+	}
+}

@@ -1,0 +1,734 @@
+// Stand-in for the Unity engine (UnityEngine): the player loop the host drives (frames, lifecycle, coroutines, Invoke,
+// Destroy, Instantiate, scene loading) and Time, Input, KeyCode, Screen, Resolution, Application.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+
+namespace UnityEngine
+{
+    public static class PlayerLoop
+    {
+        public const float FrameTime = 1f / 30f;
+        const float Eps = 1e-4f;
+
+        // ---- host API
+        public static Vector3 mousePosition;
+        public static bool mouseHeld;
+        public static readonly List<string> guiLabels = new List<string>();
+        public static bool quitRequested;
+        // Exceptions thrown by script messages (Awake, Update, SendMessage...): logged to stderr and kept here, like Unity's console.
+        public static readonly List<Exception> exceptions = new List<Exception>();
+
+        static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
+        static readonly List<string> s_sceneOrder = new List<string>();
+        static readonly List<GameObject> s_objects = new List<GameObject>();
+        static readonly List<Component> s_components = new List<Component>();
+        static Component[] s_snapshot;
+        static long s_order;
+        static int s_deferDepth;
+        internal static int s_frameCount;
+        internal static float s_time;
+        static HashSet<KeyCode> s_pendingKeys = new HashSet<KeyCode>(), s_keysNow = new HashSet<KeyCode>(), s_keysPrev = new HashSet<KeyCode>();
+        internal static bool s_mouseNow, s_mousePrev;
+        internal static string s_loadedLevelName = "";
+        static string s_pendingLevel;
+        static AsyncOperation s_async;
+        static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
+        static readonly List<CoroutineState> s_coroutines = new List<CoroutineState>();
+        static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
+
+        public static void RegisterScene(string name, Action build)
+        {
+            if (!s_scenes.ContainsKey(name)) s_sceneOrder.Add(name);
+            s_scenes[name] = build;
+        }
+
+        public static void Start(string firstScene)
+        {
+            Reset();
+            LoadSceneNow(firstScene);
+        }
+
+        // Runs build like a scene builder: Awake/OnEnable of what it creates wait until it returns.
+        public static void Build(Action build)
+        {
+            s_deferDepth++;
+            try { build(); }
+            finally { s_deferDepth--; }
+            if (s_deferDepth == 0) Flush();
+        }
+
+        public static void Frame()
+        {
+            s_frameCount++;
+            s_time = s_frameCount * FrameTime;
+            s_keysPrev = s_keysNow; s_keysNow = s_pendingKeys; s_pendingKeys = new HashSet<KeyCode>();
+            s_mousePrev = s_mouseNow; s_mouseNow = mouseHeld;
+
+            RunStarts();
+            if (s_mouseNow && !s_mousePrev) MouseDown();
+            CallAll("Update");
+            RunCoroutines();
+            RunInvokes();
+            CallAll("LateUpdate");
+            guiLabels.Clear();
+            CallAll("OnGUI");
+            EndOfFrame();
+        }
+
+        public static void Run(float seconds)
+        {
+            int n = (int)Math.Ceiling(seconds / FrameTime - 1e-3);
+            for (int i = 0; i < n; i++) Frame();
+        }
+
+        public static void Reset()
+        {
+            foreach (GameObject g in s_objects.ToArray())
+                if (!g.m_destroyed && g.m_transform.m_parent == null) DestroyNow(g);
+            s_objects.Clear(); s_components.Clear(); s_snapshot = null;
+            s_destroyQueue.Clear(); s_coroutines.Clear(); s_invokes.Clear();
+            s_pendingLevel = null; s_async = null; s_loadedLevelName = "";
+            s_frameCount = 0; s_time = 0f; s_deferDepth = 0;
+            s_pendingKeys.Clear(); s_keysNow.Clear(); s_keysPrev.Clear();
+            s_mouseNow = s_mousePrev = false; mouseHeld = false; mousePosition = Vector3.zero;
+            guiLabels.Clear(); quitRequested = false; exceptions.Clear();
+            PlayerPrefs.Unload();
+        }
+
+        public static void MakePrefab(GameObject root)
+        {
+            if (root.m_transform.m_parent != null) root.m_transform.SetParent(null, false);
+            root.m_isPrefab = true;
+            SyncTree(root);
+        }
+
+        public static void PressKey(KeyCode key) { s_pendingKeys.Add(key); }
+        internal static bool KeyNow(KeyCode key) { return s_keysNow.Contains(key); }
+        internal static bool KeyUp(KeyCode key) { return s_keysPrev.Contains(key) && !s_keysNow.Contains(key); }
+
+        public static IEnumerable<GameObject> SceneObjects { get { return SceneObjectsList(); } }
+
+        // ---- registration
+        internal static void Register(GameObject go) { s_objects.Add(go); }
+        // Like Unity's serializer: a new script's serialized fields are never null (string "", empty array/List, [Serializable] class).
+        internal static void FillSerialized(Component c)
+        {
+            if (!(c is MonoBehaviour)) return;
+            for (Type t = c.GetType(); t != null && !IsCoreType(t); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f) || f.GetValue(c) != null) continue;
+                    Type ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(c, "");
+                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
+                    else if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsDefined(typeof(SerializableAttribute), false)
+                        && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
+                        && (ft.Namespace == null || !ft.Namespace.StartsWith("System")) && ft.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(ft));
+                }
+        }
+        static bool IsSerialized(FieldInfo f)
+        {
+            if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
+            return (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), true);
+        }
+
+        internal static void Attach(GameObject go, Component c)
+        {
+            c.m_gameObject = go;
+            c.m_order = ++s_order;
+            go.m_components.Add(c);
+            s_components.Add(c);
+            s_snapshot = null;
+        }
+        static Component[] Snapshot()
+        {
+            if (s_snapshot == null) s_snapshot = s_components.ToArray();
+            return s_snapshot;
+        }
+        internal static List<GameObject> SceneObjectsList() { return s_objects.FindAll(g => !g.m_destroyed && !g.IsPrefab); }
+        internal static List<Object> FindObjects(Type type)
+        {
+            List<Object> r = new List<Object>();
+            if (typeof(GameObject).IsAssignableFrom(type))
+            {
+                foreach (GameObject g in s_objects) if (g.activeInHierarchy) r.Add(g);
+            }
+            else
+            {
+                foreach (Component c in Snapshot())
+                    if (!c.m_destroyed && type.IsInstanceOfType(c) && c.m_gameObject.activeInHierarchy) r.Add(c);
+            }
+            return r;
+        }
+
+        // ---- lifecycle
+        internal static void SyncTree(GameObject g)
+        {
+            foreach (Component c in g.m_components.ToArray()) SyncComponent(c);
+            foreach (Transform child in g.m_transform.m_children.ToArray()) SyncTree(child.m_gameObject);
+        }
+
+        internal static void SyncComponent(Component c)
+        {
+            if (c.m_destroyed || c.m_dying || c is Transform) return;
+            GameObject g = c.m_gameObject;
+            if (!g.activeInHierarchy)
+            {
+                if (c.m_enabledCalled) { c.m_enabledCalled = false; Call(c, "OnDisable"); }
+                if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, s => true);
+                return;
+            }
+            if (!c.m_awoken)
+            {
+                if (s_deferDepth > 0) return;
+                c.m_awoken = true;
+                Call(c, "Awake");
+                if (c.m_destroyed || c.m_dying) return;
+            }
+            bool want = c.EnabledFlag && g.activeInHierarchy;
+            if (want && !c.m_enabledCalled) { c.m_enabledCalled = true; Call(c, "OnEnable"); }
+            else if (!want && c.m_enabledCalled) { c.m_enabledCalled = false; Call(c, "OnDisable"); }
+        }
+
+        static void Flush()
+        {
+            foreach (Component c in Snapshot())
+                if (!c.m_awoken && !c.m_destroyed) SyncComponent(c);
+        }
+
+        static void RunStarts()
+        {
+            for (int pass = 0; pass < 100; pass++)
+            {
+                bool any = false;
+                foreach (Component c in Snapshot())
+                {
+                    if (c.m_started || !c.m_enabledCalled || c.m_destroyed) continue;
+                    c.m_started = true; any = true;
+                    Call(c, "Start");
+                }
+                if (!any) break;
+            }
+        }
+
+        static void CallAll(string message)
+        {
+            foreach (Component c in Snapshot())
+            {
+                if (!c.m_started || !c.m_enabledCalled || c.m_destroyed) continue;
+                MethodInfo m = FindMethod(c.GetType(), message, 0, true);
+                if (m != null) Invoke(c, m, null);
+            }
+        }
+
+        static void Call(Component c, string message)
+        {
+            MethodInfo m = FindMethod(c.GetType(), message, 0, true);
+            if (m != null) Invoke(c, m, null);
+        }
+
+        static void Invoke(Component c, MethodInfo m, object[] args)
+        {
+            try
+            {
+                object r = m.Invoke(c, args);
+                IEnumerator e = r as IEnumerator;
+                if (e != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, e);
+            }
+            catch (TargetInvocationException ex) { Report(ex.InnerException ?? ex, c.GetType().Name + "." + m.Name); }
+            catch (ArgumentException ex) { Report(ex, c.GetType().Name + "." + m.Name); }
+        }
+
+        static void Report(Exception e, string where)
+        {
+            exceptions.Add(e);
+            Console.Error.WriteLine(e.GetType().Name + " in " + where + ": " + e.Message + Environment.NewLine + e.StackTrace);
+        }
+
+        static readonly Dictionary<(Type, string, int, bool), MethodInfo> s_methods = new Dictionary<(Type, string, int, bool), MethodInfo>();
+        // A method of any visibility, the most derived first; exact: only with paramCount parameters, else prefer paramCount, then 0 or 1.
+        internal static MethodInfo FindMethod(Type type, string name, int paramCount, bool exact = false)
+        {
+            var key = (type, name, paramCount, exact);
+            MethodInfo found;
+            if (s_methods.TryGetValue(key, out found)) return found;
+            MethodInfo fallback = null;
+            for (Type t = type; t != null && t != typeof(object) && found == null; t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
+                    int n = m.GetParameters().Length;
+                    if (n == paramCount) { found = m; break; }
+                    if (!exact && n <= 1 && fallback == null) fallback = m;
+                }
+            if (found == null) found = fallback;
+            s_methods[key] = found;
+            return found;
+        }
+
+        // ---- messages: dir 0 = the object, 1 = it and its active descendants, -1 = it and its ancestors
+        internal static void Send(GameObject g, string name, bool hasArg, object arg, SendMessageOptions options, int dir)
+        {
+            if (Object.IsNull(g)) return;
+            List<GameObject> targets = new List<GameObject>();
+            if (dir == 1) CollectActive(g, targets);
+            else if (dir == -1) { for (Transform t = g.m_transform; t != null; t = t.m_parent) targets.Add(t.m_gameObject); }
+            else targets.Add(g);
+            bool received = false;
+            foreach (GameObject go in targets)
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.m_components.ToArray())
+                {
+                    if (!(c is MonoBehaviour) || c.m_destroyed) continue;
+                    MethodInfo m = FindMethod(c.GetType(), name, hasArg ? 1 : 0);
+                    if (m == null) continue;
+                    received = true;
+                    object[] args = null;
+                    ParameterInfo[] ps = m.GetParameters();
+                    if (ps.Length == 1)
+                    {
+                        Type pt = ps[0].ParameterType;
+                        object a = hasArg ? arg : null;
+                        if (a == null) a = pt.IsValueType ? Activator.CreateInstance(pt) : null;
+                        else if (!pt.IsInstanceOfType(a))
+                        {
+                            try { a = Convert.ChangeType(a, pt, CultureInfo.InvariantCulture); }
+                            catch (Exception) { Debug.LogError("SendMessage " + name + ": cannot pass " + arg.GetType().Name + " to " + c.GetType().Name); continue; }
+                        }
+                        args = new[] { a };
+                    }
+                    Invoke(c, m, args);
+                }
+            }
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + name + " has no receiver! (" + g.name + ")");
+        }
+        static void CollectActive(GameObject g, List<GameObject> into)
+        {
+            if (!g.m_activeSelf) return;
+            into.Add(g);
+            foreach (Transform c in g.m_transform.m_children.ToArray()) CollectActive(c.m_gameObject, into);
+        }
+
+        static void MouseDown()
+        {
+            bool found = false;
+            RaycastHit best = new RaycastHit();
+            foreach (Camera cam in Camera.allCameras)
+            {
+                RaycastHit hit;
+                if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity) && (!found || hit.distance < best.distance))
+                {
+                    best = hit; found = true;
+                }
+            }
+            if (found && best.collider != null) Send(best.collider.gameObject, "OnMouseDown", false, null, SendMessageOptions.DontRequireReceiver, 0);
+        }
+
+        // ---- coroutines
+        internal sealed class CoroutineState
+        {
+            public MonoBehaviour owner;
+            public IEnumerator root;
+            public string methodName;
+            public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+            public float waitUntil = float.NegativeInfinity;
+            public CoroutineState waitFor;
+            public AsyncOperation waitOp;
+            public int lastFrame;
+            public bool done;
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            if (routine == null) throw new ArgumentNullException("routine");
+            if (!owner.gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
+                return null;
+            }
+            CoroutineState s = new CoroutineState { owner = owner, root = routine, lastFrame = s_frameCount };
+            s.stack.Push(routine);
+            s_coroutines.Add(s);
+            Step(s);
+            return new Coroutine(s);
+        }
+
+        static void Step(CoroutineState s)
+        {
+            while (!s.done)
+            {
+                if (s.stack.Count == 0) { s.done = true; return; }
+                IEnumerator top = s.stack.Peek();
+                bool moved;
+                try { moved = top.MoveNext(); }
+                catch (Exception e) { Report(e, s.owner.GetType().Name + " coroutine"); s.done = true; return; }
+                if (!moved) { s.stack.Pop(); continue; }
+                object cur = top.Current;
+                if (cur is IEnumerator) { s.stack.Push((IEnumerator)cur); continue; }
+                if (cur is WaitForSeconds) s.waitUntil = s_time + ((WaitForSeconds)cur).m_Seconds;
+                else if (cur is Coroutine) s.waitFor = ((Coroutine)cur).m_state;
+                else if (cur is AsyncOperation) s.waitOp = (AsyncOperation)cur;
+                return;
+            }
+        }
+
+        static void RunCoroutines()
+        {
+            foreach (CoroutineState s in s_coroutines.ToArray())
+            {
+                if (s.done) continue;
+                if (Object.IsNull(s.owner) || !s.owner.gameObject.activeInHierarchy) { s.done = true; continue; }
+                if (s.lastFrame == s_frameCount) continue;
+                if (s.waitUntil > s_time + Eps) continue;
+                if (s.waitFor != null && !s.waitFor.done) continue;
+                if (s.waitOp != null && !s.waitOp.isDone) continue;
+                s.waitUntil = float.NegativeInfinity; s.waitFor = null; s.waitOp = null;
+                s.lastFrame = s_frameCount;
+                Step(s);
+            }
+            s_coroutines.RemoveAll(s => s.done);
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner, Predicate<CoroutineState> match)
+        {
+            foreach (CoroutineState s in s_coroutines)
+                if (s.owner == (object)owner && match(s)) s.done = true;
+        }
+
+        // ---- Invoke
+        sealed class InvokeEntry { public MonoBehaviour owner; public string name; public float due, repeat; public bool cancelled; }
+
+        internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float repeat)
+        {
+            s_invokes.Add(new InvokeEntry { owner = owner, name = name, due = s_time + delay, repeat = repeat });
+        }
+        internal static void CancelInvoke(MonoBehaviour owner, string name)
+        {
+            foreach (InvokeEntry e in s_invokes)
+                if (e.owner == (object)owner && (name == null || e.name == name)) e.cancelled = true;
+        }
+        internal static bool IsInvoking(MonoBehaviour owner, string name)
+        {
+            return s_invokes.Exists(e => !e.cancelled && e.owner == (object)owner && (name == null || e.name == name));
+        }
+        static void RunInvokes()
+        {
+            foreach (InvokeEntry e in s_invokes.ToArray())
+            {
+                if (e.cancelled) continue;
+                if (Object.IsNull(e.owner)) { e.cancelled = true; continue; }
+                if (e.due > s_time + Eps) continue;
+                if (e.repeat > 0f) e.due += e.repeat; else e.cancelled = true;
+                MethodInfo m = FindMethod(e.owner.GetType(), e.name, 0, true);
+                if (m == null) { Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called."); e.cancelled = true; continue; }
+                Invoke(e.owner, m, null);
+            }
+            s_invokes.RemoveAll(e => e.cancelled);
+        }
+
+        // ---- Destroy
+        internal static void ScheduleDestroy(Object obj, float delay)
+        {
+            if (Object.IsNull(obj)) return;
+            s_destroyQueue.Add(new KeyValuePair<Object, float>(obj, s_time + delay));
+        }
+
+        internal static void DestroyNow(Object o)
+        {
+            if (Object.IsNull(o) || o.m_dying) return;
+            GameObject g = o as GameObject;
+            if (g != null)
+            {
+                List<GameObject> tree = new List<GameObject>();
+                CollectAll(g, tree);
+                foreach (GameObject go in tree) { go.m_dying = true; foreach (Component c in go.m_components) c.m_dying = true; }
+                foreach (GameObject go in tree)
+                    foreach (Component c in go.m_components.ToArray())
+                        if (c.m_enabledCalled) { c.m_enabledCalled = false; Call(c, "OnDisable"); }
+                foreach (GameObject go in tree)
+                    foreach (Component c in go.m_components.ToArray())
+                        if (c.m_awoken) Call(c, "OnDestroy");
+                Transform p = g.m_transform.m_parent;
+                if (p != null) p.m_children.Remove(g.m_transform);
+                foreach (GameObject go in tree)
+                {
+                    go.m_destroyed = true;
+                    foreach (Component c in go.m_components) c.m_destroyed = true;
+                }
+                s_objects.RemoveAll(x => x.m_destroyed);
+                s_components.RemoveAll(x => x.m_destroyed);
+                s_snapshot = null;
+                return;
+            }
+            Component comp = o as Component;
+            if (comp is Transform) { Debug.LogError("Can't destroy Transform component of '" + comp.name + "'."); return; }
+            if (comp != null)
+            {
+                comp.m_dying = true;
+                if (comp.m_enabledCalled) { comp.m_enabledCalled = false; Call(comp, "OnDisable"); }
+                if (comp.m_awoken) Call(comp, "OnDestroy");
+                comp.m_destroyed = true;
+                comp.m_gameObject.m_components.Remove(comp);
+                s_components.Remove(comp);
+                s_snapshot = null;
+                return;
+            }
+            o.m_destroyed = true;
+        }
+        static void CollectAll(GameObject g, List<GameObject> into)
+        {
+            into.Add(g);
+            foreach (Transform c in g.m_transform.m_children) CollectAll(c.m_gameObject, into);
+        }
+
+        static void EndOfFrame()
+        {
+            if (s_destroyQueue.Count > 0)
+            {
+                List<KeyValuePair<Object, float>> due = s_destroyQueue.FindAll(d => d.Value <= s_time + Eps);
+                s_destroyQueue.RemoveAll(d => d.Value <= s_time + Eps);
+                foreach (KeyValuePair<Object, float> d in due) DestroyNow(d.Key);
+            }
+            if (s_async != null)
+            {
+                AsyncOperation op = s_async;
+                if (op.progress < 0.9f) { op.m_steps++; op.progress = Math.Min(9, op.m_steps) / 10f; }
+                else if (op.allowSceneActivation)
+                {
+                    s_async = null;
+                    LoadSceneNow(op.m_level);
+                    op.progress = 1f;
+                    op.isDone = true;
+                }
+            }
+            if (s_pendingLevel != null)
+            {
+                string level = s_pendingLevel;
+                s_pendingLevel = null;
+                LoadSceneNow(level);
+            }
+        }
+
+        // ---- scenes
+        internal static void RequestLoad(string name) { s_pendingLevel = name; }
+        internal static AsyncOperation RequestLoadAsync(string name)
+        {
+            AsyncOperation op = new AsyncOperation { m_level = name };
+            s_async = op;
+            return op;
+        }
+        internal static bool IsLoading { get { return s_pendingLevel != null || s_async != null; } }
+        internal static string SceneName(int index) { return index >= 0 && index < s_sceneOrder.Count ? s_sceneOrder[index] : null; }
+        internal static int SceneIndex(string name) { return s_sceneOrder.IndexOf(name); }
+
+        static void LoadSceneNow(string name)
+        {
+            Action build;
+            if (name == null || !s_scenes.TryGetValue(name, out build))
+            {
+                Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
+            foreach (GameObject g in s_objects.ToArray())
+                if (!g.m_destroyed && g.m_transform.m_parent == null && !g.m_dontDestroy && !g.m_isPrefab) DestroyNow(g);
+            s_loadedLevelName = name;
+            Build(build);
+        }
+
+        // ---- Instantiate
+        internal static Object Clone(Object original, bool hasPose, Vector3 position, Quaternion rotation)
+        {
+            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            GameObject srcRoot = original as GameObject;
+            if (srcRoot == null && original is Component) srcRoot = ((Component)original).m_gameObject;
+            if (srcRoot == null)
+            {
+                Object copy = (Object)CopyValue(original, map, true, true);
+                copy.name = original.name + "(Clone)";
+                return copy;
+            }
+            GameObject rootCopy;
+            s_deferDepth++;
+            try
+            {
+                List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
+                rootCopy = CopyShell(srcRoot, null, map, pairs);
+                foreach (KeyValuePair<Component, Component> p in pairs) CopyFields(p.Key, p.Value, map);
+                rootCopy.name = srcRoot.name + "(Clone)";
+                Transform t = rootCopy.m_transform, st = srcRoot.m_transform;
+                t.m_localPosition = hasPose ? position : st.position;
+                t.m_localRotation = hasPose ? rotation : st.rotation;
+            }
+            finally { s_deferDepth--; }
+            if (s_deferDepth == 0) Flush();
+            return original is Component ? (Object)map[original] : rootCopy;
+        }
+
+        static GameObject CopyShell(GameObject src, Transform parentCopy, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
+        {
+            GameObject g = new GameObject(src.name);
+            g.m_activeSelf = src.m_activeSelf; g.layer = src.layer; g.tag = src.tag;
+            Transform st = src.m_transform, t = g.m_transform;
+            t.m_localPosition = st.m_localPosition; t.m_localRotation = st.m_localRotation; t.m_localScale = st.m_localScale;
+            if (parentCopy != null) { t.m_parent = parentCopy; parentCopy.m_children.Add(t); }
+            map[src] = g; map[st] = t;
+            foreach (Component c in src.m_components)
+            {
+                if (c is Transform || c.m_destroyed) continue;
+                Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+                Attach(g, cc);
+                map[c] = cc;
+                pairs.Add(new KeyValuePair<Component, Component>(c, cc));
+            }
+            foreach (Transform child in st.m_children) CopyShell(child.m_gameObject, t, map, pairs);
+            return g;
+        }
+
+        static bool IsCoreType(Type t)
+        {
+            return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(object);
+        }
+
+        // Scripts: public (not [NonSerialized]) and [SerializeField] fields, like Unity. Stand-ins (this assembly): every field.
+        static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
+        {
+            for (Type t = src.GetType(); t != null && !IsCoreType(t); t = t.BaseType)
+            {
+                bool engine = t.Assembly == typeof(Object).Assembly;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
+                    if (!engine && !IsSerialized(f)) continue;
+                    f.SetValue(dst, CopyValue(f.GetValue(src), map, engine, false));
+                }
+            }
+            Behaviour sb = src as Behaviour;
+            if (sb != null) ((Behaviour)dst).m_enabled = sb.m_enabled;
+        }
+
+        // Objects of the copied tree map to their copies, other Objects are shared; arrays and lists are copied element-wise;
+        // deep: other plain objects are copied too (stand-in state), else only [Serializable] ones are.
+        static object CopyValue(object v, Dictionary<object, object> map, bool deep, bool top)
+        {
+            if (v == null) return null;
+            object seen;
+            if (!top && v is Object) return map.TryGetValue(v, out seen) ? seen : v;
+            Type t = v.GetType();
+            if (t.IsPrimitive || t.IsEnum || v is string || v is decimal || v is Delegate || v is MemberInfo) return v;
+            if (!t.IsValueType && map.TryGetValue(v, out seen)) return seen;
+            if (t.IsArray)
+            {
+                Array a = (Array)v;
+                if (a.Rank != 1) return a.Clone();
+                Array na = Array.CreateInstance(t.GetElementType(), a.Length);
+                map[v] = na;
+                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, deep, false), i);
+                return na;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList nl = (IList)Activator.CreateInstance(t);
+                map[v] = nl;
+                foreach (object e in (IList)v) nl.Add(CopyValue(e, map, deep, false));
+                return nl;
+            }
+            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
+            {
+                if (!deep) return v;
+                object cmp = t.GetProperty("Comparer").GetValue(v);
+                IDictionary nd = (IDictionary)Activator.CreateInstance(t, cmp);
+                map[v] = nd;
+                foreach (DictionaryEntry e in (IDictionary)v) nd[CopyValue(e.Key, map, deep, false)] = CopyValue(e.Value, map, deep, false);
+                return nd;
+            }
+            if (t.Namespace != null && t.Namespace.StartsWith("System")) return v;
+            if (t.IsValueType)
+            {
+                // v is a fresh box: copy its fields in place
+                for (Type bt = t; bt != null && bt != typeof(ValueType); bt = bt.BaseType)
+                    foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (!f.FieldType.IsPrimitive && !f.FieldType.IsEnum) f.SetValue(v, CopyValue(f.GetValue(v), map, deep, false));
+                return v;
+            }
+            if (!deep && !top && !t.IsDefined(typeof(SerializableAttribute), false)) return v;
+            object n = top && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+            map[v] = n;
+            for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
+                foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (bt == typeof(Object)) continue;
+                    f.SetValue(n, CopyValue(f.GetValue(v), map, deep, false));
+                }
+            return n;
+        }
+    }
+
+    public static class Time
+    {
+        public static float time { get { return PlayerLoop.s_time; } }
+        public static float deltaTime { get { return PlayerLoop.FrameTime; } }
+        public static float realtimeSinceStartup { get { return PlayerLoop.s_time; } }
+        public static int frameCount { get { return PlayerLoop.s_frameCount; } }
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition { get { return PlayerLoop.mousePosition; } }
+        public static bool GetKey(KeyCode key) { return PlayerLoop.KeyNow(key); }
+        public static bool GetKeyDown(KeyCode key) { return PlayerLoop.KeyNow(key); }
+        public static bool GetKeyUp(KeyCode key) { return PlayerLoop.KeyUp(key); }
+        public static bool GetMouseButton(int button) { return button == 0 && PlayerLoop.s_mouseNow; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && PlayerLoop.s_mouseNow && !PlayerLoop.s_mousePrev; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && !PlayerLoop.s_mouseNow && PlayerLoop.s_mousePrev; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
+        Menu = 319, Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    public struct Resolution
+    {
+        public int width { get; set; }
+        public int height { get; set; }
+        public int refreshRate { get; set; }
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
+    }
+
+    public static class Application
+    {
+        public static void LoadLevel(string name) { PlayerLoop.RequestLoad(name); }
+        public static void LoadLevel(int index) { PlayerLoop.RequestLoad(PlayerLoop.SceneName(index)); }
+        public static AsyncOperation LoadLevelAsync(string levelName) { return PlayerLoop.RequestLoadAsync(levelName); }
+        public static AsyncOperation LoadLevelAsync(int index) { return PlayerLoop.RequestLoadAsync(PlayerLoop.SceneName(index)); }
+        public static string loadedLevelName { get { return PlayerLoop.s_loadedLevelName; } }
+        public static int loadedLevel { get { return PlayerLoop.SceneIndex(PlayerLoop.s_loadedLevelName); } }
+        public static bool isLoadingLevel { get { return PlayerLoop.IsLoading; } }
+        public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
+        public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
+        public static void Quit() { Console.WriteLine("Quit"); PlayerLoop.quitRequested = true; }
+    }
+}
