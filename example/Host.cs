@@ -136,7 +136,8 @@ namespace Example
 		/// <summary>
 		/// The screen point of the centre of the named active object's collider, through an enabled camera
 		/// whose ray there hits that collider; one where it is also the nearest hit (and enabled) wins.
-		/// NAME may end a path ("Player2/HumanPlayer") to pick one of several objects with that name.
+		/// NAME may be a path ("Player2/HumanPlayer", ancestors need not be direct parents) to pick one
+		/// of several objects with that name.
 		/// </summary>
 		public static bool Locate(string pName, out Vector2 pPoint)
 		{
@@ -183,18 +184,23 @@ namespace Example
 			return true;
 		}
 
+		/// <summary>"A/B/C" names an object C with an ancestor B above it and A above that (not necessarily direct parents).</summary>
 		static bool Matches(GameObject pObject, string pName)
 		{
-			if (pObject.name == pName)
-			{
-				return true;
-			}
-			if (!pName.Contains("/"))
+			string[] parts = pName.Split('/');
+			if (pObject.name != parts[parts.Length - 1])
 			{
 				return false;
 			}
-			string path = Path(pObject);
-			return path == pName || path.EndsWith("/" + pName);
+			int i = parts.Length - 2;
+			for (Transform t = pObject.transform.parent; t != null && i >= 0; t = t.parent)
+			{
+				if (t.name == parts[i])
+				{
+					i--;
+				}
+			}
+			return i < 0;
 		}
 
 		static string Path(GameObject pObject)
@@ -292,7 +298,8 @@ namespace Example
 			return string.Join("; ", parts);
 		}
 
-		/// <summary>"parent/name: text" of each active, enabled label with an alpha above 0 and a text.</summary>
+		/// <summary>"grandparent/parent/name: text [font]" of each label that is active, enabled, with an alpha above 0
+		/// and a text, inside its panel's clip range and seen through an enabled camera.</summary>
 		public static List<string> VisibleLabels()
 		{
 			List<string> result = new List<string>();
@@ -307,7 +314,12 @@ namespace Example
 				{
 					continue;
 				}
-				string parent = go.transform.parent != null ? go.transform.parent.name + "/" : "";
+				string parent = "";
+				Transform t = go.transform.parent;
+				for (int i = 0; i < 2 && t != null; i++, t = t.parent)
+				{
+					parent = t.name + "/" + parent;
+				}
 				result.Add(parent + go.name + ": " + OneLine(label.text) + (label.font != null ? "  [" + label.font.name + "]" : ""));
 			}
 			return result;

@@ -13,6 +13,11 @@ public class LocalizedGUIText : MonoBehaviour
         OnChangeLanguage(instance);
     }
 
+    void OnDestroy()
+    {
+        if (LanguageManager.HasInstance) LanguageManager.Instance.OnChangeLanguage -= new ChangeLanguageEventHandler(OnChangeLanguage);
+    }
+
     void OnChangeLanguage(LanguageManager thisLanguageManager)
     {
         guiText.text = LanguageManager.Instance.GetTextValue(localizedKey);

@@ -13,6 +13,11 @@ public class LocalizedGUITexture : MonoBehaviour
         OnChangeLanguage(instance);
     }
 
+    void OnDestroy()
+    {
+        if (LanguageManager.HasInstance) LanguageManager.Instance.OnChangeLanguage -= new ChangeLanguageEventHandler(OnChangeLanguage);
+    }
+
     void OnChangeLanguage(LanguageManager thisLanguageManager)
     {
         guiTexture.texture = LanguageManager.Instance.GetTexture(localizedKey);

@@ -6,7 +6,7 @@ using HalliGalli.CoreScript;
 using HalliGalli.GameScript;
 using Assets.Scenes.Game.Script;
 
-namespace Example.Scenes
+namespace Example
 {
 	public static partial class Scenes
 	{

@@ -3,7 +3,7 @@ using HalliGalli.GameScript;
 using HalliGalli.MenuScript;
 using HalliGalli.PlayerSelectScript;
 
-namespace Example.Scenes
+namespace Example
 {
 	/// <summary>
 	/// The Game scene's NGUI parts (SCENES.md 2.4, 4.5): player selection, the result screen, the pause
@@ -29,7 +29,7 @@ namespace Example.Scenes
 			Build.Label(disabled, "Label", "Game.PlayerSelect.PlayDisabled", true);
 			Build.Texture(go, "Sunburst", 400, 400, 0, 0);
 
-			Build.Button(go, "BackButton", "Game.PlayerSelect.Back", 200, 60, -520, -300);
+			Build.Button(go, "BackButton", "Game.PlayerSelect.Back", 200, 60, -530, 0);
 
 			GameObject buy = Build.Sprite(go, "SinglePlayerBuy", 500, 160, 0, -150).gameObject;
 			Build.Label(buy, "Label", "Game.PlayerSelect.BuyText", true, 0, 40);
@@ -167,7 +167,7 @@ namespace Example.Scenes
 			Build.Button(go, "RestartButton", "Game.Pause.Restart", 260, 70, 0, 55);
 			GameObject quit = Build.Button(go, "QuitButton", "Game.Pause.Quit", 260, 70, 0, -50);
 			Anchor(quit, UIAnchor.Side.Center, pCamera).pixelOffset = new Vector2(0, -50);
-			Build.Button(go, "CloseButton", null, 60, 60, 560, 300);
+			Build.Button(go, "CloseButton", null, 60, 60, 420, 260);
 
 			Build.Label(go, "MusicTitle", "Game.Pause.Music", true, -300, -160);
 			Build.Slider(go, "MusicVolumeSlider", "Music", -150, -160);
@@ -185,7 +185,7 @@ namespace Example.Scenes
 			GameObject go = Build.Obj("HUD", pRoot);
 			Build.Panel(go);
 
-			GameObject pause = Build.Sprite(go, "PauseButton", 80, 80, 580, 300).gameObject;
+			GameObject pause = Build.Sprite(go, "PauseButton", 80, 80, 590, 0).gameObject;
 			Build.WidgetCollider(pause, 80, 80);
 			pause.AddComponent<PauseButton>();
 

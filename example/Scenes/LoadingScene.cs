@@ -1,7 +1,7 @@
 using UnityEngine;
 using HalliGalli.LoadingScript;
 
-namespace Example.Scenes
+namespace Example
 {
 	public static partial class Scenes
 	{

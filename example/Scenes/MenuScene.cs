@@ -1,7 +1,7 @@
 using UnityEngine;
 using HalliGalli.MenuScript;
 
-namespace Example.Scenes
+namespace Example
 {
 	public static partial class Scenes
 	{

@@ -85,18 +85,7 @@ public class LanguageManager : MonoBehaviour
 		Load();
 		if (cultureName == null || !mTexts.ContainsKey(cultureName)) return;
 		mLanguage = cultureName;
-		if (OnChangeLanguage == null) return;
-		foreach (Delegate d in OnChangeLanguage.GetInvocationList())
-		{
-			// Handlers of destroyed components (left subscribed) are dropped instead of called.
-			UnityEngine.Object owner = d.Target as UnityEngine.Object;
-			if (!ReferenceEquals(owner, null) && owner == null)
-			{
-				OnChangeLanguage -= (ChangeLanguageEventHandler)d;
-				continue;
-			}
-			((ChangeLanguageEventHandler)d)(this);
-		}
+		if (OnChangeLanguage != null) OnChangeLanguage(this);
 	}
 
 	string Lookup(string key)

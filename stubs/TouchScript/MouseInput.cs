@@ -9,16 +9,16 @@ namespace TouchScript.InputSources
 	{
 		// One mouse, one touch: the state is shared so that only one MouseInput acts per frame.
 		static MouseInput actor;
-		static float actorTime = -1f;
+		static int actorFrame = -1;
 		static int nextId;
 		static TouchPoint touch;
 		static List<MetaGesture> receivers = new List<MetaGesture>();
 
 		void Update()
 		{
-			if (actor != null && actor != this && actorTime == Time.time) return;
+			if (actor != null && actor != this && actorFrame == Time.frameCount) return;
 			actor = this;
-			actorTime = Time.time;
+			actorFrame = Time.frameCount;
 
 			Vector3 m = Input.mousePosition;
 			Vector2 pos = new Vector2(m.x, m.y);

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal bool m_activeSelf = true;
         internal bool m_isPrefab;       // meaningful on a root: the whole tree is a prefab
         internal bool m_dontDestroy;    // meaningful on a root: survives LoadLevel
-        public int layer;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)
@@ -50,7 +48,6 @@ namespace UnityEngine
             m_activeSelf = value;
             PlayerLoop.SyncTree(this);
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public static GameObject Find(string name)
         {
@@ -69,11 +66,6 @@ namespace UnityEngine
                 if (t != null) return t.gameObject;
             }
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return PlayerLoop.SceneObjectsList().FindAll(g => g.tag == tag && g.activeInHierarchy).ToArray();
         }
 
         // ---- components
@@ -135,17 +127,6 @@ namespace UnityEngine
         }
         public T[] GetComponentsInChildren<T>() { return Cast<T>(GetComponentsInChildren(typeof(T), false)); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-        public Component GetComponentInParent(Type type)
-        {
-            for (Transform t = m_transform; t != null; t = t.m_parent)
-            {
-                if (!t.m_gameObject.activeInHierarchy) continue;
-                Component c = t.m_gameObject.GetComponent(type);
-                if (c != null) return c;
-            }
-            return null;
-        }
-        public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 
         internal static T[] Cast<T>(Component[] a)
         {
@@ -163,9 +144,5 @@ namespace UnityEngine
         public void BroadcastMessage(string methodName, object parameter) { PlayerLoop.Send(this, methodName, true, parameter, SendMessageOptions.RequireReceiver, 1); }
         public void BroadcastMessage(string methodName, SendMessageOptions options) { PlayerLoop.Send(this, methodName, false, null, options, 1); }
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { PlayerLoop.Send(this, methodName, true, parameter, options, 1); }
-        public void SendMessageUpwards(string methodName) { PlayerLoop.Send(this, methodName, false, null, SendMessageOptions.RequireReceiver, -1); }
-        public void SendMessageUpwards(string methodName, object value) { PlayerLoop.Send(this, methodName, true, value, SendMessageOptions.RequireReceiver, -1); }
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) { PlayerLoop.Send(this, methodName, false, null, options, -1); }
-        public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { PlayerLoop.Send(this, methodName, true, value, options, -1); }
     }
 }

@@ -13,7 +13,6 @@ namespace UnityEngine
         static System.Random s_rng = new System.Random(s_seed);
         public static int seed { get { return s_seed; } set { InitState(value); } }
         public static void InitState(int seed) { s_seed = seed; s_rng = new System.Random(seed); }
-        public static float value { get { return (float)s_rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)s_rng.NextDouble() * (max - min); }
         // max exclusive
         public static int Range(int min, int max) { return max <= min ? min : s_rng.Next(min, max); }
@@ -22,12 +21,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message == null ? "Null" : message.ToString()); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception exception) { Console.Error.WriteLine("Exception: " + exception); }
     }
 
     // Kept in PlayerPrefs.txt beside the program, one "type<TAB>key<TAB>value" line each (I int, F float, S string), written at every change.

@@ -34,7 +34,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { PlayerLoop.ScheduleDestroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { PlayerLoop.ScheduleDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { PlayerLoop.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject;

@@ -23,7 +23,6 @@ namespace UnityEngine
         public static readonly List<Exception> exceptions = new List<Exception>();
 
         static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
-        static readonly List<string> s_sceneOrder = new List<string>();
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Component> s_components = new List<Component>();
         static Component[] s_snapshot;
@@ -42,7 +41,6 @@ namespace UnityEngine
 
         public static void RegisterScene(string name, Action build)
         {
-            if (!s_scenes.ContainsKey(name)) s_sceneOrder.Add(name);
             s_scenes[name] = build;
         }
 
@@ -108,7 +106,6 @@ namespace UnityEngine
 
         public static void PressKey(KeyCode key) { s_pendingKeys.Add(key); }
         internal static bool KeyNow(KeyCode key) { return s_keysNow.Contains(key); }
-        internal static bool KeyUp(KeyCode key) { return s_keysPrev.Contains(key) && !s_keysNow.Contains(key); }
 
         public static IEnumerable<GameObject> SceneObjects { get { return SceneObjectsList(); } }
 
@@ -278,7 +275,6 @@ namespace UnityEngine
             if (Object.IsNull(g)) return;
             List<GameObject> targets = new List<GameObject>();
             if (dir == 1) CollectActive(g, targets);
-            else if (dir == -1) { for (Transform t = g.m_transform; t != null; t = t.m_parent) targets.Add(t.m_gameObject); }
             else targets.Add(g);
             bool received = false;
             foreach (GameObject go in targets)
@@ -337,7 +333,6 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator root;
-            public string methodName;
             public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
             public float waitUntil = float.NegativeInfinity;
             public CoroutineState waitFor;
@@ -414,10 +409,6 @@ namespace UnityEngine
         {
             foreach (InvokeEntry e in s_invokes)
                 if (e.owner == (object)owner && (name == null || e.name == name)) e.cancelled = true;
-        }
-        internal static bool IsInvoking(MonoBehaviour owner, string name)
-        {
-            return s_invokes.Exists(e => !e.cancelled && e.owner == (object)owner && (name == null || e.name == name));
         }
         static void RunInvokes()
         {
@@ -525,9 +516,6 @@ namespace UnityEngine
             s_async = op;
             return op;
         }
-        internal static bool IsLoading { get { return s_pendingLevel != null || s_async != null; } }
-        internal static string SceneName(int index) { return index >= 0 && index < s_sceneOrder.Count ? s_sceneOrder[index] : null; }
-        internal static int SceneIndex(string name) { return s_sceneOrder.IndexOf(name); }
 
         static void LoadSceneNow(string name)
         {
@@ -576,7 +564,7 @@ namespace UnityEngine
         static GameObject CopyShell(GameObject src, Transform parentCopy, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
         {
             GameObject g = new GameObject(src.name);
-            g.m_activeSelf = src.m_activeSelf; g.layer = src.layer; g.tag = src.tag;
+            g.m_activeSelf = src.m_activeSelf;
             Transform st = src.m_transform, t = g.m_transform;
             t.m_localPosition = st.m_localPosition; t.m_localRotation = st.m_localRotation; t.m_localScale = st.m_localScale;
             if (parentCopy != null) { t.m_parent = parentCopy; parentCopy.m_children.Add(t); }
@@ -677,7 +665,6 @@ namespace UnityEngine
     {
         public static float time { get { return PlayerLoop.s_time; } }
         public static float deltaTime { get { return PlayerLoop.FrameTime; } }
-        public static float realtimeSinceStartup { get { return PlayerLoop.s_time; } }
         public static int frameCount { get { return PlayerLoop.s_frameCount; } }
     }
 
@@ -686,7 +673,6 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return PlayerLoop.mousePosition; } }
         public static bool GetKey(KeyCode key) { return PlayerLoop.KeyNow(key); }
         public static bool GetKeyDown(KeyCode key) { return PlayerLoop.KeyNow(key); }
-        public static bool GetKeyUp(KeyCode key) { return PlayerLoop.KeyUp(key); }
         public static bool GetMouseButton(int button) { return button == 0 && PlayerLoop.s_mouseNow; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && PlayerLoop.s_mouseNow && !PlayerLoop.s_mousePrev; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && !PlayerLoop.s_mouseNow && PlayerLoop.s_mousePrev; }
@@ -713,21 +699,14 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
+        public static Resolution[] resolutions { get { return new[] { new Resolution { width = width, height = height, refreshRate = 60 } }; } }
     }
 
     public static class Application
     {
         public static void LoadLevel(string name) { PlayerLoop.RequestLoad(name); }
-        public static void LoadLevel(int index) { PlayerLoop.RequestLoad(PlayerLoop.SceneName(index)); }
         public static AsyncOperation LoadLevelAsync(string levelName) { return PlayerLoop.RequestLoadAsync(levelName); }
-        public static AsyncOperation LoadLevelAsync(int index) { return PlayerLoop.RequestLoadAsync(PlayerLoop.SceneName(index)); }
         public static string loadedLevelName { get { return PlayerLoop.s_loadedLevelName; } }
-        public static int loadedLevel { get { return PlayerLoop.SceneIndex(PlayerLoop.s_loadedLevelName); } }
-        public static bool isLoadingLevel { get { return PlayerLoop.IsLoading; } }
-        public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
         public static void Quit() { Console.WriteLine("Quit"); PlayerLoop.quitRequested = true; }
     }
