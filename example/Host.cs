@@ -63,7 +63,7 @@ namespace Example
 			}
 			catch (Exception e)
 			{
-				Console.WriteLine("error: " + e);
+				Console.WriteLine("error: " + e.GetType().Name + ": " + e.Message);
 			}
 			return !PlayerLoop.quitRequested;
 		}

@@ -15,7 +15,7 @@ namespace Example
 		public static int Main(string[] pArgs)
 		{
 			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
-			Scenes.Register();
+			Scenes.Scenes.Register();
 
 			int? seed = null;
 			for (int i = 0; i < pArgs.Length; i++)

@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
-namespace Example
+namespace Example.Scenes
 {
 	/// <summary>
 	/// What the editor would do by hand: make objects, NGUI widgets, colliders, materials and UI roots

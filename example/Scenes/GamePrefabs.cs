@@ -2,7 +2,7 @@ using UnityEngine;
 using HalliGalli.CoreScript;
 using HalliGalli.GameScript;
 
-namespace Example
+namespace Example.Scenes
 {
 	/// <summary>
 	/// The Game scene's prefabs (SCENES.md 3 and 3.1): objects no scene holds, copied by Instantiate.

@@ -6,7 +6,7 @@ using HalliGalli.CoreScript;
 using HalliGalli.GameScript;
 using Assets.Scenes.Game.Script;
 
-namespace Example
+namespace Example.Scenes
 {
 	public static partial class Scenes
 	{

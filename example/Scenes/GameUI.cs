@@ -3,7 +3,7 @@ using HalliGalli.GameScript;
 using HalliGalli.MenuScript;
 using HalliGalli.PlayerSelectScript;
 
-namespace Example
+namespace Example.Scenes
 {
 	/// <summary>
 	/// The Game scene's NGUI parts (SCENES.md 2.4, 4.5): player selection, the result screen, the pause

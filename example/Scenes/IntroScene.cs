@@ -3,7 +3,7 @@ using HalliGalli.CoreScript;
 using HalliGalli.IntroScript;
 using Assets.Scenes.Core.Script;
 
-namespace Example
+namespace Example.Scenes
 {
 	/// <summary>
 	/// The scenes the game looks up, built the way SCENES.md lists them (one file per scene).

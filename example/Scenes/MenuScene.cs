@@ -1,7 +1,7 @@
 using UnityEngine;
 using HalliGalli.MenuScript;
 
-namespace Example
+namespace Example.Scenes
 {
 	public static partial class Scenes
 	{
