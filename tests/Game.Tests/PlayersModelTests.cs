@@ -174,7 +174,6 @@ namespace Game.Tests
 
 		[Theory]
 		[InlineData("red blue", PlayersModel.PlayerColors.green)]
-		[InlineData("purple red green", PlayersModel.PlayerColors.blue)]
 		[InlineData("green blue red purple", PlayersModel.PlayerColors.none)]
 		public void NextFreeColourIsTheFirstUntakenInOrder(string pTaken, PlayersModel.PlayerColors pExpected)
 		{

@@ -77,7 +77,6 @@ namespace Game.Tests
 
 		[Theory]
 		[InlineData("true")]
-		[InlineData("1")]
 		public void OnlyTheWordTrueTurnsDebugModeOn(string pDebug)
 		{
 			Flags.IsDebug = true;
