@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using HalliGalli.CoreScript;
 
 namespace Example
 {
@@ -30,16 +31,12 @@ namespace Example
 				switch (command)
 				{
 					case "tap":
-						Tap(Rest(line, 1));
+						Tap(string.Join(" ", words, 1, words.Length - 1));
 						break;
 					case "press":
-						Press(Point(words, 1));
-						break;
 					case "move":
-						Move(Point(words, 1));
-						break;
 					case "release":
-						Release(Point(words, 1));
+						Mouse(Point(words, 1), command == "move" ? PlayerLoop.mouseHeld : command == "press");
 						break;
 					case "drag":
 						Drag(string.Join(" ", words, 1, words.Length - 3), Point(words, words.Length - 2));
@@ -68,39 +65,36 @@ namespace Example
 			return !PlayerLoop.quitRequested;
 		}
 
-		static string Rest(string pLine, int pWords)
-		{
-			string[] words = pLine.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-			return string.Join(" ", words, pWords, words.Length - pWords);
-		}
-
 		static Vector2 Point(string[] pWords, int pIndex)
 		{
 			return new Vector2(float.Parse(pWords[pIndex], CultureInfo.InvariantCulture), float.Parse(pWords[pIndex + 1], CultureInfo.InvariantCulture));
 		}
 
 		#region mouse
+		/// <summary>The mouse at the point, its button held or not, for one frame.</summary>
+		static void Mouse(Vector2 pPoint, bool pHeld)
+		{
+			PlayerLoop.mousePosition = pPoint;
+			PlayerLoop.mouseHeld = pHeld;
+			PlayerLoop.Frame();
+		}
+
 		/// <summary>The button goes down at the point for one frame.</summary>
 		public static void Press(Vector2 pPoint)
 		{
-			PlayerLoop.mousePosition = new Vector3(pPoint.x, pPoint.y, 0);
-			PlayerLoop.mouseHeld = true;
-			PlayerLoop.Frame();
+			Mouse(pPoint, true);
 		}
 
 		/// <summary>The mouse moves to the point (held or not) for one frame.</summary>
 		public static void Move(Vector2 pPoint)
 		{
-			PlayerLoop.mousePosition = new Vector3(pPoint.x, pPoint.y, 0);
-			PlayerLoop.Frame();
+			Mouse(pPoint, PlayerLoop.mouseHeld);
 		}
 
 		/// <summary>The button comes up at the point for one frame.</summary>
 		public static void Release(Vector2 pPoint)
 		{
-			PlayerLoop.mousePosition = new Vector3(pPoint.x, pPoint.y, 0);
-			PlayerLoop.mouseHeld = false;
-			PlayerLoop.Frame();
+			Mouse(pPoint, false);
 		}
 
 		/// <summary>Press on the named object for one frame and release it the next.</summary>
@@ -117,20 +111,18 @@ namespace Example
 		}
 
 		/// <summary>Press on the named object, move in steps to the point, release there.</summary>
-		public static bool Drag(string pName, Vector2 pTo)
+		static void Drag(string pName, Vector2 pTo)
 		{
 			Vector2 from;
-			if (!Locate(pName, out from))
+			if (Locate(pName, out from))
 			{
-				return false;
+				Press(from);
+				for (int i = 1; i <= DRAG_STEPS; i++)
+				{
+					Move(Vector2.Lerp(from, pTo, i / (float)DRAG_STEPS));
+				}
+				Release(pTo);
 			}
-			Press(from);
-			for (int i = 1; i <= DRAG_STEPS; i++)
-			{
-				Move(Vector2.Lerp(from, pTo, i / (float)DRAG_STEPS));
-			}
-			Release(pTo);
-			return true;
 		}
 
 		/// <summary>
@@ -144,30 +136,20 @@ namespace Example
 			pPoint = Vector2.zero;
 			int best = 0;
 			Camera[] cameras = Camera.allCameras.Reverse().ToArray();
-			foreach (GameObject go in PlayerLoop.SceneObjects.ToList())
+			foreach (GameObject go in PlayerLoop.SceneObjects.Where(g => g.activeInHierarchy && Matches(g, pName)))
 			{
-				if (go == null || !go.activeInHierarchy || !Matches(go, pName))
-				{
-					continue;
-				}
 				foreach (Collider col in go.GetComponents<Collider>())
 				{
-					Vector3 centre = col.bounds.center;
 					foreach (Camera cam in cameras)
 					{
-						Vector3 screen = cam.WorldToScreenPoint(centre);
-						if (screen.z <= 0 || screen.x < 0 || screen.y < 0 || screen.x > Screen.width || screen.y > Screen.height)
-						{
-							continue;
-						}
+						Vector3 screen = cam.WorldToScreenPoint(col.bounds.center);
 						Ray ray = cam.ScreenPointToRay(screen);
 						RaycastHit hit;
-						if (!col.Raycast(ray, out hit, cam.farClipPlane))
+						if (!OnScreen(screen) || !col.Raycast(ray, out hit, cam.farClipPlane))
 						{
 							continue;
 						}
-						RaycastHit nearest;
-						int score = col.enabled && Physics.Raycast(ray, out nearest, cam.farClipPlane) && nearest.collider == col ? 2 : 1;
+						int score = col.enabled && Physics.Raycast(ray, out hit, cam.farClipPlane) && hit.collider == col ? 2 : 1;
 						if (score > best)
 						{
 							best = score;
@@ -202,37 +184,37 @@ namespace Example
 			}
 			return i < 0;
 		}
-
-		static string Path(GameObject pObject)
-		{
-			string path = pObject.name;
-			for (Transform t = pObject.transform.parent; t != null; t = t.parent)
-			{
-				path = t.name + "/" + path;
-			}
-			return path;
-		}
 		#endregion
 
 		#region screen
-		/// <summary>Prints the scene, the enabled cameras, every visible label and GUI text, and the last frame's GUI labels.</summary>
+		/// <summary>
+		/// Prints the scene, the enabled cameras, each drawn label ("grandparent/parent/name: text [font]"),
+		/// picture, GUI text and GUI texture, the last frame's GUI labels and what lies on the table.
+		/// </summary>
 		public static void Show()
 		{
 			Console.WriteLine("scene: " + Application.loadedLevelName);
 			Console.WriteLine("cameras: " + string.Join(", ", Camera.allCameras.Select(c => c.name)));
-			foreach (string text in VisibleLabels())
+			List<GameObject> active = PlayerLoop.SceneObjects.Where(g => g.activeInHierarchy).ToList();
+			foreach (GameObject go in active)
 			{
-				Console.WriteLine("label " + text);
-			}
-			foreach (GameObject go in PlayerLoop.SceneObjects.ToList())
-			{
-				if (go == null || !go.activeInHierarchy)
+				UILabel label = go.GetComponent<UILabel>();
+				if (Drawn(label) && !string.IsNullOrEmpty(label.text))
 				{
-					continue;
+					string parent = "";
+					Transform t = go.transform.parent;
+					for (int i = 0; i < 2 && t != null; i++, t = t.parent)
+					{
+						parent = t.name + "/" + parent;
+					}
+					Console.WriteLine("label " + parent + go.name + ": " + OneLine(label.text) + (label.font != null ? "  [" + label.font.name + "]" : ""));
 				}
+			}
+			foreach (GameObject go in active)
+			{
 				// The pictures the scripts load from Resources (slides, instruction pages) are named after their texture.
 				UITexture picture = go.GetComponent<UITexture>();
-				if (picture != null && picture.enabled && picture.finalAlpha > 0f && picture.mainTexture != null && picture.mainTexture.name == go.name && !Clipped(picture) && Seen(go))
+				if (Drawn(picture) && picture.mainTexture != null && picture.mainTexture.name == go.name)
 				{
 					Console.WriteLine("picture " + go.name);
 				}
@@ -262,12 +244,11 @@ namespace Example
 		/// What lies on the table while a game is on: the phase, whose turn the indicator shows, and
 		/// per seat its pile size and the face-up top card of its discard pile (with the pile size).
 		/// </summary>
-		public static string Table()
+		static string Table()
 		{
-			HalliGalli.CoreScript.GameModel game = HalliGalli.CoreScript.GameModel.Instance;
-			HalliGalli.CoreScript.PlayersModel players = HalliGalli.CoreScript.PlayersModel.Instance;
-			if (game == null || players == null || game.CurrentState == HalliGalli.CoreScript.GameModel.State.PlayerSelect
-				|| game.CurrentState == HalliGalli.CoreScript.GameModel.State.None)
+			GameModel game = GameModel.Instance;
+			PlayersModel players = PlayersModel.Instance;
+			if (game == null || players == null || game.CurrentState == GameModel.State.PlayerSelect || game.CurrentState == GameModel.State.None)
 			{
 				return null;
 			}
@@ -275,8 +256,8 @@ namespace Example
 			parts.Add(game.CurrentState + "/" + game.CurrentPhase + ", turn P" + (players.currentPlayer + 1));
 			for (int i = 0; i < players.players.Count; i++)
 			{
-				HalliGalli.CoreScript.PlayerVO player = players.players[i];
-				if (player.playerType == HalliGalli.CoreScript.PlayerVO.PlayerType.None)
+				PlayerVO player = players.players[i];
+				if (player.playerType == PlayerVO.PlayerType.None)
 				{
 					continue;
 				}
@@ -298,31 +279,10 @@ namespace Example
 			return string.Join("; ", parts);
 		}
 
-		/// <summary>"grandparent/parent/name: text [font]" of each label that is active, enabled, with an alpha above 0
-		/// and a text, inside its panel's clip range and seen through an enabled camera.</summary>
-		public static List<string> VisibleLabels()
+		/// <summary>The widget is enabled, with an alpha above 0, inside its panel's clip range and seen through an enabled camera.</summary>
+		static bool Drawn(UIWidget pWidget)
 		{
-			List<string> result = new List<string>();
-			foreach (GameObject go in PlayerLoop.SceneObjects.ToList())
-			{
-				if (go == null || !go.activeInHierarchy)
-				{
-					continue;
-				}
-				UILabel label = go.GetComponent<UILabel>();
-				if (label == null || !label.enabled || label.finalAlpha <= 0f || string.IsNullOrEmpty(label.text) || Clipped(label) || !Seen(go))
-				{
-					continue;
-				}
-				string parent = "";
-				Transform t = go.transform.parent;
-				for (int i = 0; i < 2 && t != null; i++, t = t.parent)
-				{
-					parent = t.name + "/" + parent;
-				}
-				result.Add(parent + go.name + ": " + OneLine(label.text) + (label.font != null ? "  [" + label.font.name + "]" : ""));
-			}
-			return result;
+			return pWidget != null && pWidget.enabled && pWidget.finalAlpha > 0f && !Clipped(pWidget) && Seen(pWidget.gameObject);
 		}
 
 		/// <summary>
@@ -336,15 +296,13 @@ namespace Example
 			{
 				return ui.enabled && ui.gameObject.activeInHierarchy;
 			}
-			foreach (Camera cam in Camera.allCameras)
-			{
-				Vector3 p = cam.WorldToScreenPoint(pObject.transform.position);
-				if (p.z > 0 && p.x >= 0 && p.y >= 0 && p.x <= Screen.width && p.y <= Screen.height)
-				{
-					return true;
-				}
-			}
-			return false;
+			return Camera.allCameras.Any(cam => OnScreen(cam.WorldToScreenPoint(pObject.transform.position)));
+		}
+
+		/// <summary>In front of the camera and inside the screen.</summary>
+		static bool OnScreen(Vector3 pScreen)
+		{
+			return pScreen.z > 0 && pScreen.x >= 0 && pScreen.y >= 0 && pScreen.x <= Screen.width && pScreen.y <= Screen.height;
 		}
 
 		/// <summary>True when the widget's centre lies outside the clip range of the nearest clipping panel above it.</summary>

@@ -17,33 +17,20 @@ namespace Example
 			Directory.SetCurrentDirectory(AppContext.BaseDirectory);
 			Scenes.Scenes.Register();
 
-			int? seed = null;
-			for (int i = 0; i < pArgs.Length; i++)
+			for (int i = 0; i < pArgs.Length; i += 2)
 			{
-				if (pArgs[i] == "--seed" && i + 1 < pArgs.Length)
-				{
-					seed = int.Parse(pArgs[++i], CultureInfo.InvariantCulture);
-				}
-				else
+				if (pArgs[i] != "--seed" || i + 1 == pArgs.Length)
 				{
 					Console.Error.WriteLine("usage: Example [--seed N]   (commands on standard input)");
 					return 2;
 				}
-			}
-
-			if (seed.HasValue)
-			{
-				UnityEngine.Random.InitState(seed.Value);
+				UnityEngine.Random.InitState(int.Parse(pArgs[i + 1], CultureInfo.InvariantCulture));
 			}
 			PlayerLoop.Start(HalliGalli.CoreScript.SceneController.INTRO_SCENE);
 
 			string line;
-			while (!PlayerLoop.quitRequested && (line = Console.ReadLine()) != null)
+			while ((line = Console.ReadLine()) != null && Host.Execute(line))
 			{
-				if (!Host.Execute(line))
-				{
-					break;
-				}
 			}
 			return 0;
 		}

@@ -1,4 +1,3 @@
-using System;
 using System.Reflection;
 using UnityEngine;
 
@@ -11,10 +10,6 @@ namespace Example.Scenes
 	/// </summary>
 	public static class Build
 	{
-		public const float UI_CAMERA_DISTANCE = 5f;
-
-		static readonly Assembly GameAssembly = typeof(GameInitializer).Assembly;
-
 		#region objects
 		public static GameObject Obj(string pName, GameObject pParent, float pX = 0, float pY = 0, float pZ = 0)
 		{
@@ -27,31 +22,16 @@ namespace Example.Scenes
 			return go;
 		}
 
-		/// <summary>The object at world position pPos with world rotation pEuler.</summary>
-		public static GameObject World(string pName, GameObject pParent, Vector3 pPos, Vector3 pEuler)
-		{
-			GameObject go = Obj(pName, pParent);
-			go.transform.position = pPos;
-			go.transform.rotation = Quaternion.Euler(pEuler);
-			return go;
-		}
-
 		/// <summary>Adds a component of a type the game keeps internal (the editor can add those too).</summary>
 		public static Component AddByName(GameObject pObject, string pTypeName)
 		{
-			Type type = GameAssembly.GetType(pTypeName, true);
-			return pObject.AddComponent(type);
+			return pObject.AddComponent(typeof(GameInitializer).Assembly.GetType(pTypeName, true));
 		}
 
 		/// <summary>Sets an inspector field, public or serialized private.</summary>
 		public static void Set(object pTarget, string pField, object pValue)
 		{
-			FieldInfo field = pTarget.GetType().GetField(pField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (field == null)
-			{
-				throw new MissingFieldException(pTarget.GetType().Name, pField);
-			}
-			field.SetValue(pTarget, pValue);
+			pTarget.GetType().GetField(pField, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(pTarget, pValue);
 		}
 		#endregion
 
@@ -61,16 +41,13 @@ namespace Example.Scenes
 			Material mat = new Material(Shader.Find("Diffuse"));
 			mat.name = pName;
 			mat.color = pColor;
-			if (pTexture != null)
-			{
-				mat.mainTexture = pTexture;
-			}
+			mat.mainTexture = pTexture;
 			return mat;
 		}
 
-		public static Texture2D Tex(string pName, int pWidth = 64, int pHeight = 64)
+		public static Texture2D Tex(string pName)
 		{
-			Texture2D tex = new Texture2D(pWidth, pHeight);
+			Texture2D tex = new Texture2D(64, 64);
 			tex.name = pName;
 			return tex;
 		}
@@ -84,49 +61,45 @@ namespace Example.Scenes
 			return mesh;
 		}
 
-		/// <summary>A unit cube mesh.</summary>
+		/// <summary>A unit cube mesh (a new Mesh's bounds).</summary>
 		public static Mesh Cube()
 		{
 			Mesh mesh = new Mesh();
 			mesh.name = "Cube";
-			mesh.bounds = new Bounds(Vector3.zero, new Vector3(1f, 1f, 1f));
 			return mesh;
 		}
 
 		/// <summary>MeshFilter + MeshRenderer with one material.</summary>
-		public static MeshRenderer Renderer(GameObject pObject, Mesh pMesh, Material pMaterial)
+		public static void Renderer(GameObject pObject, Mesh pMesh, Material pMaterial)
 		{
 			pObject.AddComponent<MeshFilter>().mesh = pMesh;
-			MeshRenderer r = pObject.AddComponent<MeshRenderer>();
-			r.sharedMaterial = pMaterial;
-			return r;
+			pObject.AddComponent<MeshRenderer>().sharedMaterial = pMaterial;
 		}
 
-		/// <summary>A flat quad on the table: pSize.x along world x, pSize.y along world z.</summary>
-		public static GameObject TableQuad(string pName, GameObject pParent, Vector3 pPos, Vector2 pSize, Material pMaterial)
+		/// <summary>A quad lying flat in its parent's XZ plane at local pPos: pSize.x along x, pSize.y along z.</summary>
+		public static GameObject FlatQuad(string pName, GameObject pParent, Vector3 pPos, Vector2 pSize, Material pMaterial)
 		{
-			GameObject go = World(pName, pParent, pPos, new Vector3(90, 0, 0));
+			GameObject go = Obj(pName, pParent, pPos.x, pPos.y, pPos.z);
+			go.transform.localRotation = Quaternion.Euler(90, 0, 0);
 			go.transform.localScale = new Vector3(pSize.x, pSize.y, 1);
 			Renderer(go, Quad(), pMaterial);
 			return go;
 		}
 
 		/// <summary>A particle system with the renderer its material goes on.</summary>
-		public static ParticleSystem Particles(GameObject pObject, bool pLoop = true, float pDuration = 5f)
+		public static void Particles(GameObject pObject, bool pLoop = true, float pDuration = 5f)
 		{
 			ParticleSystem ps = pObject.AddComponent<ParticleSystem>();
 			ps.loop = pLoop;
 			ps.duration = pDuration;
 			pObject.AddComponent<MeshRenderer>().sharedMaterial = Mat(pObject.name + " particles", Color.white);
-			return ps;
 		}
 
-		public static BoxCollider Box(GameObject pObject, Vector3 pSize, Vector3 pCenter = default(Vector3))
+		public static void Box(GameObject pObject, Vector3 pSize, Vector3 pCenter = default(Vector3))
 		{
 			BoxCollider box = pObject.AddComponent<BoxCollider>();
 			box.size = pSize;
 			box.center = pCenter;
-			return box;
 		}
 		#endregion
 
@@ -136,7 +109,7 @@ namespace Example.Scenes
 		{
 			GameObject root = Obj(pRootName, null, 1000f * pK, 0, 0);
 			root.AddComponent<UIRoot>().activeHeight = 720;
-			GameObject camObject = Obj(pCameraName, root, 0, 0, -UI_CAMERA_DISTANCE);
+			GameObject camObject = Obj(pCameraName, root, 0, 0, -5);
 			pCamera = camObject.AddComponent<Camera>();
 			pCamera.orthographic = true;
 			pCamera.orthographicSize = Screen.height / 2f;
@@ -150,9 +123,12 @@ namespace Example.Scenes
 			return root;
 		}
 
-		public static UIPanel Panel(GameObject pObject)
+		/// <summary>An object with a UIPanel (clipping to pClip when it has a size).</summary>
+		public static GameObject Panel(string pName, GameObject pParent, float pX = 0, float pY = 0, Vector4 pClip = default(Vector4))
 		{
-			return pObject.AddComponent<UIPanel>();
+			GameObject go = Obj(pName, pParent, pX, pY);
+			go.AddComponent<UIPanel>().clipRange = pClip;
+			return go;
 		}
 
 		/// <summary>A label; with pLocalize its text is a language key that a LocalizeWidget shows translated.</summary>
@@ -169,40 +145,47 @@ namespace Example.Scenes
 			return label;
 		}
 
+		/// <summary>A widget of that size.</summary>
+		static T Widget<T>(GameObject pParent, string pName, int pWidth, int pHeight, float pX = 0, float pY = 0) where T : UIWidget
+		{
+			T widget = Obj(pName, pParent, pX, pY).AddComponent<T>();
+			widget.width = pWidth;
+			widget.height = pHeight;
+			return widget;
+		}
+
 		public static UISprite Sprite(GameObject pParent, string pName, int pWidth, int pHeight, float pX = 0, float pY = 0)
 		{
-			GameObject go = Obj(pName, pParent, pX, pY);
-			UISprite sprite = go.AddComponent<UISprite>();
-			sprite.width = pWidth;
-			sprite.height = pHeight;
-			return sprite;
+			return Widget<UISprite>(pParent, pName, pWidth, pHeight, pX, pY);
 		}
 
 		public static UITexture Texture(GameObject pParent, string pName, int pWidth, int pHeight, float pX = 0, float pY = 0)
 		{
-			GameObject go = Obj(pName, pParent, pX, pY);
-			UITexture tex = go.AddComponent<UITexture>();
-			tex.width = pWidth;
-			tex.height = pHeight;
+			UITexture tex = Widget<UITexture>(pParent, pName, pWidth, pHeight, pX, pY);
 			tex.mainTexture = Tex(pName + "_tex");
 			return tex;
 		}
 
 		/// <summary>A flat collider over a widget of that size, facing the UI camera.</summary>
-		public static BoxCollider WidgetCollider(GameObject pObject, float pWidth, float pHeight)
+		public static GameObject WidgetCollider(GameObject pObject, float pWidth, float pHeight)
 		{
-			return Box(pObject, new Vector3(pWidth, pHeight, 0));
+			Box(pObject, new Vector3(pWidth, pHeight, 0));
+			return pObject;
+		}
+
+		/// <summary>A sprite with a collider of its size.</summary>
+		public static GameObject Clickable(GameObject pParent, string pName, int pWidth, int pHeight, float pX = 0, float pY = 0)
+		{
+			return WidgetCollider(Sprite(pParent, pName, pWidth, pHeight, pX, pY).gameObject, pWidth, pHeight);
 		}
 
 		/// <summary>
-		/// A clickable sprite with a collider, a UIEventListener and a direct child "Label" whose text is
-		/// the language key pKey (no label when pKey is null).
+		/// A clickable sprite with a UIEventListener and a direct child "Label" whose text is the language
+		/// key pKey (no label when pKey is null).
 		/// </summary>
 		public static GameObject Button(GameObject pParent, string pName, string pKey, int pWidth, int pHeight, float pX, float pY)
 		{
-			UISprite sprite = Sprite(pParent, pName, pWidth, pHeight, pX, pY);
-			GameObject go = sprite.gameObject;
-			WidgetCollider(go, pWidth, pHeight);
+			GameObject go = Clickable(pParent, pName, pWidth, pHeight, pX, pY);
 			go.AddComponent<UIEventListener>();
 			if (pKey != null)
 			{
@@ -211,13 +194,14 @@ namespace Example.Scenes
 			return go;
 		}
 
-		/// <summary>A header: background sprite, "Label" (a language key) and the particle strip MenuHeader(Big) needs.</summary>
-		public static GameObject Header(GameObject pParent, string pName, string pKey, float pX, float pY)
+		/// <summary>A header: background sprite, "Label" (a language key), the particle strip MenuHeaderBig needs, and MenuHeaderBig.</summary>
+		public static GameObject Header(GameObject pParent, string pKey, float pY)
 		{
-			GameObject go = Obj(pName, pParent, pX, pY);
+			GameObject go = Obj("HeaderBig", pParent, 0, pY);
 			Sprite(go, "Background", 750, 90);
 			Label(go, "Label", pKey, true);
 			Particles(Obj("Particles", go));
+			go.AddComponent<MenuHeaderBig>();
 			return go;
 		}
 

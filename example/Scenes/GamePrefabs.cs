@@ -53,7 +53,7 @@ namespace Example.Scenes
 		public static GameObject CardText()
 		{
 			GameObject root = Build.Obj("CardText", null);
-			root.AddComponent<TextMesh>().fontSize = 12;
+			root.AddComponent<TextMesh>();
 			root.AddComponent<MeshRenderer>().sharedMaterial = Build.Mat("CardText", Color.white);
 			return Prefab(root);
 		}
@@ -62,10 +62,7 @@ namespace Example.Scenes
 		public static GameObject StackShadow()
 		{
 			GameObject root = Build.Obj("CardStackShadow", null);
-			GameObject shadow = Build.Obj("Shadow", root, -0.9f, 0, 0);
-			shadow.transform.localRotation = Quaternion.Euler(90, 0, 0);
-			shadow.transform.localScale = new Vector3(2f, 1.4f, 1);
-			Build.Renderer(shadow, Build.Quad(), Build.Mat("StackShadow", new Color(1, 1, 1, 0)));
+			Build.FlatQuad("Shadow", root, new Vector3(-0.9f, 0, 0), new Vector2(2f, 1.4f), Build.Mat("StackShadow", new Color(1, 1, 1, 0)));
 			return Prefab(root);
 		}
 
@@ -93,11 +90,10 @@ namespace Example.Scenes
 		/// </summary>
 		public static GameObject DragSymbol()
 		{
-			GameObject root = Build.World("DragSymbol", null, new Vector3(0, 1f, 0), Vector3.zero);
+			GameObject root = Build.Obj("DragSymbol", null, 0, 1f, 0);
 			root.transform.localScale = new Vector3(1.5f, 1, 1.5f);
 			Build.Box(root, new Vector3(1, 0, 1));
-			root.AddComponent<MeshFilter>().mesh = Build.Quad();
-			root.AddComponent<MeshRenderer>().sharedMaterial = Build.Mat("DragSymbol", Color.yellow);
+			Build.Renderer(root, Build.Quad(), Build.Mat("DragSymbol", Color.yellow));
 			return Prefab(root);
 		}
 
@@ -122,7 +118,6 @@ namespace Example.Scenes
 		public static GameObject Hand()
 		{
 			GameObject root = Build.Obj("Hand", null);
-			root.transform.localScale = new Vector3(1, 1, 1);
 			Build.Renderer(root, Build.Cube(), Build.Mat("Hand", Color.white));
 			return Prefab(root);
 		}

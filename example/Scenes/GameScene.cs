@@ -10,9 +10,6 @@ namespace Example.Scenes
 {
 	public static partial class Scenes
 	{
-		/// <summary>Height of PlayCamera above the table (SCENES.md 4.2: the drag symbol's 15-unit rays must reach the pile corners).</summary>
-		public const float PLAY_CAMERA_HEIGHT = 8f;
-
 		static readonly string[] CORNERS = { "TL", "TR", "BR", "BL" };
 		static readonly float[] CORNER_X = { -1, 1, 1, -1 };
 		static readonly float[] CORNER_Z = { 1, 1, -1, -1 };
@@ -27,30 +24,30 @@ namespace Example.Scenes
 		{
 			Build.Obj("GameInitializer", null).AddComponent<GameInitializer>();
 
-			GameObject playCamera = Build.World("PlayCamera", null, new Vector3(0, PLAY_CAMERA_HEIGHT, 0), new Vector3(90, 0, 0));
+			// 8 units above the table (SCENES.md 4.2: the drag symbol's 15-unit rays must reach the pile corners).
+			GameObject playCamera = Build.Obj("PlayCamera", null, 0, 8, 0);
+			playCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
 			Camera play = playCamera.AddComponent<Camera>();
 			play.fieldOfView = 60;
 			play.nearClipPlane = 0.3f;
 			play.farClipPlane = 100f;
 
-			Camera selectCamera, winCamera, pauseCamera, hudCamera;
-			GameObject selectRoot = Build.UIRoot("PlayerSelectRoot", "PlayerSelectCamera", 1, 2, true, out selectCamera);
-			GameObject winRoot = Build.UIRoot("WinRoot", "WinCamera", 2, 3, true, out winCamera);
-			GameObject pauseRoot = Build.UIRoot("PauseRoot", "PauseCamera", 3, 4, true, out pauseCamera);
-			GameObject hudRoot = Build.UIRoot("HUDRoot", "UICamera", 4, 1, false, out hudCamera);
+			Camera cam;
+			GameObject selectRoot = Build.UIRoot("PlayerSelectRoot", "PlayerSelectCamera", 1, 2, true, out cam);
+			GameObject winRoot = Build.UIRoot("WinRoot", "WinCamera", 2, 3, true, out cam);
+			GameObject pauseRoot = Build.UIRoot("PauseRoot", "PauseCamera", 3, 4, true, out cam);
+			GameObject hudRoot = Build.UIRoot("HUDRoot", "UICamera", 4, 1, false, out cam);
 
-			GameUI.PlayerSelect(selectRoot, selectCamera);
-			GameUI.Won(winRoot, winCamera);
-			GameUI.Pause(pauseRoot, pauseCamera);
-			GameObject right, wrong;
-			UILabel[] rightLabels, wrongLabels;
-			GameUI.Hud(hudRoot, out right, out rightLabels, out wrong, out wrongLabels);
+			GameUI.PlayerSelect(selectRoot);
+			GameUI.Won(winRoot);
+			GameUI.Pause(pauseRoot);
+			UILabel[] hints = GameUI.Hud(hudRoot);
 
 			GameObject table = Build.Obj("Table", null);
 			GameObject plane = Build.Obj("TablePlane", table);
 			Build.Box(plane, new Vector3(100, 0, 100));
 
-			Bell(table, right, rightLabels, wrong, wrongLabels);
+			Bell(table, hints);
 			CardMaterials materials = CardMaterialsObject();
 			TableDecor(table, materials.EmptyCardStack_Default);
 
@@ -66,7 +63,6 @@ namespace Example.Scenes
 			DealCardsAnimation deal = Build.Obj("DealCardsAnimation", null).AddComponent<DealCardsAnimation>();
 			deal.CardDistributionPrefab = GamePrefabs.CardDistribution();
 			deal.cardDistributionObjects = new List<GameObject>();
-			deal.START_DELAY = 0.2f;
 
 			Build.Obj("AIModelObject", null);
 			Build.Obj("PlayersModelObj", null).AddComponent<PlayersModel>().aiPrefab = GamePrefabs.AI();
@@ -86,18 +82,15 @@ namespace Example.Scenes
 			cardsView.cardStackShadowPrefab = GamePrefabs.StackShadow();
 			cardsView.cardStackShadowsWrapper = shadows;
 			cardsView.cardViews = new List<CardView>();
-			deal.cardsView = cardsView;
 		}
 
-		/// <summary>TheBell at the table centre with its dead zone, the flash and the prefabs it spawns.</summary>
-		static void Bell(GameObject pTable, GameObject pRight, UILabel[] pRightLabels, GameObject pWrong, UILabel[] pWrongLabels)
+		/// <summary>TheBell at the table centre with its dead zone, the prefabs it spawns and the HUD's hint labels (GameUI.Hud).</summary>
+		static void Bell(GameObject pTable, UILabel[] pHints)
 		{
-			GameObject deadZone = Build.World("DeadZoneObj", pTable, new Vector3(0, 0.01f, 0), new Vector3(90, 0, 0));
-			deadZone.transform.localScale = new Vector3(2.4f, 2.4f, 1);
-			Build.Renderer(deadZone, Build.Quad(), Build.Mat("DeadZone", Color.white));
+			GameObject deadZone = Build.FlatQuad("DeadZoneObj", pTable, new Vector3(0, 0.01f, 0), new Vector2(2.4f, 2.4f), Build.Mat("DeadZone", Color.white));
 			deadZone.AddComponent<DeadZone>();
 
-			GameObject bell = Build.World("TheBell", pTable, new Vector3(0, 0.3f, 0), Vector3.zero);
+			GameObject bell = Build.Obj("TheBell", pTable, 0, 0.3f, 0);
 			Build.Box(bell, new Vector3(1.2f, 0.6f, 1.2f));
 			Build.Renderer(bell, Build.Cube(), Build.Mat("Bell", Color.white));
 			SimpleBellScript script = bell.AddComponent<SimpleBellScript>();
@@ -106,13 +99,12 @@ namespace Example.Scenes
 			script.fpv = GamePrefabs.Fpv();
 			script.deadZone = deadZone;
 			script.bellPulseRightPrefab = GamePrefabs.Burst("BellPulseRight", true);
-			script.bellInstructionsRight = pRight;
-			script.bellInstructionsTopTextRight = pRightLabels[0];
-			script.bellInstructionsBotTextRight = pRightLabels[1];
-			script.bellInstructionsWrong = pWrong;
-			script.bellInstructionsTopTextWrong = pWrongLabels[0];
-			script.bellInstructionsBotTextWrong = pWrongLabels[1];
-			script.dragSymbolIsOnStage = false;
+			script.bellInstructionsRight = pHints[0].transform.parent.gameObject;
+			script.bellInstructionsTopTextRight = pHints[0];
+			script.bellInstructionsBotTextRight = pHints[1];
+			script.bellInstructionsWrong = pHints[2].transform.parent.gameObject;
+			script.bellInstructionsTopTextWrong = pHints[2];
+			script.bellInstructionsBotTextWrong = pHints[3];
 		}
 
 		/// <summary>
@@ -121,26 +113,19 @@ namespace Example.Scenes
 		/// </summary>
 		static void TableDecor(GameObject pTable, Material pEmptyStack)
 		{
-			Build.TableQuad("Penalty_glowRed", pTable, new Vector3(0, 3f, 0), new Vector2(20, 12), Build.Mat("Penalty_glowRed", new Color(0, 0, 0, 0)));
+			Build.FlatQuad("Penalty_glowRed", pTable, new Vector3(0, 3f, 0), new Vector2(20, 12), Build.Mat("Penalty_glowRed", new Color(0, 0, 0, 0)));
 			for (int i = 0; i < 4; i++)
 			{
-				Build.TableQuad("Glow_" + CORNERS[i], pTable, new Vector3(CORNER_X[i] * 4.5f, -0.02f, CORNER_Z[i] * 2.5f), new Vector2(9, 5),
-					Build.Mat("Glow_" + CORNERS[i], new Color(1, 1, 1, 0)));
+				CornerQuad("Glow_", pTable, i, -0.02f, new Color(1, 1, 1, 0), null);
 			}
 
 			for (int i = 1; i <= 4; i++)
 			{
-				GameObject stack = Build.Obj("EmptyCardStack_P" + i, pTable);
-				GameObject graphic = Build.Obj("Graphic", stack, -0.9f, 0, 0);
-				graphic.transform.localRotation = Quaternion.Euler(90, 0, 0);
-				graphic.transform.localScale = new Vector3(1.8f, 1.2f, 1);
-				Build.Renderer(graphic, Build.Quad(), pEmptyStack);
-
-				Build.TableQuad("cardCounterBalloon_P" + i, pTable, Vector3.zero, new Vector2(0.5f, 0.5f), Build.Mat("CounterBalloon", Color.white));
+				Build.FlatQuad("Graphic", Build.Obj("EmptyCardStack_P" + i, pTable), new Vector3(-0.9f, 0, 0), new Vector2(1.8f, 1.2f), pEmptyStack);
+				Build.FlatQuad("cardCounterBalloon_P" + i, pTable, Vector3.zero, new Vector2(0.5f, 0.5f), Build.Mat("CounterBalloon", Color.white));
 			}
 
-			GameObject counters = Build.Obj("CardCounters", pTable);
-			Build.Panel(counters);
+			GameObject counters = Build.Panel("CardCounters", pTable);
 			for (int i = 1; i <= 4; i++)
 			{
 				UILabel counter = Build.Label(counters, "cardCounterTextNGUI_P" + i, "0", false);
@@ -166,28 +151,39 @@ namespace Example.Scenes
 			Component view = Build.AddByName(Build.Obj("PlayersBGViewObj", null), "HalliGalli.GameScript.PlayersBGView");
 			for (int i = 0; i < 4; i++)
 			{
-				Texture2D noPlayer = (Texture2D)typeof(BGTextures).GetField(CORNERS[i] + "_NoPlayer").GetValue(textures);
-				GameObject quad = Build.TableQuad("BG_" + CORNERS[i], pTable, new Vector3(CORNER_X[i] * 4.5f, -0.06f, CORNER_Z[i] * 2.5f), new Vector2(9, 5),
-					Build.Mat("BG_" + CORNERS[i], Color.white, noPlayer));
-				Build.Set(view, "BG_" + CORNERS[i], quad);
+				Texture noPlayer = (Texture)typeof(BGTextures).GetField(CORNERS[i] + "_NoPlayer").GetValue(textures);
+				Build.Set(view, "BG_" + CORNERS[i], CornerQuad("BG_", pTable, i, -0.06f, Color.white, noPlayer));
 			}
+		}
+
+		/// <summary>A quad named (and its material named) pPrefix + corner over a seat's quarter of the table, at height pY.</summary>
+		static GameObject CornerQuad(string pPrefix, GameObject pTable, int pCorner, float pY, Color pColor, Texture pTexture)
+		{
+			string name = pPrefix + CORNERS[pCorner];
+			return Build.FlatQuad(name, pTable, new Vector3(CORNER_X[pCorner] * 4.5f, pY, CORNER_Z[pCorner] * 2.5f), new Vector2(9, 5), Build.Mat(name, pColor, pTexture));
 		}
 
 		/// <summary>CardMaterials: the back, 20 faces A1..D5 and the two empty-stack looks (the game-over one with its own texture).</summary>
 		static CardMaterials CardMaterialsObject()
 		{
 			CardMaterials materials = Build.Obj("CardMaterialsObj", null).AddComponent<CardMaterials>();
-			materials.back = Build.Mat("back", Color.white, Build.Tex("back"));
+			materials.back = Textured("back");
 			foreach (string suit in new string[] { "A", "B", "C", "D" })
 			{
 				for (int rank = 1; rank <= 5; rank++)
 				{
-					Build.Set(materials, suit + rank, Build.Mat(suit + rank, Color.white, Build.Tex(suit + rank)));
+					Build.Set(materials, suit + rank, Textured(suit + rank));
 				}
 			}
-			materials.EmptyCardStack_Default = Build.Mat("EmptyCardStack_Default", Color.white, Build.Tex("EmptyCardStack_Default"));
-			materials.EmptyCardStack_GameOver = Build.Mat("EmptyCardStack_GameOver", Color.white, Build.Tex("EmptyCardStack_GameOver"));
+			materials.EmptyCardStack_Default = Textured("EmptyCardStack_Default");
+			materials.EmptyCardStack_GameOver = Textured("EmptyCardStack_GameOver");
 			return materials;
+		}
+
+		/// <summary>A white material with a texture of the same name.</summary>
+		static Material Textured(string pName)
+		{
+			return Build.Mat(pName, Color.white, Build.Tex(pName));
 		}
 	}
 }

@@ -13,20 +13,16 @@ namespace Example.Scenes
 	{
 		#region player selection
 		/// <summary>PlayerSelectPanel with PlayersScreen, then Player1..4 with PlayerPanel (Start in that order).</summary>
-		public static void PlayerSelect(GameObject pRoot, Camera pCamera)
+		public static void PlayerSelect(GameObject pRoot)
 		{
-			GameObject go = Build.Obj("PlayerSelectPanel", pRoot);
-			Build.Panel(go);
+			GameObject go = Build.Panel("PlayerSelectPanel", pRoot);
 			go.AddComponent<PlayersScreen>();
 
 			// "PlayButton" holds the first "Enabled" and "Disabled" of the panel.
-			GameObject play = Build.Sprite(go, "PlayButton", 220, 90, 0, 0).gameObject;
-			Build.WidgetCollider(play, 220, 90);
+			GameObject play = Build.Clickable(go, "PlayButton", 220, 90);
 			play.AddComponent<UIButton>();
-			GameObject enabled = Build.Sprite(play, "Enabled", 220, 90).gameObject;
-			Build.Label(enabled, "Label", "Game.PlayerSelect.Play", true);
-			GameObject disabled = Build.Sprite(play, "Disabled", 220, 90).gameObject;
-			Build.Label(disabled, "Label", "Game.PlayerSelect.PlayDisabled", true);
+			Build.Label(Build.Sprite(play, "Enabled", 220, 90).gameObject, "Label", "Game.PlayerSelect.Play", true);
+			Build.Label(Build.Sprite(play, "Disabled", 220, 90).gameObject, "Label", "Game.PlayerSelect.PlayDisabled", true);
 			Build.Texture(go, "Sunburst", 400, 400, 0, 0);
 
 			Build.Button(go, "BackButton", "Game.PlayerSelect.Back", 200, 60, -530, 0);
@@ -35,96 +31,82 @@ namespace Example.Scenes
 			Build.Label(buy, "Label", "Game.PlayerSelect.BuyText", true, 0, 40);
 			Build.Button(buy, "BuyButton", "Game.PlayerSelect.Buy", 200, 60, 0, -30);
 
-			Build.Header(go, "HeaderBig", "Game.PlayerSelect.Title", 0, 300).AddComponent<MenuHeaderBig>();
+			Build.Header(go, "Game.PlayerSelect.Title", 300);
 
 			for (int i = 1; i <= 4; i++)
 			{
-				Seat(go, i, pCamera);
+				Seat(go, i);
 			}
 		}
 
-		/// <summary>One seat: the join button and the selection box are anchored bottom-left (PlayersScreen
+		/// <summary>One seat: the join button and the selection boxes are anchored bottom-left (PlayersScreen
 		/// writes absolute screen positions into their pixel offsets).</summary>
-		static void Seat(GameObject pParent, int pPlayerID, Camera pCamera)
+		static void Seat(GameObject pParent, int pPlayerID)
 		{
 			GameObject seat = Build.Obj("Player" + pPlayerID, pParent);
-			PlayerPanel panel = seat.AddComponent<PlayerPanel>();
-			panel.playerID = pPlayerID;
+			seat.AddComponent<PlayerPanel>().playerID = pPlayerID;
 
 			GameObject human = Build.Sprite(seat, "HumanPlayer", 240, 100).gameObject;
-			Anchor(human, UIAnchor.Side.BottomLeft, pCamera);
-			Build.WidgetCollider(human, 240, 100);
-			human.AddComponent<UIButton>();
+			Anchor(human, UIAnchor.Side.BottomLeft);
+			Build.WidgetCollider(human, 240, 100).AddComponent<UIButton>();
 			Build.Label(human, "Label", "Game.PlayerSelect.Human", true);
 			Build.Texture(human, "PersonalSunburst", 200, 200).gameObject.AddComponent<SunBurst>();
 
 			GameObject selection = Build.Sprite(seat, "SelectionHuman", 280, 150).gameObject;
-			Anchor(selection, UIAnchor.Side.BottomLeft, pCamera);
-			UISprite back = Build.Sprite(selection, "PlayerColor", 280, 150);
-			back.color = new Color(189 / 255f, 189 / 255f, 189 / 255f, 0);
+			Anchor(selection, UIAnchor.Side.BottomLeft);
+			Build.Sprite(selection, "PlayerColor", 280, 150).color = new Color(189 / 255f, 189 / 255f, 189 / 255f, 0);
 			Build.Label(selection, "Label", "Game.PlayerSelect.Human", true, 0, 40);
-			GameObject cancel = Build.Sprite(selection, "CancelButton", 120, 50, 0, -10).gameObject;
-			Build.WidgetCollider(cancel, 120, 50);
+			GameObject cancel = Build.Clickable(selection, "CancelButton", 120, 50, 0, -10);
 			cancel.AddComponent<UIButton>();
 			Build.Label(cancel, "Label", "Game.PlayerSelect.Cancel", true);
 			string[] colours = { "PlayerColorRed", "PlayerColorGreen", "PlayerColorBlue", "PlayerColorPurple" };
 			for (int c = 0; c < colours.Length; c++)
 			{
-				GameObject colour = Build.Sprite(selection, colours[c], 40, 40, -90 + 60 * c, -55).gameObject;
-				Build.WidgetCollider(colour, 40, 40);
-				colour.AddComponent<UIImageButton>();
+				Build.Clickable(selection, colours[c], 40, 40, -90 + 60 * c, -55).AddComponent<UIImageButton>();
 			}
 			Build.Sprite(selection, "PlayerColorSelected", 48, 48, -90, -55);
 
 			GameObject computer = Build.Sprite(seat, "SelectionComputer", 280, 150).gameObject;
-			Anchor(computer, UIAnchor.Side.BottomLeft, pCamera);
+			Anchor(computer, UIAnchor.Side.BottomLeft);
 			Build.Label(computer, "Label", "Game.PlayerSelect.Computer", true, 0, 40);
 			string[] levels = { "Game.PlayerSelect.Easy", "Game.PlayerSelect.Normal", "Game.PlayerSelect.Hard" };
-			for (int l = 1; l <= 3; l++)
+			for (int l = 0; l < 3; l++)
 			{
-				GameObject level = Build.Button(computer, "AILevel" + l, levels[l - 1], 80, 40, -90 + 90 * (l - 1), -40);
-				level.AddComponent<UIToggle>();
+				Build.Button(computer, "AILevel" + (l + 1), levels[l], 80, 40, -90 + 90 * l, -40).AddComponent<UIToggle>();
 			}
-			GameObject computerButton = Build.Button(seat, "ComputerPlayer", "Game.PlayerSelect.Computer", 200, 50, 0, 0);
-			Anchor(computerButton, UIAnchor.Side.BottomLeft, pCamera);
+			Anchor(Build.Button(seat, "ComputerPlayer", "Game.PlayerSelect.Computer", 200, 50, 0, 0), UIAnchor.Side.BottomLeft);
 		}
 
-		static UIAnchor Anchor(GameObject pObject, UIAnchor.Side pSide, Camera pCamera)
+		/// <summary>A UIAnchor on that side of the screen of its UIRoot's camera (UIAnchor finds that camera).</summary>
+		static UIAnchor Anchor(GameObject pObject, UIAnchor.Side pSide)
 		{
 			UIAnchor anchor = pObject.AddComponent<UIAnchor>();
 			anchor.side = pSide;
-			anchor.uiCamera = pCamera;
 			return anchor;
 		}
 		#endregion
 
 		#region result screen
 		/// <summary>WonPanel with PlayerWonPanel, the seat feedbacks, and the two scene-wide particle objects.</summary>
-		public static void Won(GameObject pRoot, Camera pCamera)
+		public static void Won(GameObject pRoot)
 		{
-			GameObject go = Build.Obj("WonPanel", pRoot);
-			Build.Panel(go);
+			GameObject go = Build.Panel("WonPanel", pRoot);
 
-			GameObject header = Build.Obj("Header", go, 0, 260);
-			Build.Label(header, "Label", "Game.Result.Header", true);
-			GameObject headerLost = Build.Obj("HeaderLost", go, 0, 260);
-			Build.Label(headerLost, "Label", "Game.Result.HeaderLost", true);
+			Build.Label(Build.Obj("Header", go, 0, 260), "Label", "Game.Result.Header", true);
+			Build.Label(Build.Obj("HeaderLost", go, 0, 260), "Label", "Game.Result.HeaderLost", true);
 			GameObject player = Build.Obj("Player", go, 0, 170);
 			Build.Label(player, "Label", "Game.Result.Winner", true);
 			Build.Label(player, "LabelLost", "Game.Result.LabelLost", true);
 
-			GameObject clip = Build.Obj("SunBurstClipPanel", go);
-			Build.Panel(clip).clipRange = new Vector4(0, 0, 1280, 720);
+			GameObject clip = Build.Panel("SunBurstClipPanel", go, 0, 0, new Vector4(0, 0, 1280, 720));
 			Build.Texture(clip, "SunBurst", 900, 900).gameObject.AddComponent<SunBurst>();
 			Build.Sprite(go, "Star_Left", 80, 80, -200, 120).gameObject.AddComponent<PlayerWon_Stars>();
 			Build.Sprite(go, "Star_Front", 100, 100, 0, 140).gameObject.AddComponent<PlayerWon_Stars>();
 			Build.Sprite(go, "Star_Right", 80, 80, 200, 120).gameObject.AddComponent<PlayerWon_Stars>();
 			Build.Sprite(go, "PlayerCrown", 120, 90, 90, 111);
 
-			UISprite corner = Build.Sprite(go, "Corner_PlayerWon", 200, 200);
-			Anchor(corner.gameObject, UIAnchor.Side.TopLeft, pCamera);
-			UITexture cornerSunburst = Build.Texture(go, "CornerSunburst", 500, 500);
-			Anchor(cornerSunburst.gameObject, UIAnchor.Side.TopLeft, pCamera);
+			Anchor(Build.Sprite(go, "Corner_PlayerWon", 200, 200).gameObject, UIAnchor.Side.TopLeft);
+			Anchor(Build.Texture(go, "CornerSunburst", 500, 500).gameObject, UIAnchor.Side.TopLeft);
 
 			Build.Button(go, "RestartButton", "Game.Result.Restart", 220, 70, -150, -200);
 			Build.Button(go, "QuitButton", "Game.Result.Quit", 220, 70, 150, -200);
@@ -134,8 +116,8 @@ namespace Example.Scenes
 			for (int i = 0; i < 4; i++)
 			{
 				GameObject feedback = Build.Obj("P" + (i + 1) + "_feedback", go);
-				Anchor(Build.Sprite(feedback, "win", 120, 120).gameObject, sides[i], pCamera);
-				Anchor(Build.Sprite(feedback, "lose", 120, 120).gameObject, sides[i], pCamera);
+				Anchor(Build.Sprite(feedback, "win", 120, 120).gameObject, sides[i]);
+				Anchor(Build.Sprite(feedback, "lose", 120, 120).gameObject, sides[i]);
 				Build.Sprite(feedback, "arrow", 60, 60);
 				feedback.AddComponent<PlayerFeedback>();
 			}
@@ -154,19 +136,15 @@ namespace Example.Scenes
 
 		#region pause
 		/// <summary>PausePanel with PauseGamePanel: Resume and Quit anchored (their offsets follow Restart), two volume sliders.</summary>
-		public static void Pause(GameObject pRoot, Camera pCamera)
+		public static void Pause(GameObject pRoot)
 		{
-			GameObject go = Build.Obj("PausePanel", pRoot);
-			Build.Panel(go);
+			GameObject go = Build.Panel("PausePanel", pRoot);
 
-			GameObject header = Build.Obj("Header", go, 0, 290);
-			Build.Label(header, "Label", "Game.Pause.Title", true);
+			Build.Label(Build.Obj("Header", go, 0, 290), "Label", "Game.Pause.Title", true);
 
-			GameObject resume = Build.Button(go, "ResumeButton", "Game.Pause.Resume", 260, 70, 0, 160);
-			Anchor(resume, UIAnchor.Side.Center, pCamera).pixelOffset = new Vector2(0, 160);
+			Anchor(Build.Button(go, "ResumeButton", "Game.Pause.Resume", 260, 70, 0, 160), UIAnchor.Side.Center).pixelOffset = new Vector2(0, 160);
 			Build.Button(go, "RestartButton", "Game.Pause.Restart", 260, 70, 0, 55);
-			GameObject quit = Build.Button(go, "QuitButton", "Game.Pause.Quit", 260, 70, 0, -50);
-			Anchor(quit, UIAnchor.Side.Center, pCamera).pixelOffset = new Vector2(0, -50);
+			Anchor(Build.Button(go, "QuitButton", "Game.Pause.Quit", 260, 70, 0, -50), UIAnchor.Side.Center).pixelOffset = new Vector2(0, -50);
 			Build.Button(go, "CloseButton", null, 60, 60, 420, 260);
 
 			Build.Label(go, "MusicTitle", "Game.Pause.Music", true, -300, -160);
@@ -179,27 +157,25 @@ namespace Example.Scenes
 		#endregion
 
 		#region HUD
-		/// <summary>The HUD seen through "UICamera": the pause button (Unity's OnMouseDown) and the bell hints.</summary>
-		public static void Hud(GameObject pRoot, out GameObject pRight, out UILabel[] pRightLabels, out GameObject pWrong, out UILabel[] pWrongLabels)
+		/// <summary>
+		/// The HUD seen through "UICamera": the pause button (Unity's OnMouseDown) and the two bell hints,
+		/// inactive at the start. Returns the hints' labels: right TopText, BotText, wrong TopText, BotText.
+		/// </summary>
+		public static UILabel[] Hud(GameObject pRoot)
 		{
-			GameObject go = Build.Obj("HUD", pRoot);
-			Build.Panel(go);
+			GameObject go = Build.Panel("HUD", pRoot);
+			Build.Clickable(go, "PauseButton", 80, 80, 590, 0).AddComponent<PauseButton>();
 
-			GameObject pause = Build.Sprite(go, "PauseButton", 80, 80, 590, 0).gameObject;
-			Build.WidgetCollider(pause, 80, 80);
-			pause.AddComponent<PauseButton>();
-
-			pRight = Build.Obj("BellInstructionsRight", go, 0, -250);
-			pRightLabels = new UILabel[] {
-				Build.Label(pRight, "TopText", "Game.Bell.RightRing", true, 0, 25),
-				Build.Label(pRight, "BotText", "Game.Bell.RightRing.Hint", true, 0, -25) };
-			pRight.SetActive(false);
-
-			pWrong = Build.Obj("BellInstructionsWrong", go, 0, -250);
-			pWrongLabels = new UILabel[] {
-				Build.Label(pWrong, "TopText", "Game.Bell.WrongRing", true, 0, 25),
-				Build.Label(pWrong, "BotText", "Game.Bell.WrongRing.Hint", true, 0, -25) };
-			pWrong.SetActive(false);
+			string[] kinds = { "Right", "Wrong" };
+			UILabel[] labels = new UILabel[4];
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject hint = Build.Obj("BellInstructions" + kinds[i], go, 0, -250);
+				labels[2 * i] = Build.Label(hint, "TopText", "Game.Bell." + kinds[i] + "Ring", true, 0, 25);
+				labels[2 * i + 1] = Build.Label(hint, "BotText", "Game.Bell." + kinds[i] + "Ring.Hint", true, 0, -25);
+				hint.SetActive(false);
+			}
+			return labels;
 		}
 		#endregion
 	}

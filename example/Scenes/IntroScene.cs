@@ -29,20 +29,17 @@ namespace Example.Scenes
 
 			Camera cam;
 			GameObject root = Build.UIRoot("IntroRoot", "IntroCamera", 1, 0, true, out cam);
-			GameObject panel = Build.Obj("Panel", root);
-			Build.Panel(panel);
-
-			GameObject intro = Build.Obj("IntroObject", panel);
+			GameObject intro = Build.Obj("IntroObject", Build.Panel("Panel", root));
 			// The fit box of every slide; its collider lets "tap Background" skip a slide.
-			UITexture background = Build.Texture(intro, "Background", 1280, 720);
-			Build.WidgetCollider(background.gameObject, 1280, 720);
+			Build.WidgetCollider(Build.Texture(intro, "Background", 1280, 720).gameObject, 1280, 720);
 			Build.Obj("IntroSlideshow", intro);
 			intro.AddComponent<Intro>();
 		}
 
 		/// <summary>
 		/// SCENES.md 2.0: the "Core" object (Core first, so its Awake fills the statics, then the
-		/// controllers), FontManager with its seven fonts and VersionManager. Made only once.
+		/// controllers), FontManager with the fonts it reads, and VersionManager. Made only once;
+		/// their own Awakes keep them across scene loads.
 		/// </summary>
 		static void Persistent()
 		{
@@ -57,22 +54,17 @@ namespace Example.Scenes
 			core.AddComponent<SoundController>();
 			core.AddComponent<PreferenceController>();
 			core.AddComponent<GameController>();
-			Object.DontDestroyOnLoad(core);
 
 			GameObject fonts = Build.Obj("FontManager", null);
 			FontManager fontManager = fonts.AddComponent<FontManager>();
 			fontManager.defaultFont = Font(fonts, "CooperBlackDefault");
-			fontManager.cooperBlack = Font(fonts, "CooperBlack");
 			fontManager.cooperBlackWhite = Font(fonts, "CooperBlackWhite");
 			fontManager.cooperBlackOrange = Font(fonts, "CooperBlackOrange");
 			fontManager.cooperBlackBlue = Font(fonts, "CooperBlackBlue");
 			fontManager.cjkFont = Font(fonts, "CJK");
 			fontManager.extendedLatinFont = Font(fonts, "ExtendedLatin");
-			Object.DontDestroyOnLoad(fonts);
 
-			GameObject version = Build.Obj("VersionManager", null);
-			version.AddComponent<VersionManager>();
-			Object.DontDestroyOnLoad(version);
+			Build.Obj("VersionManager", null).AddComponent<VersionManager>();
 		}
 
 		static UIFont Font(GameObject pParent, string pName)

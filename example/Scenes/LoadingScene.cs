@@ -13,19 +13,15 @@ namespace Example.Scenes
 		{
 			Camera cam;
 			GameObject root = Build.UIRoot("LoadingRoot", "LoadingCamera", 1, 0, true, out cam);
-			GameObject panel = Build.Obj("Panel", root);
-			Build.Panel(panel);
+			GameObject panel = Build.Panel("Panel", root);
 
 			Build.Obj("LoadingObject", root).AddComponent<LoadingScreen>();
 
 			GameObject progressBar = Build.Obj("ProgressBarObject", panel, 0, -200);
 			UITexture sunburst = Build.Texture(progressBar, "Sunburst", 400, 400, 0, 250);
-			GameObject loadingBar = Build.Obj("LoadingBar", progressBar);
-			Build.Panel(loadingBar).clipRange = new Vector4(0, 1, 710, 60);
-			Build.Sprite(loadingBar, "Bar", 710, 60);
+			Build.Sprite(Build.Panel("LoadingBar", progressBar, 0, 0, new Vector4(0, 1, 710, 60)), "Bar", 710, 60);
 			Build.Sprite(progressBar, "BarBackground", 720, 70);
-			Component bar = Build.AddByName(progressBar, "HalliGalli.LoadingScript.ProgressBar");
-			Build.Set(bar, "sunburst", sunburst.gameObject);
+			Build.Set(Build.AddByName(progressBar, "HalliGalli.LoadingScript.ProgressBar"), "sunburst", sunburst.gameObject);
 
 			GameObject text = Build.Obj("LoadingText", root);
 			text.AddComponent<GUIText>();

@@ -19,8 +19,7 @@ namespace Example.Scenes
 			title.AddComponent<GUITexture>();
 			title.AddComponent<LocalizedGUITexture>().localizedKey = "Menu.Title.Image";
 
-			GameObject mainMenuObject = Build.Obj("MainMenu", root);
-			Build.Panel(mainMenuObject);
+			GameObject mainMenuObject = Build.Panel("MainMenu", root);
 
 			MenuPanel menuPanel = MainPanel(mainMenuObject);
 			SettingsPanel settingsPanel = Settings(mainMenuObject);
@@ -36,8 +35,7 @@ namespace Example.Scenes
 
 		static MenuPanel MainPanel(GameObject pParent)
 		{
-			GameObject go = Build.Obj("MenuPanel", pParent);
-			Build.Panel(go);
+			GameObject go = Build.Panel("MenuPanel", pParent);
 
 			GameObject sunburst = Build.Texture(go, "Sunburst", 600, 600, 0, 150).gameObject;
 			GameObject banana = Build.Sprite(go, "Banana", 120, 120, -500, 200).gameObject;
@@ -66,10 +64,7 @@ namespace Example.Scenes
 
 		static SettingsPanel Settings(GameObject pParent)
 		{
-			GameObject go = Build.Obj("SettingsPanel", pParent);
-			Build.Panel(go);
-
-			Build.Header(go, "HeaderBig", "Menu.Settings.Title", 0, 280).AddComponent<MenuHeaderBig>();
+			GameObject go = SubPanel(pParent, "Settings");
 
 			Build.Label(go, "LanguageTitle", "Menu.Settings.Language", true, -250, 160);
 			Dropdown(go, "LanguageDropdown", 150, 160);
@@ -83,63 +78,67 @@ namespace Example.Scenes
 			Build.Label(go, "EffectsTitle", "Menu.Settings.Effects", true, -250, -180);
 			NoLabelSlider effects = Build.Slider(go, "EffectsVolumeSlider", "Effects", 0, -180);
 
-			GameObject back = Build.Button(go, "BackButton", "Menu.Settings.Back", 200, 60, -520, -300);
+			UIEventListener back = Back(go, "Settings");
 
 			// Added after the sliders: their Awake reports their start value before anyone listens.
 			SettingsPanel panel = go.AddComponent<SettingsPanel>();
-			panel.backButton = back.GetComponent<UIEventListener>();
+			panel.backButton = back;
 			panel.musicVolumeSlider = music;
 			panel.audioEffectsVolumeSlider = effects;
 			return panel;
 		}
 
 		/// <summary>A Dropdown whose button label (with its collider) is a direct child; the items are made at runtime.</summary>
-		static Dropdown Dropdown(GameObject pParent, string pName, float pX, float pY)
+		static void Dropdown(GameObject pParent, string pName, float pX, float pY)
 		{
 			GameObject go = Build.Obj(pName, pParent, pX, pY);
 			UILabel button = Build.Label(go, pName + "Button", "", false);
 			Build.WidgetCollider(button.gameObject, 300, 40);
-			Dropdown dropdown = go.AddComponent<Dropdown>();
-			dropdown.buttonLabel = button;
-			return dropdown;
+			go.AddComponent<Dropdown>().buttonLabel = button;
+		}
+
+		/// <summary>The panel object "<pSection>Panel" of a menu page with its HeaderBig ("Menu.<pSection>.Title").</summary>
+		static GameObject SubPanel(GameObject pParent, string pSection)
+		{
+			GameObject go = Build.Panel(pSection + "Panel", pParent);
+			Build.Header(go, "Menu." + pSection + ".Title", 280);
+			return go;
+		}
+
+		/// <summary>The page's BackButton ("Menu.<pSection>.Back"), made after the page's other children.</summary>
+		static UIEventListener Back(GameObject pPanel, string pSection)
+		{
+			return Build.Button(pPanel, "BackButton", "Menu." + pSection + ".Back", 200, 60, -520, -300).GetComponent<UIEventListener>();
 		}
 
 		static CreditsPanel Credits(GameObject pParent)
 		{
-			GameObject go = Build.Obj("CreditsPanel", pParent);
-			Build.Panel(go);
-
-			Build.Header(go, "HeaderBig", "Menu.Credits.Title", 0, 280).AddComponent<MenuHeaderBig>();
+			GameObject go = SubPanel(pParent, "Credits");
 			Build.Label(go, "CreditsText", "Menu.Credits.Text", true, 0, 50);
 			Build.Label(go, "VersionText", "", false, 0, -200);
-			GameObject back = Build.Button(go, "BackButton", "Menu.Credits.Back", 200, 60, -520, -300);
+			UIEventListener back = Back(go, "Credits");
 
 			CreditsPanel panel = go.AddComponent<CreditsPanel>();
-			panel.backButton = back.GetComponent<UIEventListener>();
+			panel.backButton = back;
 			return panel;
 		}
 
 		static InstructionsPanel Instructions(GameObject pParent)
 		{
-			GameObject go = Build.Obj("InstructionsPanel", pParent);
-			Build.Panel(go);
-
-			Build.Header(go, "HeaderBig", "Menu.Instructions.Title", 0, 280).AddComponent<MenuHeaderBig>();
+			GameObject go = SubPanel(pParent, "Instructions");
 
 			// The swiper: its title is the first label below it, pages go into Container at runtime.
-			GameObject swiperObject = Build.Obj("ScreenSwiperObj", go, 0, -20);
-			Build.Panel(swiperObject).clipRange = new Vector4(0, 0, 800, 520);
-			Build.WidgetCollider(swiperObject, 800, 520);
+			GameObject swiperObject = Build.WidgetCollider(Build.Panel("ScreenSwiperObj", go, 0, -20, new Vector4(0, 0, 800, 520)), 800, 520);
 			Build.Label(swiperObject, "ScreenTitle", "", false, 0, 200);
 			Build.Obj("Container", swiperObject);
 			ScreenSwiper swiper = swiperObject.AddComponent<ScreenSwiper>();
 
 			GameObject previous = Build.Button(go, "PreviousButton", "Menu.Instructions.Previous", 120, 80, -500, -20);
 			GameObject next = Build.Button(go, "NextButton", "Menu.Instructions.Next", 120, 80, 500, -20);
-			GameObject back = Build.Button(go, "BackButton", "Menu.Instructions.Back", 200, 60, -520, -300);
+			UIEventListener back = Back(go, "Instructions");
 
 			InstructionsPanel panel = go.AddComponent<InstructionsPanel>();
-			panel.backButton = back.GetComponent<UIEventListener>();
+			panel.backButton = back;
 			panel.nextScreenButton = next.GetComponent<UIEventListener>();
 			panel.previousScreenButton = previous.GetComponent<UIEventListener>();
 			panel.screenSwiper = swiper;

@@ -30,9 +30,7 @@ public class LanguageManager : MonoBehaviour
 			{
 				GameObject go = new GameObject("LanguageManager");
 				DontDestroyOnLoad(go);
-				LanguageManager manager = go.AddComponent<LanguageManager>();
-				// Awake may be deferred while a scene is being built.
-				if (mInstance == null) mInstance = manager;
+				mInstance = go.AddComponent<LanguageManager>();
 			}
 			return mInstance;
 		}
@@ -48,15 +46,9 @@ public class LanguageManager : MonoBehaviour
 		get { Load(); return mCultures; }
 	}
 
-	void Awake()
-	{
-		if (mInstance == null) mInstance = this;
-		else if (mInstance != this) Destroy(this);
-	}
-
 	void OnDestroy()
 	{
-		if (ReferenceEquals(mInstance, this)) mInstance = null;
+		mInstance = null;
 	}
 
 	public CultureInfo GetCultureInfo(string languageCode)
@@ -71,19 +63,15 @@ public class LanguageManager : MonoBehaviour
 		return value ?? key;
 	}
 
-	/// <summary>The texture whose Resources path the current language gives for the key (null when none).</summary>
+	/// <summary>The texture whose Resources path the current language gives for the key.</summary>
 	public Texture GetTexture(string key)
 	{
-		string path = Lookup(key);
-		if (string.IsNullOrEmpty(path)) return null;
-		return Resources.Load(path) as Texture;
+		return Resources.Load(Lookup(key)) as Texture;
 	}
 
-	/// <summary>Switches to a loaded culture and raises OnChangeLanguage; unknown names are ignored.</summary>
+	/// <summary>Switches to a loaded culture and raises OnChangeLanguage.</summary>
 	public void ChangeLanguage(string cultureName)
 	{
-		Load();
-		if (cultureName == null || !mTexts.ContainsKey(cultureName)) return;
 		mLanguage = cultureName;
 		if (OnChangeLanguage != null) OnChangeLanguage(this);
 	}
@@ -91,7 +79,6 @@ public class LanguageManager : MonoBehaviour
 	string Lookup(string key)
 	{
 		Load();
-		if (key == null) return null;
 		Dictionary<string, string> texts;
 		string value;
 		if (mTexts.TryGetValue(mLanguage, out texts) && texts.TryGetValue(key, out value)) return value;
@@ -106,9 +93,7 @@ public class LanguageManager : MonoBehaviour
 		mCultures = new List<CultureInfo>();
 		foreach (TextAsset file in Resources.LoadAll<TextAsset>("Languages"))
 		{
-			CultureInfo culture;
-			try { culture = CultureInfo.GetCultureInfo(file.name); }
-			catch (CultureNotFoundException) { continue; }
+			CultureInfo culture = CultureInfo.GetCultureInfo(file.name);
 			Dictionary<string, string> texts = new Dictionary<string, string>();
 			foreach (string raw in file.text.Split('\n'))
 			{

@@ -2,16 +2,13 @@
 using UnityEngine;
 
 /// <summary>
-/// The key is the `key` field when set, else the label's text at Awake. Whenever someone else writes a
-/// new text into the label (a dropdown showing its selected item), that text becomes the key.
-/// Follows LanguageManager.OnChangeLanguage.
+/// The key is the label's text at Awake. Whenever someone else writes a new text into the label
+/// (a dropdown showing its selected item), that text becomes the key. Follows LanguageManager.OnChangeLanguage.
 /// </summary>
 public class LocalizeWidget : MonoBehaviour
 {
-	public string key;
-
 	UILabel mLabel;
-	string mShown;
+	string key, mShown;
 
 	void Awake()
 	{
@@ -20,14 +17,9 @@ public class LocalizeWidget : MonoBehaviour
 		Localize();
 	}
 
-	void Start()
-	{
-		Localize();
-	}
-
 	void LateUpdate()
 	{
-		if (mLabel != null && mLabel.text != mShown) Localize();
+		if (mLabel.text != mShown) Localize();
 	}
 
 	void OnDestroy()
@@ -42,10 +34,8 @@ public class LocalizeWidget : MonoBehaviour
 
 	void Localize()
 	{
-		if (mLabel == null) return;
 		string text = mLabel.text;
-		if (mShown == null ? string.IsNullOrEmpty(key) : text != mShown) key = text;
-		if (string.IsNullOrEmpty(key)) { mShown = text; return; }
+		if (text != mShown) key = text;
 		mShown = LanguageManager.Instance.GetTextValue(key);
 		mLabel.text = mShown;
 	}

@@ -1,27 +1,20 @@
 // Stand-in for NGUI: UIButton, UIImageButton and UIToggle, which keep their state.
 using UnityEngine;
 
-/// <summary>Button that remembers whether it is pressed and hovered (also called directly by the scripts).</summary>
+/// <summary>Button; the scripts call its OnPress/OnHover, and nothing reads the state back, so it keeps none.</summary>
 public class UIButton : MonoBehaviour
 {
-	public bool isPressed;
-	public bool isHovered;
-
-	public void OnPress(bool isPressed) { this.isPressed = isPressed; }
-	public void OnHover(bool isOver) { isHovered = isOver; }
+	public void OnPress(bool isPressed) { }
+	public void OnHover(bool isOver) { }
 }
 
 /// <summary>Button with images; disabling it also disables its collider, so it can't be clicked.</summary>
 public class UIImageButton : MonoBehaviour
 {
-	bool mEnabled = true;
-
 	public bool isEnabled
 	{
-		get { return mEnabled; }
 		set
 		{
-			mEnabled = value;
 			Collider c = GetComponent<Collider>();
 			if (c != null) c.enabled = value;
 		}

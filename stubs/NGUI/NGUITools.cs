@@ -3,16 +3,15 @@ using UnityEngine;
 
 public static class NGUITools
 {
-	/// <summary>Activates or deactivates the object (null is ignored).</summary>
+	/// <summary>Activates or deactivates the object.</summary>
 	public static void SetActive(GameObject go, bool state)
 	{
-		if (go != null) go.SetActive(state);
+		go.SetActive(state);
 	}
 
 	/// <summary>The topmost ancestor of the object (the object itself if it has no parent).</summary>
 	public static GameObject GetRoot(GameObject go)
 	{
-		if (go == null) return null;
 		Transform t = go.transform;
 		while (t.parent != null) t = t.parent;
 		return t.gameObject;
@@ -21,7 +20,6 @@ public static class NGUITools
 	/// <summary>The first T on the object itself or on one of its ancestors, nearest first; null if none.</summary>
 	public static T FindInParents<T>(GameObject go) where T : Component
 	{
-		if (go == null) return null;
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			T comp = t.GetComponent<T>();
@@ -36,7 +34,6 @@ public static class NGUITools
 	/// </summary>
 	public static Camera FindCameraFor(GameObject go)
 	{
-		if (go == null) return null;
 		for (Transform t = go.transform; t != null; t = t.parent)
 		{
 			Camera[] cams = t.GetComponentsInChildren<Camera>(true);

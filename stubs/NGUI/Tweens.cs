@@ -10,23 +10,18 @@ public abstract class UITweener : MonoBehaviour
 	/// <summary>Applies the value at factor t (0 = from, 1 = to).</summary>
 	protected abstract void Sample(float t);
 
-	/// <summary>Restarts from the current value; a duration of 0 or less jumps to the end at once.</summary>
+	/// <summary>Restarts from the current value.</summary>
 	protected void Play(float seconds)
 	{
 		duration = seconds;
 		elapsed = 0f;
-		if (seconds <= 0f)
-		{
-			Sample(1f);
-			enabled = false;
-		}
-		else enabled = true;
+		enabled = true;
 	}
 
 	protected void Update()
 	{
 		elapsed += Time.deltaTime;
-		float t = duration > 0f ? elapsed / duration : 1f;
+		float t = elapsed / duration;
 		if (t >= 1f)
 		{
 			Sample(1f);
@@ -60,7 +55,7 @@ public class TweenPosition : UITweener
 	}
 }
 
-/// <summary>Turns the local rotation (spherical interpolation; a zero quaternion counts as no rotation).</summary>
+/// <summary>Turns the local rotation (spherical interpolation).</summary>
 public class TweenRotation : UITweener
 {
 	public Quaternion from, to;
@@ -79,14 +74,11 @@ public class TweenRotation : UITweener
 	static Quaternion Normalize(Quaternion q)
 	{
 		float len = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-		if (len < 1e-6f) return new Quaternion(0f, 0f, 0f, 1f);
 		return new Quaternion(q.x / len, q.y / len, q.z / len, q.w / len);
 	}
 
 	static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 	{
-		a = Normalize(a);
-		b = Normalize(b);
 		float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
 		if (dot < 0f) { dot = -dot; b = new Quaternion(-b.x, -b.y, -b.z, -b.w); }
 		float wa = 1f - t, wb = t;
@@ -100,36 +92,20 @@ public class TweenRotation : UITweener
 	}
 }
 
-/// <summary>Changes the colour of the object's widget, or of its renderer's material if it has no widget.</summary>
+/// <summary>Changes the colour of the object's widget.</summary>
 public class TweenColor : UITweener
 {
 	public Color from, to;
 
-	Color value
-	{
-		get
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) return w.color;
-			return renderer != null ? renderer.material.color : Color.white;
-		}
-		set
-		{
-			UIWidget w = GetComponent<UIWidget>();
-			if (w != null) w.color = value;
-			else if (renderer != null) renderer.material.color = value;
-		}
-	}
-
 	protected override void Sample(float t)
 	{
-		value = new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
+		GetComponent<UIWidget>().color = new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
 	}
 
 	public static TweenColor Begin(GameObject go, float duration, Color color)
 	{
 		TweenColor tween = Get<TweenColor>(go);
-		tween.from = tween.value;
+		tween.from = go.GetComponent<UIWidget>().color;
 		tween.to = color;
 		tween.Play(duration);
 		return tween;

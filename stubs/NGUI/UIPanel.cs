@@ -4,14 +4,8 @@ using UnityEngine;
 /// <summary>Groups widgets: its alpha multiplies theirs; clipRange = (centre x, centre y, width, height) in its local units.</summary>
 public class UIPanel : MonoBehaviour
 {
-	float mAlpha = 1f;
+	public float alpha = 1f;
 	public Vector4 clipRange;
-
-	public float alpha
-	{
-		get { return mAlpha; }
-		set { mAlpha = value < 0f ? 0f : (value > 1f ? 1f : value); }
-	}
 }
 
 /// <summary>Top of an NGUI hierarchy: the UI is laid out for activeHeight virtual pixels.</summary>

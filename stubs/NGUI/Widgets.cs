@@ -5,15 +5,14 @@ using UnityEngine;
 /// <summary>Base of every drawn NGUI element: size, depth, colour; fades with the UIPanels above it.</summary>
 public class UIWidget : MonoBehaviour
 {
-	protected int mWidth = 100;
-	protected int mHeight = 100;
+	int mWidth = 100;
+	int mHeight = 100;
 	public int minWidth = 0;
 	public int depth = 0;
 	public Color color = Color.white;
-	UIDrawCall mDrawCall;
 
 	public virtual int width { get { return mWidth; } set { mWidth = value; } }
-	public virtual int height { get { return mHeight; } set { mHeight = value; } }
+	public int height { get { return mHeight; } set { mHeight = value; } }
 	public Vector2 localSize { get { return new Vector2(width, height); } }
 
 	public float alpha
@@ -23,15 +22,7 @@ public class UIWidget : MonoBehaviour
 	}
 
 	/// <summary>The batch this widget is drawn in; its queue follows the depth (transparent queue 3000 up).</summary>
-	public UIDrawCall drawCall
-	{
-		get
-		{
-			if (mDrawCall == null) mDrawCall = new UIDrawCall();
-			mDrawCall.renderQueue = 3000 + depth;
-			return mDrawCall;
-		}
-	}
+	public UIDrawCall drawCall { get { return new UIDrawCall { renderQueue = 3000 + depth }; } }
 
 	/// <summary>Own alpha times the alpha of every UIPanel on this object and its ancestors.</summary>
 	public float finalAlpha
@@ -47,28 +38,12 @@ public class UIWidget : MonoBehaviour
 			return a;
 		}
 	}
-
-	/// <summary>Drawn at all: enabled, the object and its ancestors active, panels enabled, final alpha above 0.</summary>
-	public bool isVisible
-	{
-		get
-		{
-			if (!enabled) return false;
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				if (!t.gameObject.activeSelf) return false;
-				UIPanel p = t.GetComponent<UIPanel>();
-				if (p != null && !p.enabled) return false;
-			}
-			return finalAlpha > 0.001f;
-		}
-	}
 }
 
 /// <summary>A draw batch; only its render queue is read.</summary>
 public class UIDrawCall
 {
-	public int renderQueue = 3000;
+	public int renderQueue;
 }
 
 /// <summary>A bitmap font; the scripts only assign and compare them.</summary>
@@ -76,13 +51,12 @@ public class UIFont : MonoBehaviour
 {
 }
 
-/// <summary>Text widget. Its width follows the text (longest line × CharWidth px) unless a width was set.</summary>
+/// <summary>Text widget. Its width follows the text (longest line × CharWidth px).</summary>
 public class UILabel : UIWidget
 {
 	public const int CharWidth = 16;
 	public UIFont font;
 	string mText = "";
-	bool mFixedWidth;
 
 	public string text
 	{
@@ -94,12 +68,10 @@ public class UILabel : UIWidget
 	{
 		get
 		{
-			if (mFixedWidth) return mWidth;
 			int longest = 0;
 			foreach (string line in mText.Split('\n')) longest = Math.Max(longest, line.Length);
 			return longest * CharWidth;
 		}
-		set { mWidth = value; mFixedWidth = true; }
 	}
 }
 

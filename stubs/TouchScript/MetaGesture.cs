@@ -20,7 +20,7 @@ namespace TouchScript.Gestures.Simple
 		public event EventHandler<MetaGestureEventArgs> TouchPointMoved;
 		public event EventHandler<MetaGestureEventArgs> TouchPointEnded;
 
-		// Called by the input source (or a host injecting touches).
+		// Called by the input source.
 		public void BeginTouch(TouchPoint touch) { if (TouchPointBegan != null) TouchPointBegan(this, new MetaGestureEventArgs(touch)); }
 		public void MoveTouch(TouchPoint touch) { if (TouchPointMoved != null) TouchPointMoved(this, new MetaGestureEventArgs(touch)); }
 		public void EndTouch(TouchPoint touch) { if (TouchPointEnded != null) TouchPointEnded(this, new MetaGestureEventArgs(touch)); }

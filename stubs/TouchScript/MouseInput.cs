@@ -7,35 +7,28 @@ namespace TouchScript.InputSources
 {
 	public class MouseInput : MonoBehaviour
 	{
-		// One mouse, one touch: the state is shared so that only one MouseInput acts per frame.
-		static MouseInput actor;
-		static int actorFrame = -1;
+		// One mouse, one touch.
 		static int nextId;
 		static TouchPoint touch;
 		static List<MetaGesture> receivers = new List<MetaGesture>();
 
 		void Update()
 		{
-			if (actor != null && actor != this && actorFrame == Time.frameCount) return;
-			actor = this;
-			actorFrame = Time.frameCount;
-
 			Vector3 m = Input.mousePosition;
 			Vector2 pos = new Vector2(m.x, m.y);
 
 			if (Input.GetMouseButtonDown(0))
 			{
-				if (touch != null) End(pos);
 				touch = new TouchPoint(nextId++, pos);
 				receivers = HitGestures(pos);
-				foreach (MetaGesture g in new List<MetaGesture>(receivers)) if (g != null) g.BeginTouch(touch);
+				foreach (MetaGesture g in receivers) g.BeginTouch(touch);
 			}
 			else if (touch != null && Input.GetMouseButton(0) && (touch.Position.x != pos.x || touch.Position.y != pos.y))
 			{
 				touch.Position = pos;
-				foreach (MetaGesture g in new List<MetaGesture>(receivers)) if (g != null) g.MoveTouch(touch);
+				foreach (MetaGesture g in receivers) g.MoveTouch(touch);
 			}
-			if (touch != null && (Input.GetMouseButtonUp(0) || !Input.GetMouseButton(0))) End(pos);
+			if (touch != null && !Input.GetMouseButton(0)) End(pos);
 		}
 
 		static void End(Vector2 pos)
@@ -45,7 +38,7 @@ namespace TouchScript.InputSources
 			touch = null;
 			receivers = new List<MetaGesture>();
 			t.Position = pos;
-			foreach (MetaGesture g in r) if (g != null) g.EndTouch(t);
+			foreach (MetaGesture g in r) g.EndTouch(t);
 		}
 
 		// The gestures on the nearest object hit through any enabled camera, and on each of its ancestors.

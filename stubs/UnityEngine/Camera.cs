@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public int pixelWidth { get { return Screen.width; } }
         public int pixelHeight { get { return Screen.height; } }
-        public float aspect { get { return pixelHeight > 0 ? (float)pixelWidth / pixelHeight : 1f; } }
+        public float aspect { get { return (float)pixelWidth / pixelHeight; } }
 
         /// <summary>Enabled cameras on active, non-prefab objects, sorted by depth.</summary>
         public static Camera[] allCameras
@@ -27,31 +27,19 @@ namespace UnityEngine
                 List<Camera> cams = new List<Camera>();
                 foreach (GameObject go in PlayerLoop.SceneObjects)
                 {
-                    if (go == null || !go.activeInHierarchy) continue;
+                    if (!go.activeInHierarchy) continue;
                     foreach (Camera c in go.GetComponents<Camera>())
-                        if (c != null && c.enabled) cams.Add(c);
+                        if (c.enabled) cams.Add(c);
                 }
                 return cams.OrderBy(c => c.depth).ToArray();
-            }
-        }
-
-        /// <summary>The first enabled camera named "Main Camera" (or "MainCamera"), else the first enabled one.</summary>
-        public static Camera main
-        {
-            get
-            {
-                Camera[] cams = allCameras;
-                foreach (Camera c in cams)
-                    if (c.name == "Main Camera" || c.name == "MainCamera") return c;
-                return cams.Length > 0 ? cams[0] : null;
             }
         }
 
         // Screen pixel -> offsets in view units: nx, ny in -1..1 across the screen.
         void Normalized(Vector3 p, out float nx, out float ny)
         {
-            nx = pixelWidth > 0 ? (p.x - pixelWidth * 0.5f) / (pixelWidth * 0.5f) : 0f;
-            ny = pixelHeight > 0 ? (p.y - pixelHeight * 0.5f) / (pixelHeight * 0.5f) : 0f;
+            nx = (p.x - pixelWidth * 0.5f) / (pixelWidth * 0.5f);
+            ny = (p.y - pixelHeight * 0.5f) / (pixelHeight * 0.5f);
         }
 
         float HalfHeightAt1 { get { return (float)Math.Tan(fieldOfView * 0.5 * Math.PI / 180.0); } }
@@ -87,9 +75,8 @@ namespace UnityEngine
             else
             {
                 float h = HalfHeightAt1;
-                float d = Math.Abs(dz) < 1e-7f ? 1e-7f : dz;
-                nx = dx / (d * h * aspect);
-                ny = dy / (d * h);
+                nx = dx / (dz * h * aspect);
+                ny = dy / (dz * h);
             }
             return new Vector3(pixelWidth * 0.5f * (1f + nx), pixelHeight * 0.5f * (1f + ny), dz);
         }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): GameObject (components, activation, lookups, messages).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -41,7 +42,6 @@ namespace UnityEngine
         }
         internal bool IsPrefab { get { return m_transform.root.m_gameObject.m_isPrefab; } }
         public bool activeInHierarchy { get { return !m_destroyed && ActiveChain && !IsPrefab; } }
-        public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
         public void SetActive(bool value)
         {
             if (m_activeSelf == value) return;
@@ -51,33 +51,15 @@ namespace UnityEngine
 
         public static GameObject Find(string name)
         {
-            if (name == null) return null;
-            string[] path = name.Trim('/').Split('/');
-            foreach (GameObject go in PlayerLoop.SceneObjectsList())
-            {
-                if (go.name != path[0] || !go.activeInHierarchy) continue;
-                if (name.StartsWith("/") && go.m_transform.m_parent != null) continue;
-                Transform t = go.m_transform;
-                for (int i = 1; i < path.Length && t != null; i++)
-                {
-                    Transform next = t.Find(path[i]);
-                    t = next != null && next.gameObject.activeInHierarchy ? next : null;
-                }
-                if (t != null) return t.gameObject;
-            }
-            return null;
+            return PlayerLoop.SceneObjects.Find(go => go.name == name && go.activeInHierarchy);
         }
 
         // ---- components
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type componentType)
         {
-            if (m_destroyed) throw new InvalidOperationException("AddComponent on a destroyed GameObject");
-            if (componentType == null || !typeof(Component).IsAssignableFrom(componentType) || componentType.IsAbstract || componentType == typeof(Transform))
-                throw new ArgumentException("AddComponent: not a component type: " + componentType);
             foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type req in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                    if (req != null && GetComponent(req) == null && !req.IsAbstract) AddComponent(req);
+                if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
             Component c = (Component)Activator.CreateInstance(componentType, true);
             PlayerLoop.FillSerialized(c);
             PlayerLoop.Attach(this, c);
@@ -95,54 +77,29 @@ namespace UnityEngine
         public Component GetComponent(string type)
         {
             foreach (Component c in m_components)
-            {
-                if (c.m_destroyed) continue;
-                for (Type t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
-                    if (t.Name == type || t.FullName == type) return c;
-            }
+                if (!c.m_destroyed && c.GetType().Name == type) return c;
             return null;
         }
-        public Component[] GetComponents(Type type) { return m_components.FindAll(c => !c.m_destroyed && type.IsInstanceOfType(c)).ToArray(); }
-        public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
+        public T[] GetComponents<T>() { return m_components.Where(c => !c.m_destroyed).OfType<T>().ToArray(); }
 
-        public Component GetComponentInChildren(Type type)
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            Component[] all = GetComponentsInChildren(type, false);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public T GetComponentInChildren<T>() { return (T)(object)GetComponentInChildren(typeof(T)); }
-        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-        {
-            List<Component> result = new List<Component>();
-            if (includeInactive || ActiveChain) CollectInChildren(type, includeInactive, result);
+            List<T> result = new List<T>();
+            if (includeInactive || ActiveChain) CollectInChildren(includeInactive, result);
             return result.ToArray();
         }
-        void CollectInChildren(Type type, bool includeInactive, List<Component> result)
+        void CollectInChildren<T>(bool includeInactive, List<T> result)
         {
-            foreach (Component c in m_components)
-                if (!c.m_destroyed && type.IsInstanceOfType(c)) result.Add(c);
+            result.AddRange(m_components.Where(c => !c.m_destroyed).OfType<T>());
             foreach (Transform child in m_transform.m_children)
-                if (includeInactive || child.m_gameObject.m_activeSelf) child.m_gameObject.CollectInChildren(type, includeInactive, result);
-        }
-        public T[] GetComponentsInChildren<T>() { return Cast<T>(GetComponentsInChildren(typeof(T), false)); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return Cast<T>(GetComponentsInChildren(typeof(T), includeInactive)); }
-
-        internal static T[] Cast<T>(Component[] a)
-        {
-            T[] r = new T[a.Length];
-            for (int i = 0; i < a.Length; i++) r[i] = (T)(object)a[i];
-            return r;
+                if (includeInactive || child.m_gameObject.m_activeSelf) child.m_gameObject.CollectInChildren(includeInactive, result);
         }
 
-        // ---- messages (to MonoBehaviours, methods of any visibility)
-        public void SendMessage(string methodName) { PlayerLoop.Send(this, methodName, false, null, SendMessageOptions.RequireReceiver, 0); }
-        public void SendMessage(string methodName, object value) { PlayerLoop.Send(this, methodName, true, value, SendMessageOptions.RequireReceiver, 0); }
-        public void SendMessage(string methodName, SendMessageOptions options) { PlayerLoop.Send(this, methodName, false, null, options, 0); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { PlayerLoop.Send(this, methodName, true, value, options, 0); }
-        public void BroadcastMessage(string methodName) { PlayerLoop.Send(this, methodName, false, null, SendMessageOptions.RequireReceiver, 1); }
-        public void BroadcastMessage(string methodName, object parameter) { PlayerLoop.Send(this, methodName, true, parameter, SendMessageOptions.RequireReceiver, 1); }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) { PlayerLoop.Send(this, methodName, false, null, options, 1); }
-        public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { PlayerLoop.Send(this, methodName, true, parameter, options, 1); }
+        // ---- messages (to MonoBehaviours, methods of any visibility; a missing receiver is no error)
+        public void SendMessage(string methodName) { PlayerLoop.Send(this, methodName, false, null, false); }
+        public void SendMessage(string methodName, object value) { PlayerLoop.Send(this, methodName, true, value, false); }
+        public void BroadcastMessage(string methodName) { PlayerLoop.Send(this, methodName, false, null, true); }
     }
 }

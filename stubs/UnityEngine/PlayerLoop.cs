@@ -1,9 +1,8 @@
-// Stand-in for the Unity engine (UnityEngine): the player loop the host drives (frames, lifecycle, coroutines, Invoke,
+// Stand-in for the Unity engine (UnityEngine): the player loop the host drives (frames, lifecycle, coroutines,
 // Destroy, Instantiate, scene loading) and Time, Input, KeyCode, Screen, Resolution, Application.
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -26,18 +25,16 @@ namespace UnityEngine
         static readonly List<GameObject> s_objects = new List<GameObject>();
         static readonly List<Component> s_components = new List<Component>();
         static Component[] s_snapshot;
-        static long s_order;
         static int s_deferDepth;
-        internal static int s_frameCount;
+        static int s_frameCount;
         internal static float s_time;
-        static HashSet<KeyCode> s_pendingKeys = new HashSet<KeyCode>(), s_keysNow = new HashSet<KeyCode>(), s_keysPrev = new HashSet<KeyCode>();
+        static HashSet<KeyCode> s_pendingKeys = new HashSet<KeyCode>(), s_keysNow = new HashSet<KeyCode>();
         internal static bool s_mouseNow, s_mousePrev;
         internal static string s_loadedLevelName = "";
         static string s_pendingLevel;
         static AsyncOperation s_async;
         static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
         static readonly List<CoroutineState> s_coroutines = new List<CoroutineState>();
-        static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 
         public static void RegisterScene(string name, Action build)
         {
@@ -63,14 +60,13 @@ namespace UnityEngine
         {
             s_frameCount++;
             s_time = s_frameCount * FrameTime;
-            s_keysPrev = s_keysNow; s_keysNow = s_pendingKeys; s_pendingKeys = new HashSet<KeyCode>();
+            s_keysNow = s_pendingKeys; s_pendingKeys = new HashSet<KeyCode>();
             s_mousePrev = s_mouseNow; s_mouseNow = mouseHeld;
 
             RunStarts();
             if (s_mouseNow && !s_mousePrev) MouseDown();
             CallAll("Update");
             RunCoroutines();
-            RunInvokes();
             CallAll("LateUpdate");
             guiLabels.Clear();
             CallAll("OnGUI");
@@ -88,10 +84,10 @@ namespace UnityEngine
             foreach (GameObject g in s_objects.ToArray())
                 if (!g.m_destroyed && g.m_transform.m_parent == null) DestroyNow(g);
             s_objects.Clear(); s_components.Clear(); s_snapshot = null;
-            s_destroyQueue.Clear(); s_coroutines.Clear(); s_invokes.Clear();
+            s_destroyQueue.Clear(); s_coroutines.Clear();
             s_pendingLevel = null; s_async = null; s_loadedLevelName = "";
             s_frameCount = 0; s_time = 0f; s_deferDepth = 0;
-            s_pendingKeys.Clear(); s_keysNow.Clear(); s_keysPrev.Clear();
+            s_pendingKeys.Clear(); s_keysNow.Clear();
             s_mouseNow = s_mousePrev = false; mouseHeld = false; mousePosition = Vector3.zero;
             guiLabels.Clear(); quitRequested = false; exceptions.Clear();
             PlayerPrefs.Unload();
@@ -99,7 +95,6 @@ namespace UnityEngine
 
         public static void MakePrefab(GameObject root)
         {
-            if (root.m_transform.m_parent != null) root.m_transform.SetParent(null, false);
             root.m_isPrefab = true;
             SyncTree(root);
         }
@@ -107,11 +102,11 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { s_pendingKeys.Add(key); }
         internal static bool KeyNow(KeyCode key) { return s_keysNow.Contains(key); }
 
-        public static IEnumerable<GameObject> SceneObjects { get { return SceneObjectsList(); } }
+        public static List<GameObject> SceneObjects { get { return s_objects.FindAll(g => !g.m_destroyed && !g.IsPrefab); } }
 
         // ---- registration
         internal static void Register(GameObject go) { s_objects.Add(go); }
-        // Like Unity's serializer: a new script's serialized fields are never null (string "", empty array/List, [Serializable] class).
+        // Like Unity's serializer: a new script's serialized string and List fields are never null ("", empty List).
         internal static void FillSerialized(Component c)
         {
             if (!(c is MonoBehaviour)) return;
@@ -121,24 +116,18 @@ namespace UnityEngine
                     if (!IsSerialized(f) || f.GetValue(c) != null) continue;
                     Type ft = f.FieldType;
                     if (ft == typeof(string)) f.SetValue(c, "");
-                    else if (ft.IsArray && ft.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
                     else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
-                    else if (ft.IsClass && !ft.IsAbstract && !ft.IsGenericType && ft.IsDefined(typeof(SerializableAttribute), false)
-                        && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft)
-                        && (ft.Namespace == null || !ft.Namespace.StartsWith("System")) && ft.GetConstructor(Type.EmptyTypes) != null)
-                        f.SetValue(c, Activator.CreateInstance(ft));
                 }
         }
         static bool IsSerialized(FieldInfo f)
         {
             if (f.IsInitOnly || typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
-            return (f.IsPublic && !f.IsDefined(typeof(NonSerializedAttribute), false)) || f.IsDefined(typeof(SerializeField), true);
+            return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
 
         internal static void Attach(GameObject go, Component c)
         {
             c.m_gameObject = go;
-            c.m_order = ++s_order;
             go.m_components.Add(c);
             s_components.Add(c);
             s_snapshot = null;
@@ -147,21 +136,6 @@ namespace UnityEngine
         {
             if (s_snapshot == null) s_snapshot = s_components.ToArray();
             return s_snapshot;
-        }
-        internal static List<GameObject> SceneObjectsList() { return s_objects.FindAll(g => !g.m_destroyed && !g.IsPrefab); }
-        internal static List<Object> FindObjects(Type type)
-        {
-            List<Object> r = new List<Object>();
-            if (typeof(GameObject).IsAssignableFrom(type))
-            {
-                foreach (GameObject g in s_objects) if (g.activeInHierarchy) r.Add(g);
-            }
-            else
-            {
-                foreach (Component c in Snapshot())
-                    if (!c.m_destroyed && type.IsInstanceOfType(c) && c.m_gameObject.activeInHierarchy) r.Add(c);
-            }
-            return r;
         }
 
         // ---- lifecycle
@@ -178,7 +152,6 @@ namespace UnityEngine
             if (!g.activeInHierarchy)
             {
                 if (c.m_enabledCalled) { c.m_enabledCalled = false; Call(c, "OnDisable"); }
-                if (c is MonoBehaviour) StopCoroutines((MonoBehaviour)c, s => true);
                 return;
             }
             if (!c.m_awoken)
@@ -186,7 +159,6 @@ namespace UnityEngine
                 if (s_deferDepth > 0) return;
                 c.m_awoken = true;
                 Call(c, "Awake");
-                if (c.m_destroyed || c.m_dying) return;
             }
             bool want = c.EnabledFlag && g.activeInHierarchy;
             if (want && !c.m_enabledCalled) { c.m_enabledCalled = true; Call(c, "OnEnable"); }
@@ -219,27 +191,21 @@ namespace UnityEngine
             foreach (Component c in Snapshot())
             {
                 if (!c.m_started || !c.m_enabledCalled || c.m_destroyed) continue;
-                MethodInfo m = FindMethod(c.GetType(), message, 0, true);
+                MethodInfo m = FindMethod(c.GetType(), message, false);
                 if (m != null) Invoke(c, m, null);
             }
         }
 
         static void Call(Component c, string message)
         {
-            MethodInfo m = FindMethod(c.GetType(), message, 0, true);
+            MethodInfo m = FindMethod(c.GetType(), message, false);
             if (m != null) Invoke(c, m, null);
         }
 
         static void Invoke(Component c, MethodInfo m, object[] args)
         {
-            try
-            {
-                object r = m.Invoke(c, args);
-                IEnumerator e = r as IEnumerator;
-                if (e != null && c is MonoBehaviour) StartCoroutine((MonoBehaviour)c, e);
-            }
-            catch (TargetInvocationException ex) { Report(ex.InnerException ?? ex, c.GetType().Name + "." + m.Name); }
-            catch (ArgumentException ex) { Report(ex, c.GetType().Name + "." + m.Name); }
+            try { m.Invoke(c, args); }
+            catch (TargetInvocationException ex) { Report(ex.InnerException, c.GetType().Name + "." + m.Name); }
         }
 
         static void Report(Exception e, string where)
@@ -248,63 +214,43 @@ namespace UnityEngine
             Console.Error.WriteLine(e.GetType().Name + " in " + where + ": " + e.Message + Environment.NewLine + e.StackTrace);
         }
 
-        static readonly Dictionary<(Type, string, int, bool), MethodInfo> s_methods = new Dictionary<(Type, string, int, bool), MethodInfo>();
-        // A method of any visibility, the most derived first; exact: only with paramCount parameters, else prefer paramCount, then 0 or 1.
-        internal static MethodInfo FindMethod(Type type, string name, int paramCount, bool exact = false)
+        static readonly Dictionary<(Type, string, bool), MethodInfo> s_methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        // A method of any visibility, the most derived first, with one parameter when there is an argument, else none;
+        // with an argument and no such method, one without parameters.
+        internal static MethodInfo FindMethod(Type type, string name, bool hasArg)
         {
-            var key = (type, name, paramCount, exact);
+            var key = (type, name, hasArg);
             MethodInfo found;
             if (s_methods.TryGetValue(key, out found)) return found;
-            MethodInfo fallback = null;
-            for (Type t = type; t != null && t != typeof(object) && found == null; t = t.BaseType)
-                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (m.Name != name || m.IsGenericMethodDefinition) continue;
-                    int n = m.GetParameters().Length;
-                    if (n == paramCount) { found = m; break; }
-                    if (!exact && n <= 1 && fallback == null) fallback = m;
-                }
-            if (found == null) found = fallback;
+            found = FindMethod(type, name, hasArg ? 1 : 0) ?? (hasArg ? FindMethod(type, name, 0) : null);
             s_methods[key] = found;
             return found;
         }
+        static MethodInfo FindMethod(Type type, string name, int paramCount)
+        {
+            for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length == paramCount) return m;
+            return null;
+        }
 
-        // ---- messages: dir 0 = the object, 1 = it and its active descendants, -1 = it and its ancestors
-        internal static void Send(GameObject g, string name, bool hasArg, object arg, SendMessageOptions options, int dir)
+        // ---- messages: to the object, or (broadcast) to it and its active descendants
+        internal static void Send(GameObject g, string name, bool hasArg, object arg, bool broadcast)
         {
             if (Object.IsNull(g)) return;
             List<GameObject> targets = new List<GameObject>();
-            if (dir == 1) CollectActive(g, targets);
+            if (broadcast) CollectActive(g, targets);
             else targets.Add(g);
-            bool received = false;
             foreach (GameObject go in targets)
             {
                 if (!go.activeInHierarchy) continue;
                 foreach (Component c in go.m_components.ToArray())
                 {
                     if (!(c is MonoBehaviour) || c.m_destroyed) continue;
-                    MethodInfo m = FindMethod(c.GetType(), name, hasArg ? 1 : 0);
-                    if (m == null) continue;
-                    received = true;
-                    object[] args = null;
-                    ParameterInfo[] ps = m.GetParameters();
-                    if (ps.Length == 1)
-                    {
-                        Type pt = ps[0].ParameterType;
-                        object a = hasArg ? arg : null;
-                        if (a == null) a = pt.IsValueType ? Activator.CreateInstance(pt) : null;
-                        else if (!pt.IsInstanceOfType(a))
-                        {
-                            try { a = Convert.ChangeType(a, pt, CultureInfo.InvariantCulture); }
-                            catch (Exception) { Debug.LogError("SendMessage " + name + ": cannot pass " + arg.GetType().Name + " to " + c.GetType().Name); continue; }
-                        }
-                        args = new[] { a };
-                    }
-                    Invoke(c, m, args);
+                    MethodInfo m = FindMethod(c.GetType(), name, hasArg);
+                    if (m != null) Invoke(c, m, m.GetParameters().Length == 1 ? new[] { arg } : null);
                 }
             }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + name + " has no receiver! (" + g.name + ")");
         }
         static void CollectActive(GameObject g, List<GameObject> into)
         {
@@ -315,64 +261,41 @@ namespace UnityEngine
 
         static void MouseDown()
         {
-            bool found = false;
             RaycastHit best = new RaycastHit();
             foreach (Camera cam in Camera.allCameras)
             {
                 RaycastHit hit;
-                if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity) && (!found || hit.distance < best.distance))
-                {
-                    best = hit; found = true;
-                }
+                if (Physics.Raycast(cam.ScreenPointToRay(Input.mousePosition), out hit, float.PositiveInfinity) && (best.collider == null || hit.distance < best.distance))
+                    best = hit;
             }
-            if (found && best.collider != null) Send(best.collider.gameObject, "OnMouseDown", false, null, SendMessageOptions.DontRequireReceiver, 0);
+            if (best.collider != null) Send(best.collider.gameObject, "OnMouseDown", false, null, false);
         }
 
-        // ---- coroutines
-        internal sealed class CoroutineState
+        // ---- coroutines (the scripts yield only null and WaitForSeconds)
+        sealed class CoroutineState
         {
             public MonoBehaviour owner;
-            public IEnumerator root;
-            public readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+            public IEnumerator routine;
             public float waitUntil = float.NegativeInfinity;
-            public CoroutineState waitFor;
-            public AsyncOperation waitOp;
             public int lastFrame;
             public bool done;
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null) throw new ArgumentNullException("routine");
-            if (!owner.gameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
-                return null;
-            }
-            CoroutineState s = new CoroutineState { owner = owner, root = routine, lastFrame = s_frameCount };
-            s.stack.Push(routine);
+            CoroutineState s = new CoroutineState { owner = owner, routine = routine, lastFrame = s_frameCount };
             s_coroutines.Add(s);
             Step(s);
-            return new Coroutine(s);
         }
 
         static void Step(CoroutineState s)
         {
-            while (!s.done)
-            {
-                if (s.stack.Count == 0) { s.done = true; return; }
-                IEnumerator top = s.stack.Peek();
-                bool moved;
-                try { moved = top.MoveNext(); }
-                catch (Exception e) { Report(e, s.owner.GetType().Name + " coroutine"); s.done = true; return; }
-                if (!moved) { s.stack.Pop(); continue; }
-                object cur = top.Current;
-                if (cur is IEnumerator) { s.stack.Push((IEnumerator)cur); continue; }
-                if (cur is WaitForSeconds) s.waitUntil = s_time + ((WaitForSeconds)cur).m_Seconds;
-                else if (cur is Coroutine) s.waitFor = ((Coroutine)cur).m_state;
-                else if (cur is AsyncOperation) s.waitOp = (AsyncOperation)cur;
-                return;
-            }
+            bool moved;
+            try { moved = s.routine.MoveNext(); }
+            catch (Exception e) { Report(e, s.owner.GetType().Name + " coroutine"); s.done = true; return; }
+            if (!moved) { s.done = true; return; }
+            WaitForSeconds wait = s.routine.Current as WaitForSeconds;
+            if (wait != null) s.waitUntil = s_time + wait.m_Seconds;
         }
 
         static void RunCoroutines()
@@ -383,46 +306,11 @@ namespace UnityEngine
                 if (Object.IsNull(s.owner) || !s.owner.gameObject.activeInHierarchy) { s.done = true; continue; }
                 if (s.lastFrame == s_frameCount) continue;
                 if (s.waitUntil > s_time + Eps) continue;
-                if (s.waitFor != null && !s.waitFor.done) continue;
-                if (s.waitOp != null && !s.waitOp.isDone) continue;
-                s.waitUntil = float.NegativeInfinity; s.waitFor = null; s.waitOp = null;
+                s.waitUntil = float.NegativeInfinity;
                 s.lastFrame = s_frameCount;
                 Step(s);
             }
             s_coroutines.RemoveAll(s => s.done);
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<CoroutineState> match)
-        {
-            foreach (CoroutineState s in s_coroutines)
-                if (s.owner == (object)owner && match(s)) s.done = true;
-        }
-
-        // ---- Invoke
-        sealed class InvokeEntry { public MonoBehaviour owner; public string name; public float due, repeat; public bool cancelled; }
-
-        internal static void AddInvoke(MonoBehaviour owner, string name, float delay, float repeat)
-        {
-            s_invokes.Add(new InvokeEntry { owner = owner, name = name, due = s_time + delay, repeat = repeat });
-        }
-        internal static void CancelInvoke(MonoBehaviour owner, string name)
-        {
-            foreach (InvokeEntry e in s_invokes)
-                if (e.owner == (object)owner && (name == null || e.name == name)) e.cancelled = true;
-        }
-        static void RunInvokes()
-        {
-            foreach (InvokeEntry e in s_invokes.ToArray())
-            {
-                if (e.cancelled) continue;
-                if (Object.IsNull(e.owner)) { e.cancelled = true; continue; }
-                if (e.due > s_time + Eps) continue;
-                if (e.repeat > 0f) e.due += e.repeat; else e.cancelled = true;
-                MethodInfo m = FindMethod(e.owner.GetType(), e.name, 0, true);
-                if (m == null) { Debug.LogError("Trying to Invoke method: " + e.owner.GetType().Name + "." + e.name + " couldn't be called."); e.cancelled = true; continue; }
-                Invoke(e.owner, m, null);
-            }
-            s_invokes.RemoveAll(e => e.cancelled);
         }
 
         // ---- Destroy
@@ -459,20 +347,14 @@ namespace UnityEngine
                 s_snapshot = null;
                 return;
             }
-            Component comp = o as Component;
-            if (comp is Transform) { Debug.LogError("Can't destroy Transform component of '" + comp.name + "'."); return; }
-            if (comp != null)
-            {
-                comp.m_dying = true;
-                if (comp.m_enabledCalled) { comp.m_enabledCalled = false; Call(comp, "OnDisable"); }
-                if (comp.m_awoken) Call(comp, "OnDestroy");
-                comp.m_destroyed = true;
-                comp.m_gameObject.m_components.Remove(comp);
-                s_components.Remove(comp);
-                s_snapshot = null;
-                return;
-            }
-            o.m_destroyed = true;
+            Component comp = (Component)o;
+            comp.m_dying = true;
+            if (comp.m_enabledCalled) { comp.m_enabledCalled = false; Call(comp, "OnDisable"); }
+            if (comp.m_awoken) Call(comp, "OnDestroy");
+            comp.m_destroyed = true;
+            comp.m_gameObject.m_components.Remove(comp);
+            s_components.Remove(comp);
+            s_snapshot = null;
         }
         static void CollectAll(GameObject g, List<GameObject> into)
         {
@@ -497,7 +379,6 @@ namespace UnityEngine
                     s_async = null;
                     LoadSceneNow(op.m_level);
                     op.progress = 1f;
-                    op.isDone = true;
                 }
             }
             if (s_pendingLevel != null)
@@ -519,12 +400,7 @@ namespace UnityEngine
 
         static void LoadSceneNow(string name)
         {
-            Action build;
-            if (name == null || !s_scenes.TryGetValue(name, out build))
-            {
-                Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
-                return;
-            }
+            Action build = s_scenes[name];
             foreach (GameObject g in s_objects.ToArray())
                 if (!g.m_destroyed && g.m_transform.m_parent == null && !g.m_dontDestroy && !g.m_isPrefab) DestroyNow(g);
             s_loadedLevelName = name;
@@ -532,18 +408,9 @@ namespace UnityEngine
         }
 
         // ---- Instantiate
-        internal static Object Clone(Object original, bool hasPose, Vector3 position, Quaternion rotation)
+        internal static GameObject Clone(GameObject srcRoot, bool hasPose, Vector3 position, Quaternion rotation)
         {
-            if (Object.IsNull(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            GameObject srcRoot = original as GameObject;
-            if (srcRoot == null && original is Component) srcRoot = ((Component)original).m_gameObject;
-            if (srcRoot == null)
-            {
-                Object copy = (Object)CopyValue(original, map, true, true);
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
             GameObject rootCopy;
             s_deferDepth++;
             try
@@ -558,7 +425,7 @@ namespace UnityEngine
             }
             finally { s_deferDepth--; }
             if (s_deferDepth == 0) Flush();
-            return original is Component ? (Object)map[original] : rootCopy;
+            return rootCopy;
         }
 
         static GameObject CopyShell(GameObject src, Transform parentCopy, Dictionary<object, object> map, List<KeyValuePair<Component, Component>> pairs)
@@ -586,7 +453,7 @@ namespace UnityEngine
             return t == typeof(Object) || t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(object);
         }
 
-        // Scripts: public (not [NonSerialized]) and [SerializeField] fields, like Unity. Stand-ins (this assembly): every field.
+        // Scripts: public and [SerializeField] fields, like Unity. Stand-ins (this assembly): every field.
         static void CopyFields(Component src, Component dst, Dictionary<object, object> map)
         {
             for (Type t = src.GetType(); t != null && !IsCoreType(t); t = t.BaseType)
@@ -596,7 +463,7 @@ namespace UnityEngine
                 {
                     if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
                     if (!engine && !IsSerialized(f)) continue;
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map, engine, false));
+                    f.SetValue(dst, CopyValue(f.GetValue(src), map, engine));
                 }
             }
             Behaviour sb = src as Behaviour;
@@ -604,59 +471,36 @@ namespace UnityEngine
         }
 
         // Objects of the copied tree map to their copies, other Objects are shared; arrays and lists are copied element-wise;
-        // deep: other plain objects are copied too (stand-in state), else only [Serializable] ones are.
-        static object CopyValue(object v, Dictionary<object, object> map, bool deep, bool top)
+        // deep: other plain objects are copied too (stand-in state), else they are shared.
+        static object CopyValue(object v, Dictionary<object, object> map, bool deep)
         {
             if (v == null) return null;
             object seen;
-            if (!top && v is Object) return map.TryGetValue(v, out seen) ? seen : v;
+            if (v is Object) return map.TryGetValue(v, out seen) ? seen : v;
             Type t = v.GetType();
-            if (t.IsPrimitive || t.IsEnum || v is string || v is decimal || v is Delegate || v is MemberInfo) return v;
-            if (!t.IsValueType && map.TryGetValue(v, out seen)) return seen;
+            if (t.IsValueType || v is string) return v;
+            if (map.TryGetValue(v, out seen)) return seen;
             if (t.IsArray)
             {
                 Array a = (Array)v;
-                if (a.Rank != 1) return a.Clone();
                 Array na = Array.CreateInstance(t.GetElementType(), a.Length);
                 map[v] = na;
-                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, deep, false), i);
+                for (int i = 0; i < a.Length; i++) na.SetValue(CopyValue(a.GetValue(i), map, deep), i);
                 return na;
             }
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 IList nl = (IList)Activator.CreateInstance(t);
                 map[v] = nl;
-                foreach (object e in (IList)v) nl.Add(CopyValue(e, map, deep, false));
+                foreach (object e in (IList)v) nl.Add(CopyValue(e, map, deep));
                 return nl;
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(Dictionary<,>))
-            {
-                if (!deep) return v;
-                object cmp = t.GetProperty("Comparer").GetValue(v);
-                IDictionary nd = (IDictionary)Activator.CreateInstance(t, cmp);
-                map[v] = nd;
-                foreach (DictionaryEntry e in (IDictionary)v) nd[CopyValue(e.Key, map, deep, false)] = CopyValue(e.Value, map, deep, false);
-                return nd;
-            }
-            if (t.Namespace != null && t.Namespace.StartsWith("System")) return v;
-            if (t.IsValueType)
-            {
-                // v is a fresh box: copy its fields in place
-                for (Type bt = t; bt != null && bt != typeof(ValueType); bt = bt.BaseType)
-                    foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.FieldType.IsPrimitive && !f.FieldType.IsEnum) f.SetValue(v, CopyValue(f.GetValue(v), map, deep, false));
-                return v;
-            }
-            if (!deep && !top && !t.IsDefined(typeof(SerializableAttribute), false)) return v;
-            object n = top && t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-                ? Activator.CreateInstance(t, true) : RuntimeHelpers.GetUninitializedObject(t);
+            if (!deep || (t.Namespace != null && t.Namespace.StartsWith("System"))) return v;
+            object n = RuntimeHelpers.GetUninitializedObject(t);
             map[v] = n;
-            for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
+            for (Type bt = t; bt != typeof(object); bt = bt.BaseType)
                 foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (bt == typeof(Object)) continue;
-                    f.SetValue(n, CopyValue(f.GetValue(v), map, deep, false));
-                }
+                    f.SetValue(n, CopyValue(f.GetValue(v), map, deep));
             return n;
         }
     }
@@ -665,7 +509,6 @@ namespace UnityEngine
     {
         public static float time { get { return PlayerLoop.s_time; } }
         public static float deltaTime { get { return PlayerLoop.FrameTime; } }
-        public static int frameCount { get { return PlayerLoop.s_frameCount; } }
     }
 
     public static class Input
@@ -673,33 +516,26 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return PlayerLoop.mousePosition; } }
         public static bool GetKey(KeyCode key) { return PlayerLoop.KeyNow(key); }
         public static bool GetKeyDown(KeyCode key) { return PlayerLoop.KeyNow(key); }
-        public static bool GetMouseButton(int button) { return button == 0 && PlayerLoop.s_mouseNow; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && PlayerLoop.s_mouseNow && !PlayerLoop.s_mousePrev; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && !PlayerLoop.s_mouseNow && PlayerLoop.s_mousePrev; }
+        // The scripts only ask about the left button (0).
+        public static bool GetMouseButton(int button) { return PlayerLoop.s_mouseNow; }
+        public static bool GetMouseButtonDown(int button) { return PlayerLoop.s_mouseNow && !PlayerLoop.s_mousePrev; }
+        public static bool GetMouseButtonUp(int button) { return !PlayerLoop.s_mouseNow && PlayerLoop.s_mousePrev; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12,
-        Menu = 319, Mouse0 = 323, Mouse1, Mouse2
-    }
+    // The scripts only ask about Escape.
+    public enum KeyCode { Escape = 27 }
 
     public struct Resolution
     {
         public int width { get; set; }
         public int height { get; set; }
-        public int refreshRate { get; set; }
     }
 
     public static class Screen
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static Resolution[] resolutions { get { return new[] { new Resolution { width = width, height = height, refreshRate = 60 } }; } }
+        public static Resolution[] resolutions { get { return new[] { new Resolution { width = width, height = height } }; } }
     }
 
     public static class Application

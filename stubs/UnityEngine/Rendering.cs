@@ -1,27 +1,17 @@
 // Stand-in for the Unity engine (UnityEngine): Renderer, MeshRenderer, Material, Shader, Texture, Texture2D, Mesh, MeshFilter, TextMesh.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>Nothing reads a shader: materials only need one to be made.</summary>
     public class Shader : Object
     {
-        static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
-
-        /// <summary>A shader with that name (the same object for the same name).</summary>
-        public static Shader Find(string name)
-        {
-            Shader s;
-            if (name == null) return null;
-            if (!found.TryGetValue(name, out s) || s == null) { s = new Shader(); s.name = name; found[name] = s; }
-            return s;
-        }
+        public static Shader Find(string name) { return new Shader(); }
     }
 
     public class Texture : Object
     {
-        public virtual int width { get; set; }
-        public virtual int height { get; set; }
+        public int width { get; set; }
+        public int height { get; set; }
     }
 
     public class Texture2D : Texture
@@ -31,32 +21,22 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         public Color color = Color.white;
         public int renderQueue = 2000;
-        Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
+        public Texture mainTexture;
         internal Renderer instanceOwner;   // the renderer this material was copied for (renderer.material)
 
-        public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
+        public Material(Shader shader) { }
 
         public Material(Material source)
         {
-            name = source.name;
-            shader = source.shader;
             color = source.color;
             renderQueue = source.renderQueue;
-            textures = new Dictionary<string, Texture>(source.textures);
+            mainTexture = source.mainTexture;
         }
 
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-
-        public void SetTexture(string propertyName, Texture texture) { textures[propertyName] = texture; }
-
-        public Texture GetTexture(string propertyName)
-        {
-            Texture t;
-            return textures.TryGetValue(propertyName, out t) ? t : null;
-        }
+        // The scripts only set "_MainTex".
+        public void SetTexture(string propertyName, Texture texture) { mainTexture = texture; }
     }
 
     public class Mesh : Object
@@ -67,38 +47,23 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh sharedMesh;
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+        public Mesh mesh;
     }
 
     public class Renderer : Component
     {
         public bool enabled = true;
-        Material[] slots = new Material[0];   // replaced, never changed in place
+        Material[] slots = new Material[1];   // Instantiate gives a copy its own array
 
-        public Material sharedMaterial
-        {
-            get { return slots.Length > 0 ? slots[0] : null; }
-            set { Material[] m = slots.Length > 0 ? (Material[])slots.Clone() : new Material[1]; m[0] = value; slots = m; }
-        }
+        public Material sharedMaterial { set { slots[0] = value; } }
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])slots.Clone(); }
-            set { slots = value != null ? (Material[])value.Clone() : new Material[0]; }
-        }
+        public Material[] sharedMaterials { set { slots = (Material[])value.Clone(); } }
 
         /// <summary>This renderer's own copy of its first material (made at the first read, as in Unity).</summary>
         public Material material
         {
-            get
-            {
-                if (slots.Length == 0) slots = new Material[1];
-                Material m = Own(slots[0]);
-                if (!ReferenceEquals(m, slots[0])) { Material[] copy = (Material[])slots.Clone(); copy[0] = m; slots = copy; }
-                return m;
-            }
-            set { sharedMaterial = value; }
+            get { return slots[0] = Own(slots[0]); }
+            set { slots[0] = value; }
         }
 
         /// <summary>A copy of the array of this renderer's own material copies; assign it back to change the slots.</summary>
@@ -106,21 +71,16 @@ namespace UnityEngine
         {
             get
             {
-                Material[] m = new Material[slots.Length];
-                for (int i = 0; i < m.Length; i++) m[i] = Own(slots[i]);
-                slots = m;
-                return (Material[])m.Clone();
+                for (int i = 0; i < slots.Length; i++) slots[i] = Own(slots[i]);
+                return (Material[])slots.Clone();
             }
             set { sharedMaterials = value; }
         }
 
         Material Own(Material m)
         {
-            if (m != null && ReferenceEquals(m.instanceOwner, this)) return m;
-            Material copy = m != null ? new Material(m) : new Material((Shader)null) { name = "Default-Material" };
-            copy.name = copy.name + " (Instance)";
-            copy.instanceOwner = this;
-            return copy;
+            if (ReferenceEquals(m.instanceOwner, this)) return m;
+            return new Material(m) { instanceOwner = this };
         }
 
         /// <summary>World-space box of the MeshFilter's mesh bounds (a unit box without one).</summary>
@@ -129,7 +89,7 @@ namespace UnityEngine
             get
             {
                 MeshFilter f = GetComponent<MeshFilter>();
-                Bounds local = f != null && f.sharedMesh != null ? f.sharedMesh.bounds : new Bounds(Vector3.zero, new Vector3(1f, 1f, 1f));
+                Bounds local = f != null && f.mesh != null ? f.mesh.bounds : new Bounds(Vector3.zero, new Vector3(1f, 1f, 1f));
                 return Bounds.ToWorld(transform, local.center, local.size);
             }
         }
@@ -143,6 +103,5 @@ namespace UnityEngine
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize;
     }
 }

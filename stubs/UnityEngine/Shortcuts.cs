@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
-        public Camera camera { get { return GetComponent<Camera>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Animation animation { get { return GetComponent<Animation>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
@@ -18,10 +17,7 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public Collider collider { get { return GetComponent<Collider>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-        public Animation animation { get { return GetComponent<Animation>(); } }
         public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
         public GUIText guiText { get { return GetComponent<GUIText>(); } }
-        public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine): Transform (hierarchy, local/world position, rotation, scale) and Space.
+// Stand-in for the Unity engine (UnityEngine): Transform (hierarchy, local/world position, rotation, scale).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,10 +47,9 @@ namespace UnityEngine
             Vector3 q = m_parent == null ? p : m_parent.InverseTransformPoint(p);
             return Div(Quaternion.Inverse(m_localRotation) * (q - m_localPosition), m_localScale);
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         static Vector3 Div(Vector3 a, Vector3 s)
         {
-            return new Vector3(s.x != 0 ? a.x / s.x : 0, s.y != 0 ? a.y / s.y : 0, s.z != 0 ? a.z / s.z : 0);
+            return new Vector3(a.x / s.x, a.y / s.y, a.z / s.z);
         }
 
         // Local space, like Unity's default.
@@ -58,47 +57,28 @@ namespace UnityEngine
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
         // ---- hierarchy
-        public Transform parent { get { return m_parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
-        public void SetParent(Transform p, bool worldPositionStays)
+        public Transform parent { get { return m_parent; } set { SetParent(value); } }
+        // The world pose stays.
+        void SetParent(Transform p)
         {
             if (p == m_parent) return;
-            for (Transform t = p; t != null; t = t.m_parent)
-                if (t == this) { Debug.LogError("SetParent: cannot parent " + name + " under itself or a descendant"); return; }
             bool wasLive = m_gameObject.activeInHierarchy;
             Vector3 pos = position, scale = lossyScale;
             Quaternion rot = rotation;
-            Transform oldRoot = root;
             if (m_parent != null) m_parent.m_children.Remove(this);
             m_parent = p;
             if (p != null) p.m_children.Add(this);
-            else if (oldRoot != this) m_gameObject.m_dontDestroy = oldRoot.m_gameObject.m_dontDestroy;
-            if (worldPositionStays)
-            {
-                position = pos;
-                rotation = rot;
-                m_localScale = p == null ? scale : Div(scale, p.lossyScale);
-            }
+            position = pos;
+            rotation = rot;
+            m_localScale = p == null ? scale : Div(scale, p.lossyScale);
             if (wasLive != m_gameObject.activeInHierarchy) PlayerLoop.SyncTree(m_gameObject);
         }
         public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
         public int childCount { get { return m_children.Count; } }
         public Transform GetChild(int index) { return m_children[index]; }
 
-        // Direct children by name (inactive ones too); "a/b" descends.
-        public Transform Find(string name)
-        {
-            Transform t = this;
-            foreach (string part in name.Split('/'))
-            {
-                Transform found = null;
-                foreach (Transform c in t.m_children)
-                    if (c.m_gameObject.name == part) { found = c; break; }
-                if (found == null) return null;
-                t = found;
-            }
-            return t;
-        }
+        // A direct child by name (inactive ones too).
+        public Transform Find(string name) { return m_children.Find(c => c.m_gameObject.name == name); }
         public Transform FindChild(string name) { return Find(name); }
 
         public IEnumerator GetEnumerator() { return m_children.ToArray().GetEnumerator(); }

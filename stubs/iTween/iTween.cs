@@ -28,11 +28,7 @@ public class iTween : MonoBehaviour
 	public static Hashtable Hash(params object[] args)
 	{
 		Hashtable h = new Hashtable();
-		for (int i = 0; i + 1 < args.Length; i += 2)
-		{
-			object key = args[i] is string ? ((string)args[i]).ToLowerInvariant() : args[i];
-			h[key] = args[i + 1];
-		}
+		for (int i = 0; i + 1 < args.Length; i += 2) h[args[i]] = args[i + 1];
 		return h;
 	}
 
@@ -44,7 +40,6 @@ public class iTween : MonoBehaviour
 	public static void FadeTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Fade); }
 	public static void PunchPosition(GameObject target, Hashtable args) { Launch(target, args, Kind.PunchPosition); }
 	public static void PunchPosition(GameObject target, Vector3 amount, float time) { Launch(target, Hash("amount", amount, "time", time), Kind.PunchPosition); }
-	public static void PunchScale(GameObject target, Hashtable args) { Launch(target, args, Kind.PunchScale); }
 	public static void PunchScale(GameObject target, Vector3 amount, float time) { Launch(target, Hash("amount", amount, "time", time), Kind.PunchScale); }
 	public static void ValueTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Value); }
 
@@ -54,29 +49,22 @@ public class iTween : MonoBehaviour
 		return currentValue + (targetValue - currentValue) * speed * Time.deltaTime;
 	}
 
-	public static void Pause() { foreach (iTween t in Live()) t.paused = true; }
-	public static void Resume() { foreach (iTween t in Live()) t.paused = false; }
-	public static void Stop() { foreach (iTween t in Live()) t.End(); }
+	public static void Pause() { foreach (iTween t in running.ToArray()) t.paused = true; }
+	public static void Resume() { foreach (iTween t in running.ToArray()) t.paused = false; }
+	public static void Stop() { foreach (iTween t in running.ToArray()) t.End(); }
 	public static void Stop(GameObject target)
 	{
-		foreach (iTween t in Live()) if (t.gameObject == target) t.End();
-	}
-
-	static List<iTween> Live()
-	{
-		running.RemoveAll(t => t == null || t.done);
-		return new List<iTween>(running);
+		foreach (iTween t in running.ToArray()) if (t.gameObject == target) t.End();
 	}
 
 	static void Launch(GameObject target, Hashtable args, Kind kind)
 	{
-		if (target == null) return;
-		Hashtable h = args != null ? new Hashtable(args) : new Hashtable();
+		Hashtable h = new Hashtable(args);
 		h["target"] = target;
 		iTween t = target.AddComponent<iTween>();
 		t.kind = kind;
 		t.args = h;
-		t.duration = h.ContainsKey("time") ? F(h["time"]) : 1f;
+		t.duration = F(h["time"]);
 		t.delayLeft = h.ContainsKey("delay") ? F(h["delay"]) : 0f;
 		t.isLocal = h.ContainsKey("islocal") && (bool)h["islocal"];
 		t.easeName = h.ContainsKey("easetype") ? h["easetype"].ToString().ToLowerInvariant() : "easeoutquad";
@@ -96,7 +84,7 @@ public class iTween : MonoBehaviour
 			Capture();
 		}
 		elapsed += dt;
-		float p = duration <= 0f ? 1f : Math.Min(1f, elapsed / duration);
+		float p = Math.Min(1f, elapsed / duration);
 		if (duration - elapsed < 0.00001f) p = 1f;
 		Apply(p);
 		if (p >= 1f && !done)
@@ -125,7 +113,7 @@ public class iTween : MonoBehaviour
 		{
 			case Kind.Move:
 				v0 = isLocal ? tr.localPosition : tr.position;
-				v1 = Override(args.ContainsKey("position") ? (Vector3)args["position"] : v0);
+				v1 = Override(v0);
 				break;
 			case Kind.Rotate:
 				v0 = isLocal ? tr.localEulerAngles : tr.eulerAngles;
@@ -133,22 +121,21 @@ public class iTween : MonoBehaviour
 				break;
 			case Kind.Scale:
 				v0 = tr.localScale;
-				v1 = Override(args.ContainsKey("scale") ? (Vector3)args["scale"] : v0);
+				v1 = Override((Vector3)args["scale"]);
 				break;
 			case Kind.Color:
 			case Kind.Fade:
-				Renderer r = GetComponent<Renderer>();
-				c0 = r != null ? r.material.color : Color.white;
-				if (kind == Kind.Color) c1 = args.ContainsKey("color") ? (Color)args["color"] : c0;
+				c0 = GetComponent<Renderer>().material.color;
+				if (kind == Kind.Color) c1 = (Color)args["color"];
 				else
 				{
 					c1 = c0;
-					c1.a = args.ContainsKey("alpha") ? F(args["alpha"]) : args.ContainsKey("amount") ? F(args["amount"]) : 0f;
+					c1.a = F(args["amount"]);
 				}
 				break;
 			case Kind.PunchPosition:
 			case Kind.PunchScale:
-				v1 = args.ContainsKey("amount") ? (Vector3)args["amount"] : Vector3.zero;
+				v1 = (Vector3)args["amount"];
 				punchOffset = Vector3.zero;
 				break;
 			case Kind.Value:
@@ -194,9 +181,7 @@ public class iTween : MonoBehaviour
 				break;
 			case Kind.Color:
 			case Kind.Fade:
-				Renderer r = GetComponent<Renderer>();
-				if (r != null)
-					r.material.color = new Color(c0.r + (c1.r - c0.r) * e, c0.g + (c1.g - c0.g) * e, c0.b + (c1.b - c0.b) * e, c0.a + (c1.a - c0.a) * e);
+				GetComponent<Renderer>().material.color = new Color(c0.r + (c1.r - c0.r) * e, c0.g + (c1.g - c0.g) * e, c0.b + (c1.b - c0.b) * e, c0.a + (c1.a - c0.a) * e);
 				break;
 			case Kind.PunchPosition:
 			case Kind.PunchScale:
@@ -219,9 +204,8 @@ public class iTween : MonoBehaviour
 	void Callback(string nameKey, string targetKey, object value)
 	{
 		if (!args.ContainsKey(nameKey) || args[nameKey] == null) return;
-		GameObject target = args.ContainsKey(targetKey) ? args[targetKey] as GameObject : gameObject;
-		if (target == null) return;
-		target.SendMessage(args[nameKey].ToString(), value, SendMessageOptions.DontRequireReceiver);
+		GameObject target = args.ContainsKey(targetKey) ? (GameObject)args[targetKey] : gameObject;
+		target.SendMessage(args[nameKey].ToString(), value);
 	}
 
 	static float DeltaAngle(float from, float to)
@@ -240,7 +224,6 @@ public class iTween : MonoBehaviour
 			case "easeinquad": return t * t;
 			case "easeinoutquad": return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
 			case "easeoutsine": return (float)Math.Sin(t * Math.PI / 2.0);
-			case "easeinsine": return 1f - (float)Math.Cos(t * Math.PI / 2.0);
 			default: return 1f - (1f - t) * (1f - t); // easeOutQuad, "easeout" and anything else
 		}
 	}

@@ -44,26 +44,23 @@ namespace HalliGalli.CoreScript {
         /// <summary>
         /// The seat of this computer player (0..3).
         /// </summary>
-        public int PlayerID {
-            get { return playerID; }
-            set { playerID = value; }
-        }
+        public int PlayerID { get; set; }
         #endregion
 
         #region Private Variables
-        private int playerID = -1;
-        private AIDifficulty difficulty = AIDifficulty.None;
         private DifficultySettings settings;
 
+        /// <summary>
+        /// None while it is not thinking.
+        /// </summary>
         private Actions pendingAction = Actions.None;
         private float thinkingTimeLeft;
-        private bool isThinking = false;
         private bool isPaused = false;
         #endregion
 
         #region Unity standard methods
         private void Update() {
-            if (!isThinking || isPaused) {
+            if (pendingAction == Actions.None || isPaused) {
                 return;
             }
 
@@ -71,7 +68,6 @@ namespace HalliGalli.CoreScript {
             if (thinkingTimeLeft <= 0) {
                 // The thought is over before it is acted on, so a listener may start a new one.
                 Actions l_action = pendingAction;
-                isThinking = false;
                 pendingAction = Actions.None;
                 Act(l_action);
             }
@@ -83,8 +79,7 @@ namespace HalliGalli.CoreScript {
         /// Takes the numbers of the difficulty. A difficulty without numbers (None) plays Normal.
         /// </summary>
         public void Init(AIDifficulty pDifficulty) {
-            difficulty = pDifficulty;
-            if (!difficultySettings.TryGetValue(difficulty, out settings)) {
+            if (!difficultySettings.TryGetValue(pDifficulty, out settings)) {
                 settings = difficultySettings[AIDifficulty.Normal];
             }
         }
@@ -102,18 +97,18 @@ namespace HalliGalli.CoreScript {
             CancelThinking();
 
             if (pAreThereFiveOfAKind) {
-                if (RollDie(Settings.rightDiceSides, Settings.rightDiceSidesValid)) {
+                if (RollDie(settings.rightDiceSides, settings.rightDiceSidesValid)) {
                     StartThinkingAbout(Actions.HittingTheBell);
                     return;
                 }
             } else {
-                if (RollDie(Settings.wrongDiceSides, Settings.wrongDiceSidesValid)) {
+                if (RollDie(settings.wrongDiceSides, settings.wrongDiceSidesValid)) {
                     StartThinkingAbout(Actions.HittingTheBell);
                     return;
                 }
             }
 
-            if (pCurrentPlayer == playerID) {
+            if (pCurrentPlayer == PlayerID) {
                 StartThinkingAbout(Actions.DiscardingACard);
             }
         }
@@ -124,15 +119,13 @@ namespace HalliGalli.CoreScript {
         /// </summary>
         public void StartThinkingAbout(Actions pAction, float pDelay = 0) {
             pendingAction = pAction;
-            thinkingTimeLeft = pDelay + UnityEngine.Random.Range(Settings.minResponseTime, Settings.maxResponseTime);
-            isThinking = true;
+            thinkingTimeLeft = pDelay + UnityEngine.Random.Range(settings.minResponseTime, settings.maxResponseTime);
         }
 
         /// <summary>
         /// Forgets the pending thought.
         /// </summary>
         public void CancelThinking() {
-            isThinking = false;
             pendingAction = Actions.None;
         }
 
@@ -147,26 +140,12 @@ namespace HalliGalli.CoreScript {
             isPaused = false;
         }
 
-        private DifficultySettings Settings {
-            get {
-                // Init may not have run yet (GiveAIChanceToStartTheGame only needs a response time).
-                if (settings == null) {
-                    Init(difficulty);
-                }
-                return settings;
-            }
-        }
-
         /// <summary>
         /// Throws a die with pSides sides (1..pSides); true when it shows pValid or less.
         /// </summary>
         private bool RollDie(int pSides, int pValid) {
-            if (pSides <= 0) {
-                return false;
-            }
             // Random.Range with ints leaves out the maximum.
-            int l_throw = UnityEngine.Random.Range(1, pSides + 1);
-            return l_throw <= pValid;
+            return UnityEngine.Random.Range(1, pSides + 1) <= pValid;
         }
 
         private void Act(Actions pAction) {
@@ -194,6 +173,7 @@ namespace HalliGalli.CoreScript {
         /// the Discard and StaleMate phases, and the drag symbol is claimed in the Claim phase.
         /// </summary>
         private bool FitsCurrentPhase(Actions pAction) {
+            // Without a game (an AI on its own) every thought is acted on.
             if (GameModel.Instance == null) {
                 return true;
             }

@@ -55,7 +55,7 @@ namespace HalliGalli.CoreScript {
         public int deckIndex;
         public Orientation orientation;
         /// <summary>
-        /// True while the card lies in the playing pile of a human player (PlayersModel.GivePlayerCard).
+        /// Set by PlayersModel.GivePlayerCard: whether the player the card was last given to is human.
         /// </summary>
         public bool humanOwned;
         #endregion
@@ -106,10 +106,6 @@ namespace HalliGalli.CoreScript {
         public string ToFullInfoShortString(bool pGameDependentSuit) {
             return ToShortString(pGameDependentSuit) + " " + deckID.ToString() + ":" + deckIndex.ToString() + " " +
                 (orientation == Orientation.FaceUp ? "up" : "down") + (humanOwned ? " human" : string.Empty);
-        }
-
-        public override string ToString() {
-            return "[" + suit.ToString() + ", " + rank.ToString() + ", " + deckID.ToString() + ", " + deckIndex.ToString() + ", " + orientation.ToString() + "]";
         }
         #endregion
     }

@@ -84,9 +84,8 @@ namespace HalliGalli.CoreScript {
 
         #region Private Variables
         private Deck gameCards = new Deck(Deck.DeckID.Game);
-        private Deck[] refDiscardPiles = new Deck[0];
+        private Deck[] refDiscardPiles;
         private int totalAmountOfDiscardedCardsSnapshot;
-        private CardsView listenedCardsView;
         #endregion
 
         #region Unity standard methods
@@ -95,16 +94,10 @@ namespace HalliGalli.CoreScript {
         }
 
         private void Start() {
-            // Every Awake of the scene has run by now, so CardsView.Instance exists.
-            ListenToCardsView();
-        }
-
-        private void OnDestroy() {
-            if (listenedCardsView != null) {
-                listenedCardsView.CardFlipped -= CardsView_CardFlipped;
-                listenedCardsView.CardsHaveBeenDelt -= CardsView_CardsHaveBeenDelt;
-                listenedCardsView = null;
-            }
+            // Every Awake of the scene has run by now, so CardsView.Instance exists. Both live and
+            // die with the Game scene.
+            CardsView.Instance.CardFlipped += OnCardFlipped;
+            CardsView.Instance.CardsHaveBeenDelt += OnCardsHaveBeenDelt;
         }
         #endregion
 
@@ -113,23 +106,16 @@ namespace HalliGalli.CoreScript {
         /// Makes a new shuffled game deck of 56 face-down cards for a new game.
         /// </summary>
         public void Reset() {
-            ListenToCardsView();
-
-            // The master deck holds the cards in order: per suit the ranks from One to Five.
-            Deck l_masterDeck = new Deck(Deck.DeckID.Master);
+            // Fresh cards, in order before the shuffle: per suit the ranks from One to Five.
+            gameCards = new Deck(Deck.DeckID.Game);
             for (int i_suit = 0; i_suit < CardVO.SuitLength; i_suit++) {
                 for (int i_rank = 0; i_rank < CardVO.RankLength; i_rank++) {
                     for (int i_card = 0; i_card < CARDS_PER_RANK[i_rank]; i_card++) {
-                        l_masterDeck.AddOnTop(new CardVO((CardVO.Suit)i_suit, (CardVO.Rank)i_rank, Deck.DeckID.Master, -1, CardVO.Orientation.FaceDown));
+                        gameCards.AddOnTop(new CardVO((CardVO.Suit)i_suit, (CardVO.Rank)i_rank, Deck.DeckID.Game, -1, CardVO.Orientation.FaceDown));
                     }
                 }
             }
-
-            // The game deck gets fresh face-down copies, so no card of a previous game is reused.
-            gameCards = new Deck(Deck.DeckID.Game, l_masterDeck.Cards);
             gameCards.Shuffle(SHUFFLE_GRABS);
-
-            totalAmountOfDiscardedCardsSnapshot = 0;
         }
 
         /// <summary>
@@ -184,34 +170,9 @@ namespace HalliGalli.CoreScript {
         public void VirtuallyTouchTopCard(int pPlayerID, int[] pTopIndices, Camera pPlayCamera) {
             CardsView.Instance.VirtuallyTouchTopCard(pPlayerID, pTopIndices, pPlayCamera);
         }
-
-        /// <summary>
-        /// Listens to the scene's CardsView, once it exists. Listening again to the same view does
-        /// nothing, so the events are raised once.
-        /// </summary>
-        private void ListenToCardsView() {
-            if (CardsView.Instance == null || CardsView.Instance == listenedCardsView) {
-                return;
-            }
-            if (listenedCardsView != null) {
-                listenedCardsView.CardFlipped -= CardsView_CardFlipped;
-                listenedCardsView.CardsHaveBeenDelt -= CardsView_CardsHaveBeenDelt;
-            }
-            listenedCardsView = CardsView.Instance;
-            listenedCardsView.CardFlipped += CardsView_CardFlipped;
-            listenedCardsView.CardsHaveBeenDelt += CardsView_CardsHaveBeenDelt;
-        }
         #endregion
 
         #region EventHandlers
-        private void CardsView_CardFlipped(object sender, CardEventArgs data) {
-            OnCardFlipped(this, data);
-        }
-
-        private void CardsView_CardsHaveBeenDelt(object sender, EventArgs data) {
-            OnCardsHaveBeenDelt(this, data);
-        }
-
         protected void OnCardFlipped(object sender, CardEventArgs data) {
             if (CardFlipped != null) {
                 CardFlipped(this, data);

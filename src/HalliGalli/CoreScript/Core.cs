@@ -18,23 +18,14 @@ namespace HalliGalli.CoreScript
         public static int timesPlayed;
         #endregion
 
-        private static Core instance;
-
         #region MonoBehaviour implementation:
         private void Awake() {
-            // A second Core (e.g. the first scene built again) is dropped; the first one stays.
-            if (instance != null && instance != this) {
-                Destroy(gameObject);
-                return;
-            }
-            instance = this;
-
             gameController = GetComponent<GameController>();
             sceneController = GetComponent<SceneController>();
             soundController = GetComponent<SoundController>();
             preferenceController = GetComponent<PreferenceController>();
             adController = new AdController();
-            // The preference reads PlayerPrefs directly, so it is valid before its own Awake.
+            // PreferenceController reads PlayerPrefs directly, so it needs no set-up first.
             timesPlayed = preferenceController.TimesPlayed;
 
             DontDestroyOnLoad(gameObject);

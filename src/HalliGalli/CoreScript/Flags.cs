@@ -45,7 +45,7 @@ namespace HalliGalli.CoreScript {
         /// build holds back none of the languages the game ships.
         /// </summary>
         public static bool IsLanguageAllowed(string pCultureName) {
-            return !string.IsNullOrEmpty(pCultureName);
+            return true;
         }
         #endregion
     }

@@ -37,7 +37,7 @@ namespace HalliGalli.CoreScript {
         /// </summary>
         public bool isGamePaused = false;
         /// <summary>
-        /// True while GameController is leaving the game for the menu.
+        /// Set when GameController quits to the menu, cleared when player selection starts.
         /// </summary>
         public bool isGameStopped = false;
         #endregion
@@ -45,20 +45,9 @@ namespace HalliGalli.CoreScript {
         #region Getters/Setters
         public static GameModel Instance { get; private set; }
 
-        public State CurrentState {
-            get { return currentState; }
-            set { currentState = value; }
-        }
+        public State CurrentState { get; set; }
 
-        public Phase CurrentPhase {
-            get { return currentPhase; }
-            set { currentPhase = value; }
-        }
-        #endregion
-
-        #region Private Variables
-        private State currentState = State.None;
-        private Phase currentPhase = Phase.None;
+        public Phase CurrentPhase { get; set; }
         #endregion
 
         #region Unity standard methods

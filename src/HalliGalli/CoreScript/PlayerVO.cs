@@ -24,9 +24,9 @@ namespace HalliGalli.CoreScript {
 
         #region Public Variables
         public int ID;
-        public PlayerType playerType = PlayerType.None;
-        public PlayersModel.PlayerColors color = PlayersModel.PlayerColors.none;
-        public AILevel AI_Level = AILevel.level1;
+        public PlayerType playerType;
+        public PlayersModel.PlayerColors color;
+        public AILevel AI_Level;
         /// <summary>
         /// Made when the cards are dealt (GameController.DealCards); null for an empty seat.
         /// </summary>
@@ -48,7 +48,7 @@ namespace HalliGalli.CoreScript {
         }
 
         public bool HasPlayingPileCards {
-            get { return playingPile != null && playingPile.AmountOfCards > 0; }
+            get { return playingPile.AmountOfCards > 0; }
         }
         #endregion
     }

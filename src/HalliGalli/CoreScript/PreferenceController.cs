@@ -1,12 +1,11 @@
 using UnityEngine;
-using System;
 
 namespace HalliGalli.CoreScript
 {
     /// <summary>
-    /// The player's settings, each kept in PlayerPrefs. Setting one also applies it: the volumes
-    /// reach the SoundController, the language switches LanguageManager and FontManager, and
-    /// TimesPlayed updates Core.timesPlayed.
+    /// The player's settings, each kept in PlayerPrefs. Setting one also applies it: the music
+    /// volume reaches the SoundController (which reads the effects volume at each effect), the
+    /// language switches LanguageManager and FontManager, and TimesPlayed updates Core.timesPlayed.
     /// </summary>
     public class PreferenceController : MonoBehaviour
     {
@@ -27,23 +26,14 @@ namespace HalliGalli.CoreScript
         public float MusicVolume {
             get { return PlayerPrefs.GetFloat(MUSIC_VOLUME_KEY, DEFAULT_VOLUME); }
             set {
-                float lVolume = Mathf.Clamp01(value);
-                PlayerPrefs.SetFloat(MUSIC_VOLUME_KEY, lVolume);
-                if (Core.soundController != null) {
-                    Core.soundController.MusicVolume = lVolume;
-                }
+                PlayerPrefs.SetFloat(MUSIC_VOLUME_KEY, value);
+                Core.soundController.MusicVolume = value;
             }
         }
 
         public float SFXVolume {
             get { return PlayerPrefs.GetFloat(SFX_VOLUME_KEY, DEFAULT_VOLUME); }
-            set {
-                float lVolume = Mathf.Clamp01(value);
-                PlayerPrefs.SetFloat(SFX_VOLUME_KEY, lVolume);
-                if (Core.soundController != null) {
-                    Core.soundController.SFXVolume = lVolume;
-                }
-            }
+            set { PlayerPrefs.SetFloat(SFX_VOLUME_KEY, value); }
         }
 
         /// <summary>
@@ -104,9 +94,7 @@ namespace HalliGalli.CoreScript
         /// The font goes first, so the OnChangeLanguage listeners already find the new font.
         /// </summary>
         private void ApplyLanguage(string pCultureName) {
-            if (FontManager.HasInstance) {
-                FontManager.Instance.DetermineCurrentFont(pCultureName);
-            }
+            FontManager.Instance.DetermineCurrentFont(pCultureName);
             LanguageManager.Instance.ChangeLanguage(pCultureName);
         }
         #endregion

@@ -21,7 +21,6 @@ namespace HalliGalli.CoreScript
         private const float READY_PROGRESS = 0.9f;
 
         private string sceneToLoad;
-        private bool loadingSceneRequested;
         private AsyncOperation asyncOperation;
 
         #region Properties:
@@ -29,50 +28,30 @@ namespace HalliGalli.CoreScript
         /// True from LoadSceneAsync until the scene is loaded and waits for ActivateScene.
         /// </summary>
         public bool IsLoadingScene {
-            get {
-                if (asyncOperation == null) {
-                    return false;
-                }
-                return !asyncOperation.isDone && asyncOperation.progress < READY_PROGRESS;
-            }
+            get { return asyncOperation.progress < READY_PROGRESS; }
         }
 
         /// <summary>
-        /// 0..1, where 1 means ready to activate.
+        /// 0..1 while IsLoadingScene, where 1 means ready to activate.
         /// </summary>
         public float AsyncProgress {
-            get {
-                if (asyncOperation == null) {
-                    return 0f;
-                }
-                if (asyncOperation.isDone) {
-                    return 1f;
-                }
-                return Mathf.Clamp01(asyncOperation.progress / READY_PROGRESS);
-            }
+            get { return asyncOperation.progress / READY_PROGRESS; }
         }
         #endregion
 
         #region Methods:
         /// <summary>
-        /// Remembers pScene and opens the Loading scene, which loads it. Calling it again before the
-        /// Loading scene started only changes the remembered scene.
+        /// Remembers pScene and opens the Loading scene, which loads it.
         /// </summary>
         public void PreloadScene(string pScene) {
             sceneToLoad = pScene;
-            if (loadingSceneRequested) {
-                return;
-            }
-            loadingSceneRequested = true;
-            asyncOperation = null;
             Application.LoadLevel(LOADING_SCENE);
         }
 
         /// <summary>
-        /// Starts loading the remembered scene without activating it.
+        /// Starts loading the remembered scene without activating it (the Loading scene's Start).
         /// </summary>
         public void LoadSceneAsync() {
-            loadingSceneRequested = false;
             asyncOperation = Application.LoadLevelAsync(sceneToLoad);
             asyncOperation.allowSceneActivation = false;
         }
@@ -81,17 +60,13 @@ namespace HalliGalli.CoreScript
         /// Switches to the scene loaded by LoadSceneAsync.
         /// </summary>
         public void ActivateScene() {
-            if (asyncOperation != null) {
-                asyncOperation.allowSceneActivation = true;
-            }
+            asyncOperation.allowSceneActivation = true;
         }
 
         /// <summary>
         /// Loads pScene at once, without the Loading scene.
         /// </summary>
         public void LoadScene(string pScene) {
-            loadingSceneRequested = false;
-            asyncOperation = null;
             Application.LoadLevel(pScene);
         }
         #endregion

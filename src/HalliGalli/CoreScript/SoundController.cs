@@ -1,6 +1,4 @@
 using UnityEngine;
-using System;
-using System.Collections.Generic;
 
 namespace HalliGalli.CoreScript
 {
@@ -32,65 +30,34 @@ namespace HalliGalli.CoreScript
         private const string SOUNDS_FOLDER = "Sounds/";
         private const string MUSIC_CLIP = "Music";
 
-        private Dictionary<SoundEffect, AudioClip> clips = new Dictionary<SoundEffect, AudioClip>();
         private AudioSource musicSource;
-        private float musicVolume = 1f;
-        private float sfxVolume = 1f;
 
         #region Properties:
         /// <summary>
         /// Set by PreferenceController; the playing music follows at once.
         /// </summary>
         public float MusicVolume {
-            get { return musicVolume; }
-            set {
-                musicVolume = value;
-                if (musicSource != null) {
-                    musicSource.volume = value;
-                }
-            }
-        }
-
-        /// <summary>
-        /// Set by PreferenceController; used by the next effect played.
-        /// </summary>
-        public float SFXVolume {
-            get { return sfxVolume; }
-            set { sfxVolume = value; }
+            set { musicSource.volume = value; }
         }
         #endregion
 
         #region MonoBehaviour implementation:
-        private void Awake() {
-            // Core.Awake runs first on the same object; the preferences read PlayerPrefs directly.
-            if (Core.preferenceController != null) {
-                musicVolume = Core.preferenceController.MusicVolume;
-                sfxVolume = Core.preferenceController.SFXVolume;
-            }
-        }
-
         private void Start() {
             musicSource = gameObject.AddComponent<AudioSource>();
             musicSource.clip = Resources.Load(SOUNDS_FOLDER + MUSIC_CLIP) as AudioClip;
             musicSource.loop = true;
-            musicSource.volume = musicVolume;
-            if (musicSource.clip != null) {
-                musicSource.Play();
-            }
+            musicSource.volume = Core.preferenceController.MusicVolume;
+            musicSource.Play();
         }
         #endregion
 
         #region Methods:
         /// <summary>
-        /// Plays the clip of pEffect once at the effects volume (nothing at volume 0).
+        /// Plays the clip of pEffect once at the effects volume (TempClip plays nothing at volume 0).
         /// </summary>
         public void playSoundEffect(SoundEffect pEffect) {
-            AudioClip clip;
-            if (!clips.TryGetValue(pEffect, out clip)) {
-                clip = Resources.Load(SOUNDS_FOLDER + pEffect.ToString()) as AudioClip;
-                clips[pEffect] = clip;
-            }
-            TempClip.PlayClipAtPoint(clip, transform.position, sfxVolume);
+            AudioClip lClip = Resources.Load(SOUNDS_FOLDER + pEffect.ToString()) as AudioClip;
+            TempClip.PlayClipAtPoint(lClip, transform.position, Core.preferenceController.SFXVolume);
         }
         #endregion
     }

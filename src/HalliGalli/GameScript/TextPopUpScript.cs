@@ -3,8 +3,8 @@ using UnityEngine;
 namespace HalliGalli.GameScript
 {
 	/// <summary>
-	/// A short text on the table, such as the "+ 5" of won cards (CardsView.SpawnPopUp). It sits on
-	/// the prefab's TextMesh or UILabel. Lives under the PopUpContainer, which pauses it.
+	/// A short text on the table, such as the "+ 5" of won cards (CardsView.SpawnPopUp), written
+	/// on the prefab's TextMesh. Lives under the PopUpContainer, which pauses it.
 	/// </summary>
 	public class TextPopUpScript : MonoBehaviour
 	{
@@ -37,46 +37,36 @@ namespace HalliGalli.GameScript
 
 		#region Private Variables
 		private TextMesh textMesh;
-		private UILabel label;
 		private Color color;
-		private PopUpBehaviour behaviour;
 		private Vector3 startPosition;
-		private float delayLeft;
+		/// <summary>
+		/// Seconds since the float began; negative during the delay.
+		/// </summary>
 		private float floatTime;
-		private bool isRunning = false;
 		private bool isPaused = false;
 		#endregion
 
 		#region Unity standard methods
 		private void Update()
 		{
-			if (!isRunning || isPaused)
+			if (isPaused)
 			{
 				return;
 			}
 
-			// Nothing moves until the delay is over.
-			if (delayLeft > 0)
+			floatTime += Time.deltaTime;
+			if (floatTime < 0)
 			{
-				delayLeft -= Time.deltaTime;
 				return;
 			}
 
-			switch (behaviour)
+			float l_progress = Mathf.Clamp01(floatTime / FLOAT_DURATION);
+			transform.position = startPosition + transform.up * (FLOAT_DISTANCE * l_progress);
+			textMesh.color = new Color(color.r, color.g, color.b, color.a * (1f - l_progress));
+
+			if (l_progress >= 1f)
 			{
-			case PopUpBehaviour.UpAndAway:
-				floatTime += Time.deltaTime;
-				float l_progress = Mathf.Clamp01(floatTime / FLOAT_DURATION);
-
-				transform.position = startPosition + transform.up * (FLOAT_DISTANCE * l_progress);
-				SetAlpha(color.a * (1f - l_progress));
-
-				if (l_progress >= 1f)
-				{
-					isRunning = false;
-					Destroy(gameObject);
-				}
-				break;
+				Destroy(gameObject);
 			}
 		}
 		#endregion
@@ -84,35 +74,22 @@ namespace HalliGalli.GameScript
 		#region Methods
 		/// <summary>
 		/// Shows pText in pColor at pPosition, turned like the card counter of the seat (pRotation is
-		/// the seat's pile rotation), and starts its behaviour after pDelay seconds.
+		/// the seat's pile rotation), and starts its behaviour (UpAndAway is the only one) after
+		/// pDelay seconds.
 		/// </summary>
 		public void Init(Vector3 pPosition, Quaternion pRotation, string pText, Color pColor, PopUpBehaviour pBehaviour, float pDelay)
 		{
 			textMesh = GetComponentInChildren<TextMesh>();
-			label = GetComponentInChildren<UILabel>();
-
+			textMesh.text = pText;
+			textMesh.color = pColor;
 			color = pColor;
-			behaviour = pBehaviour;
-			delayLeft = pDelay;
-			floatTime = 0;
-
-			if (textMesh != null)
-			{
-				textMesh.text = pText;
-			}
-			if (label != null)
-			{
-				label.text = pText;
-			}
-			SetAlpha(color.a);
+			floatTime = -pDelay;
 
 			// Lies flat as instantiated and faces the seat the same way the card counter text does
 			// (CardsView.Start: the pile's yaw - 90).
 			transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x, pRotation.eulerAngles.y - 90, transform.rotation.eulerAngles.z);
-			startPosition = new Vector3(pPosition.x, (pPosition.y > POPUP_HEIGHT ? pPosition.y : POPUP_HEIGHT), pPosition.z);
+			startPosition = new Vector3(pPosition.x, POPUP_HEIGHT, pPosition.z);
 			transform.position = startPosition;
-
-			isRunning = true;
 		}
 
 		public void Pause()
@@ -123,20 +100,6 @@ namespace HalliGalli.GameScript
 		public void Unpause()
 		{
 			isPaused = false;
-		}
-
-		private void SetAlpha(float pAlpha)
-		{
-			Color l_color = new Color(color.r, color.g, color.b, pAlpha);
-
-			if (textMesh != null)
-			{
-				textMesh.color = l_color;
-			}
-			if (label != null)
-			{
-				label.color = l_color;
-			}
 		}
 		#endregion
 	}

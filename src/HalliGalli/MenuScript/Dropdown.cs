@@ -22,15 +22,13 @@ namespace HalliGalli.MenuScript
 		/// </summary>
 		public class DropdownItem
 		{
-			public DropdownItem(string pText, bool pLocalize, UILabel pLabel)
+			public DropdownItem(string pText, UILabel pLabel)
 			{
 				Text = pText;
-				Localize = pLocalize;
 				Label = pLabel;
 			}
 
 			public string Text {get; private set;}
-			public bool Localize {get; private set;}
 			public UILabel Label {get; private set;}
 		}
 
@@ -50,7 +48,6 @@ namespace HalliGalli.MenuScript
 
 		List<DropdownItem> items = new List<DropdownItem>();
 		int selectedIndex = -1;
-		string selectedValue = string.Empty;
 		bool isOpen;
 		#endregion variables
 
@@ -68,34 +65,18 @@ namespace HalliGalli.MenuScript
 			get { return selectedIndex; }
 			set
 			{
-				if (value < 0 || value >= items.Count)
-				{
-					return;
-				}
 				selectedIndex = value;
-				selectedValue = items[value].Text;
-				buttonLabel.text = selectedValue;
+				buttonLabel.text = items[value].Text;
 			}
 		}
 
 		/// <summary>
-		/// Text of the selected item. Setting a text no item has still shows it, with no index.
+		/// Text of the selected item; setting it selects the item with that text.
 		/// </summary>
 		public string SelectedValue
 		{
-			get { return selectedValue; }
-			set
-			{
-				int lIndex = items.FindIndex(delegate(DropdownItem pItem) { return pItem.Text == value; });
-				if (lIndex >= 0)
-				{
-					SelectedIndex = lIndex;
-					return;
-				}
-				selectedIndex = -1;
-				selectedValue = value;
-				buttonLabel.text = value;
-			}
+			get { return items[selectedIndex].Text; }
+			set { SelectedIndex = items.FindIndex(delegate(DropdownItem pItem) { return pItem.Text == value; }); }
 		}
 		#endregion properties
 
@@ -103,14 +84,6 @@ namespace HalliGalli.MenuScript
 		void Awake()
 		{
 			UIEventListener.Get(buttonLabel.gameObject).onClick += OnButtonClick;
-		}
-
-		void OnDestroy()
-		{
-			if (buttonLabel != null)
-			{
-				UIEventListener.Get(buttonLabel.gameObject).onClick -= OnButtonClick;
-			}
 		}
 		#endregion unity methods
 
@@ -122,7 +95,6 @@ namespace HalliGalli.MenuScript
 		{
 			items.Add(CreateItem(pText, pLocalize));
 			Sort();
-			Arrange();
 		}
 
 		public void AddList(List<string> pTexts, bool pLocalize)
@@ -132,7 +104,6 @@ namespace HalliGalli.MenuScript
 				items.Add(CreateItem(lText, pLocalize));
 			}
 			Sort();
-			Arrange();
 		}
 
 		public void SetItemFont(int pIndex, UIFont pFont)
@@ -162,20 +133,15 @@ namespace HalliGalli.MenuScript
 				onDropdownOpened();
 			}
 			isOpen = true;
-			Arrange();
-			foreach (DropdownItem lItem in items)
+			// Items are stacked below the button label, first item on top, each with a collider
+			// as wide as the text it shows now (a localized text may have changed).
+			Vector3 lTop = transform.InverseTransformPoint(buttonLabel.transform.position);
+			for (int i = 0; i < items.Count; i++)
 			{
-				lItem.Label.gameObject.SetActive(true);
-			}
-			// Colliders follow the texts shown now (a localized text may have changed).
-			float lWidth = 0;
-			foreach (DropdownItem lItem in items)
-			{
-				lWidth = Mathf.Max(lWidth, lItem.Label.width);
-			}
-			foreach (DropdownItem lItem in items)
-			{
-				lItem.Label.GetComponent<BoxCollider>().size = new Vector3(lWidth + ITEM_MARGIN, ITEM_HEIGHT, 0f);
+				UILabel lLabel = items[i].Label;
+				lLabel.transform.localPosition = new Vector3(lTop.x, lTop.y - (i + 1) * ITEM_HEIGHT, ITEM_Z);
+				lLabel.GetComponent<BoxCollider>().size = new Vector3(lLabel.width + ITEM_MARGIN, ITEM_HEIGHT, 0f);
+				lLabel.gameObject.SetActive(true);
 			}
 		}
 
@@ -197,33 +163,16 @@ namespace HalliGalli.MenuScript
 			}
 			lObject.AddComponent<BoxCollider>();
 			UIEventListener.Get(lObject).onClick += OnItemClick;
-			lObject.SetActive(isOpen);
-			return new DropdownItem(pText, pLocalize, lLabel);
+			lObject.SetActive(false);
+			return new DropdownItem(pText, lLabel);
 		}
 
 		/// <summary>
-		/// Orders the items by sortMethod; a selected item stays selected.
+		/// Orders the items by sortMethod (items are added before one is selected).
 		/// </summary>
 		void Sort()
 		{
-			DropdownItem lSelected = selectedIndex >= 0 ? items[selectedIndex] : null;
 			SortUtils.Sort(items, sortMethod, delegate(DropdownItem pItem) { return pItem.Label.text; });
-			if (lSelected != null)
-			{
-				selectedIndex = items.IndexOf(lSelected);
-			}
-		}
-
-		/// <summary>
-		/// Stacks the items below the button label, first item on top.
-		/// </summary>
-		void Arrange()
-		{
-			Vector3 lTop = transform.InverseTransformPoint(buttonLabel.transform.position);
-			for (int i = 0; i < items.Count; i++)
-			{
-				items[i].Label.transform.localPosition = new Vector3(lTop.x, lTop.y - (i + 1) * ITEM_HEIGHT, ITEM_Z);
-			}
 		}
 		#endregion methods
 
@@ -243,10 +192,6 @@ namespace HalliGalli.MenuScript
 		void OnItemClick(GameObject pGameObject)
 		{
 			int lIndex = items.FindIndex(delegate(DropdownItem pItem) { return pItem.Label.gameObject == pGameObject; });
-			if (lIndex < 0)
-			{
-				return;
-			}
 			SelectedIndex = lIndex;
 			Close();
 			if (OnValueChange != null)

@@ -7,7 +7,7 @@ namespace HalliGalli.MenuScript
 	/// <summary>
 	/// Sort orders for lists of labelled items.
 	/// </summary>
-	public class SortUtils
+	public static class SortUtils
 	{
 		public enum SortMethod
 		{

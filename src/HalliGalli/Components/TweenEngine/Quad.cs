@@ -8,7 +8,7 @@ namespace HalliGalli.Components.TweenEngine
 		/// <summary>
 		/// Speeds up in the first half and slows down in the second.
 		/// </summary>
-		public static readonly Ease easeInOut = new Ease(delegate(float pProgress)
+		public static readonly Ease easeInOut = delegate(float pProgress)
 		{
 			if (pProgress < 0.5f)
 			{
@@ -16,6 +16,6 @@ namespace HalliGalli.Components.TweenEngine
 			}
 			float lRest = -2f * pProgress + 2f;
 			return 1f - lRest * lRest / 2f;
-		});
+		};
 	}
 }

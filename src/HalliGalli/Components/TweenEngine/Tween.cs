@@ -3,52 +3,46 @@ using UnityEngine;
 namespace HalliGalli.Components.TweenEngine
 {
 	/// <summary>
-	/// Animates a GameObject's local x / y and its panel or widget alpha, frame by frame. Each
-	/// tween is a component on its target that removes itself when done.
+	/// Animates a GameObject's local x / y and its UIPanel alpha, frame by frame. Each tween is a
+	/// component on its target that removes itself when done.
 	/// </summary>
 	public class Tween : MonoBehaviour
 	{
 		TweenVars vars;
 		float duration;
 		float elapsed;
-		bool started;
 		bool finished;
 
-		// Which values this tween still animates; a newer tween on the same target takes them over.
-		bool animateX;
-		bool animateY;
-		bool animateAlpha;
-
-		float startX;
-		float startY;
+		Vector3 startPosition;
 		float startAlpha;
 
 		#region static api
 		/// <summary>
-		/// Starts animating pTarget to the values set in pVars over pDuration seconds. Values that
-		/// an older tween on the same target animates are taken over by this one.
+		/// Starts animating pTarget to the values set in pVars over pDuration seconds, from the
+		/// values it has now. An older tween on the same target ends where it is.
 		/// </summary>
-		public static Tween To(GameObject pTarget, float pDuration, TweenVars pVars)
+		public static void To(GameObject pTarget, float pDuration, TweenVars pVars)
 		{
 			foreach (Tween lOld in pTarget.GetComponents<Tween>())
 			{
-				lOld.TakeOver(pVars);
+				lOld.Finish();
 			}
 
 			Tween lTween = pTarget.AddComponent<Tween>();
 			lTween.vars = pVars;
 			lTween.duration = pDuration;
-			lTween.animateX = pVars.HasX;
-			lTween.animateY = pVars.HasY;
-			lTween.animateAlpha = pVars.HasAlpha;
-			return lTween;
+			lTween.startPosition = pTarget.transform.localPosition;
+			if (pVars.alpha.HasValue)
+			{
+				lTween.startAlpha = pTarget.GetComponent<UIPanel>().alpha;
+			}
 		}
 		#endregion
 
 		#region unity methods
 		void Update()
 		{
-			if (finished || vars == null)
+			if (finished)
 			{
 				return;
 			}
@@ -59,18 +53,9 @@ namespace HalliGalli.Components.TweenEngine
 				return;
 			}
 
-			// Start values are read when the tween really starts, after its delay.
-			if (!started)
-			{
-				started = true;
-				startX = transform.localPosition.x;
-				startY = transform.localPosition.y;
-				startAlpha = GetAlpha();
-			}
-
 			float lTime = elapsed - vars.delay;
 			int lRuns = vars.repeat < 0 ? int.MaxValue : vars.repeat + 1;
-			int lRun = duration > 0f ? (int)Mathf.Floor(lTime / duration) : lRuns;
+			int lRun = (int)Mathf.Floor(lTime / duration);
 
 			if (lRun >= lRuns)
 			{
@@ -86,79 +71,33 @@ namespace HalliGalli.Components.TweenEngine
 			{
 				lProgress = 1f - lProgress;
 			}
-			Apply(vars.ease != null ? vars.ease.Evaluate(lProgress) : lProgress);
+			Apply(vars.ease(lProgress));
 		}
 		#endregion
 
 		#region methods
 		void Apply(float pEased)
 		{
-			if (animateX || animateY)
+			Vector3 lPosition = transform.localPosition;
+			if (vars.x.HasValue)
 			{
-				Vector3 lPosition = transform.localPosition;
-				if (animateX)
-				{
-					lPosition.x = startX + (vars.x - startX) * pEased;
-				}
-				if (animateY)
-				{
-					lPosition.y = startY + (vars.y - startY) * pEased;
-				}
-				transform.localPosition = lPosition;
+				lPosition.x = startPosition.x + (vars.x.Value - startPosition.x) * pEased;
 			}
-			if (animateAlpha)
+			if (vars.y.HasValue)
 			{
-				SetAlpha(startAlpha + (vars.alpha - startAlpha) * pEased);
+				lPosition.y = startPosition.y + (vars.y.Value - startPosition.y) * pEased;
 			}
-		}
-
-		float GetAlpha()
-		{
-			UIPanel lPanel = GetComponent<UIPanel>();
-			if (lPanel != null)
+			transform.localPosition = lPosition;
+			if (vars.alpha.HasValue)
 			{
-				return lPanel.alpha;
-			}
-			UIWidget lWidget = GetComponent<UIWidget>();
-			return lWidget != null ? lWidget.alpha : 1f;
-		}
-
-		void SetAlpha(float pAlpha)
-		{
-			UIPanel lPanel = GetComponent<UIPanel>();
-			if (lPanel != null)
-			{
-				lPanel.alpha = pAlpha;
-				return;
-			}
-			UIWidget lWidget = GetComponent<UIWidget>();
-			if (lWidget != null)
-			{
-				lWidget.alpha = pAlpha;
-			}
-		}
-
-		/// <summary>
-		/// Stops animating what pVars animates; a tween left with nothing to animate ends.
-		/// </summary>
-		void TakeOver(TweenVars pVars)
-		{
-			if (pVars.HasX) animateX = false;
-			if (pVars.HasY) animateY = false;
-			if (pVars.HasAlpha) animateAlpha = false;
-			if (!animateX && !animateY && !animateAlpha)
-			{
-				Finish();
+				GetComponent<UIPanel>().alpha = startAlpha + (vars.alpha.Value - startAlpha) * pEased;
 			}
 		}
 
 		void Finish()
 		{
-			if (!finished)
-			{
-				finished = true;
-				Destroy(this);
-			}
+			finished = true;
+			Destroy(this);
 		}
 		#endregion
 	}

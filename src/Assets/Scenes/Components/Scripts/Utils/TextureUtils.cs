@@ -15,25 +15,15 @@ namespace Assets.Scenes.Components.Scripts.Utils
 
         #region Public Functions
         /// <summary>
-        /// Sets pTexture's width and height from its mainTexture and pSize. With Fit, a 400 x 200
-        /// texture in an 800 x 800 box becomes 800 x 400.
+        /// Sets pTexture's width and height from its mainTexture and pSize (Fit is the only
+        /// method). For example a 400 x 200 texture in an 800 x 800 box becomes 800 x 400.
         /// </summary>
         public static void Resize(UITexture pTexture, Vector2 pSize, ResizeMethod pMethod)
         {
             Texture lTexture = pTexture.mainTexture;
-            if (lTexture == null || lTexture.width <= 0 || lTexture.height <= 0)
-            {
-                return;
-            }
-
-            switch (pMethod)
-            {
-                case ResizeMethod.Fit:
-                    float lScale = Mathf.Min(pSize.x / lTexture.width, pSize.y / lTexture.height);
-                    pTexture.width = Mathf.RoundToInt(lTexture.width * lScale);
-                    pTexture.height = Mathf.RoundToInt(lTexture.height * lScale);
-                    break;
-            }
+            float lScale = Mathf.Min(pSize.x / lTexture.width, pSize.y / lTexture.height);
+            pTexture.width = Mathf.RoundToInt(lTexture.width * lScale);
+            pTexture.height = Mathf.RoundToInt(lTexture.height * lScale);
         }
         #endregion
     }
