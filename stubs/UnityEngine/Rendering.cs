@@ -57,7 +57,11 @@ namespace UnityEngine
 
         public Material sharedMaterial { set { slots[0] = value; } }
 
-        public Material[] sharedMaterials { set { slots = (Material[])value.Clone(); } }
+        public Material[] sharedMaterials
+        {
+            get { return (Material[])slots.Clone(); }
+            set { slots = (Material[])value.Clone(); }
+        }
 
         /// <summary>This renderer's own copy of its first material (made at the first read, as in Unity).</summary>
         public Material material

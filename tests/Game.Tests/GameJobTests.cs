@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scenes.Game.Script;
 using HalliGalli.CoreScript;
+using HalliGalli.GameScript;
 using HalliGalli.PlayerSelectScript;
+using TouchScript;
 using UnityEngine;
 using Xunit;
 
@@ -216,10 +218,12 @@ namespace Game.Tests
 			Play.Until(() => Application.loadedLevelName == "Menu", 10);
 		}
 
-		[Fact]
-		public void J12_ComputerOpponentsDiscardAndRing()
+		/// <summary>
+		/// Behind the free version's gate: one human (seat 0), the computer seats made as PlayersScreen
+		/// does in the paid version; the deal is done.
+		/// </summary>
+		static void ToGameWithComputers()
 		{
-			// Behind the free version's gate: one human, the computer seats made as PlayersScreen does in the paid version.
 			Play.ToGame(false, 1);
 			List<int> computers = new List<int> { 1, 2, 3 };
 			foreach (int seat in computers)
@@ -228,12 +232,17 @@ namespace Game.Tests
 			}
 			PlayersModel.Instance.RegisterAIs(new[] { AIDifficulty.None, AIDifficulty.Normal, AIDifficulty.Normal, AIDifficulty.Normal });
 			AIsView.Instance.Init(computers);
+			Play.Find("PlayerSelectPanel").GetComponent<PlayersScreen>().OnGameStarted(null, EventArgs.Empty);
+			Play.Until(() => GameModel.Instance.CurrentPhase == GameModel.Phase.DetermineFirstPlayer, 10);
+		}
+
+		[Fact]
+		public void J12_ComputerOpponentsDiscardAndRing()
+		{
 			int discards = 0, rings = 0;
+			ToGameWithComputers();
 			PlayersModel.Instance.AIDiscarded += (s, e) => discards++;
 			PlayersModel.Instance.AIHittingTheBell += (s, e) => rings++;
-			Play.Find("PlayerSelectPanel").GetComponent<PlayersScreen>().OnGameStarted(null, EventArgs.Empty);
-
-			Play.Until(() => GameModel.Instance.CurrentPhase == GameModel.Phase.DetermineFirstPlayer, 10);
 			Assert.Equal(3, PlayersModel.Instance.NumberOfAIs);
 			Assert.Equal(14, Play.Seat(1).playingPile.AmountOfCards);
 			for (int t = 0; rings == 0; t++)
@@ -247,6 +256,26 @@ namespace Game.Tests
 			}
 			Assert.True(discards >= 3);
 			Play.Until(() => GameModel.Instance.CurrentPhase == GameModel.Phase.Discard, 10);    // the computer claimed and play goes on
+			Assert.Empty(PlayerLoop.exceptions);
+		}
+	
+		[Fact]
+		public void J12_AComputerRingingAfterAHumanLeavesTheHumansSymbolAlone()
+		{
+			ToGameWithComputers();
+			Play.Flick(0, 0.2f);
+			Play.Until(() => GameModel.Instance.CurrentPhase == GameModel.Phase.Discard, 3);
+			Play.Tap("TheBell");
+			DragSymbol symbol = GameObject.Find("DragSymbol(Clone)").GetComponent<DragSymbol>();
+
+			// seat 1 rings too late and then claims, as GameController has a computer do it
+			SimpleBellScript bell = Play.Find("TheBell").GetComponent<SimpleBellScript>();
+			Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			bell.VirtuallyTouch(1, new TouchPoint(-6, centre));
+			bell.VirtuallyTouchDragSymbol(new TouchPoint(-6, centre), new TouchPoint(-6, Play.Corner(1)));
+			PlayerLoop.Run(1f);
+			Assert.True(symbol);
+			Assert.True(symbol.HumansMayInteract);
 			Assert.Empty(PlayerLoop.exceptions);
 		}
 	}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -66,13 +67,25 @@ namespace Game.Tests
 				Assert.Equal("1 2 4 40", Numbers(AIModel.difficultySettings[AIDifficulty.Normal]));
 				Assert.Equal("0.25 0.5 5 90", Numbers(AIModel.difficultySettings[AIDifficulty.Hard]));
 				Assert.True(Flags.IsDebug);
+
+				CultureInfo culture = CultureInfo.CurrentCulture;
+				try
+				{
+					CultureInfo.CurrentCulture = new CultureInfo("nl-NL");    // the machine writes decimals with a comma
+					TweakSettings.LoadValues();
+					Assert.Equal("2.5 3 2 10", Numbers(AIModel.difficultySettings[AIDifficulty.Easy]));
+				}
+				finally
+				{
+					CultureInfo.CurrentCulture = culture;
+				}
 			});
 		}
 
 		static string Numbers(DifficultySettings p)
 		{
 			return string.Join(" ", new object[] { p.minResponseTime, p.maxResponseTime, p.rightDiceSidesValid, p.wrongDiceSides }
-				.Select(o => Convert.ToString(o, System.Globalization.CultureInfo.InvariantCulture)));
+				.Select(o => Convert.ToString(o, CultureInfo.InvariantCulture)));
 		}
 
 		[Theory]

@@ -519,9 +519,9 @@ namespace HalliGalli.GameScript
 				break;
 			}
 			
-			// Unity's renderer.materials returns a copy of the array. The edited array must be
-			// assigned back for the change to show.
-			theMaterials = cardObject.renderer.materials;
+			// Unity's renderer.sharedMaterials returns a copy of the array without copying the
+			// materials. The edited array must be assigned back for the change to show.
+			theMaterials = cardObject.renderer.sharedMaterials;
 			
 			// The border and face slots both take the front material. Only the back slot uses the
 			// shared back material.
@@ -532,7 +532,7 @@ namespace HalliGalli.GameScript
 			cardObject.renderer.materials = theMaterials;
 			
 			// The local array is dropped once it has been assigned, so nothing holds on to the
-			// renderer's material copy.
+			// renderer's array copy.
 			theMaterials = null;
 		}
 		

@@ -271,9 +271,10 @@ namespace HalliGalli.GameScript
 			cardCounterBalloons.Add(GameObject.Find("cardCounterBalloon_P4"));
 			cardCounterBalloons[3].transform.position 	= cardCounterPositions[3];
 			
-			// The width of the empty stack graphic in world units, including both the child and
-			// parent scales. Balloons closer than this to their stack are treated as overlapping.
-			float diameter = emptyCardStacks[0].transform.Find("Graphic").renderer.bounds.size.x * emptyCardStacks[0].transform.Find("Graphic").transform.localScale.x * emptyCardStacks[0].transform.localScale.x;
+			// The width of the empty stack graphic in world units; renderer bounds already include
+			// the child and parent scales. Balloons closer than this to their stack are treated as
+			// overlapping.
+			float diameter = emptyCardStacks[0].transform.Find("Graphic").renderer.bounds.size.x;
 			
 			cardCounterTextNGUI.Add(new NGUILabelAs3DObject(GameObject.Find("cardCounterTextNGUI_P1"), GameObject.Find("cardCounterTextNGUI_P1").GetComponent<UILabel>()));
 			cardCounterTextNGUI[cardCounterTextNGUI.Count - 1].label.text = 81.ToString();

@@ -67,9 +67,9 @@ namespace HalliGalli.GameScript {
 				cardDistributionObjects[i].transform.parent = transform;
 				cardDistributionObjects[i].name = "CDO P"+(i+1);
 				t_particleDistritbutionTransform.rotation = Quaternion.Euler(
-					CardsView.playingPileRotations[i].x,
+					CardsView.playingPileRotations[i].eulerAngles.x,
 					CardsView.playingPileRotations[i].eulerAngles.y -90 +180,
-					CardsView.playingPileRotations[i].z
+					CardsView.playingPileRotations[i].eulerAngles.z
 				);
 
 				// Only active players play, and each waits START_DELAY longer than the one before:

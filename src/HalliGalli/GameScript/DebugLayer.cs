@@ -69,8 +69,7 @@ namespace HalliGalli.GameScript {
 		public void AddDebugData(string pString) {
 			lineCounter ++;
 			if (CountNewLines() >= MAX_LINES) {
-				// The extra +1 also drops the first character after that newline.
-				theString = theString.Substring(theString.IndexOf(NEW_LINE) + NEW_LINE.Length + 1);
+				theString = theString.Substring(theString.IndexOf(NEW_LINE) + NEW_LINE.Length);
 				theString += NEW_LINE + lineCounter + ": " + pString;
 			} else {
 				theString += NEW_LINE + lineCounter + ": " + pString;

@@ -81,8 +81,8 @@ namespace HalliGalli.GameScript
 		private int aiPlayerInControlID = -1;
 		
 		/// <summary>
-		/// One-shot flag: set by VirtuallyTouch and cleared by the next VirtuallyTouchDragSymbol
-		/// call, whether or not a drag happened.
+		/// One-shot flag: set by a VirtuallyTouch that the bell accepted and cleared by the next
+		/// VirtuallyTouchDragSymbol call, whether or not a drag happened.
 		/// </summary>
 		private bool bellTouchWasVirtual = false;
 
@@ -350,7 +350,8 @@ namespace HalliGalli.GameScript
 			// AIPlayerInControlID.
 			aiPlayerInControlID = pPlayerID;
 			virtualTouch = true;
-			bellTouchWasVirtual = true;
+			// Only a touch the bell accepts lets this AI drag the symbol it creates.
+			bellTouchWasVirtual = canReceiveTouch;
 		
 			// Goes through the same canReceiveTouch gate as a real touch, so a virtual touch on a
 			// disabled bell creates no drag symbol.
@@ -368,7 +369,7 @@ namespace HalliGalli.GameScript
 			AIsView.Instance.aiViews[correctPlayerIndex].SetPosition(Core.gameController.playCamera.ScreenToWorldPoint(pStartTouchPoint.Position), PositionCorrection.HittingTheBell);
 		
 			//touchdisabling
-			if (dragSymbolIsOnStage){
+			if (dragSymbolIsOnStage && bellTouchWasVirtual){
 				// The drag symbol now belongs to the AI, so humans are kept from grabbing it.
 				dragSymbolInstance.GetComponent<DragSymbol>().HumansMayInteract = false;
 			}

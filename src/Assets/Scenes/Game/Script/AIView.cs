@@ -116,8 +116,8 @@ namespace Assets.Scenes.Game.Script
         /// </summary>
 		public void SetToStartPosition()
         {
-            // Tweens a Vector3 on this object and feeds each step through SetPosition, so the 10%
-            // start correction is applied again on every frame of the move.
+            // Tweens a Vector3 on this object and feeds each step through SetPosition without a
+            // correction, since startPos already holds the 10% start correction.
             iTween.ValueTo(
                 gameObject,
                 iTween.Hash(
@@ -136,7 +136,7 @@ namespace Assets.Scenes.Game.Script
         /// </summary>
         void UpdateMovingToStartPosition(Vector3 pPosition)
         {
-            SetPosition(pPosition, PositionCorrection.StartPosition);
+            SetPosition(pPosition, PositionCorrection.None);
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using HalliGalli.CoreScript;
 using System;
+using System.Globalization;
 
 namespace Assets.Scenes.Core.Script.Utils
 {
@@ -35,8 +36,8 @@ namespace Assets.Scenes.Core.Script.Utils
             aiDifficulties[3] = StringToLevel(XMLhandler.xmldata[XMLhandler.AIBotLeftLevelNode_P4]);
 
             AIModel.difficultySettings[AIDifficulty.Easy] = new DifficultySettings(
-                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.EasyNode + XMLhandler.MinResponseTimeNode]),
-                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.EasyNode + XMLhandler.MaxResponseTimeNode]),
+                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.EasyNode + XMLhandler.MinResponseTimeNode], CultureInfo.InvariantCulture),
+                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.EasyNode + XMLhandler.MaxResponseTimeNode], CultureInfo.InvariantCulture),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.EasyNode + XMLhandler.RightDiceSidesNode]),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.EasyNode + XMLhandler.RightDiceSidesValidNode]),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.EasyNode + XMLhandler.WrongDiceSidesNode]),
@@ -44,8 +45,8 @@ namespace Assets.Scenes.Core.Script.Utils
                 );
 
             AIModel.difficultySettings[AIDifficulty.Normal] = new DifficultySettings(
-                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.NormalNode + XMLhandler.MinResponseTimeNode]),
-                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.NormalNode + XMLhandler.MaxResponseTimeNode]),
+                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.NormalNode + XMLhandler.MinResponseTimeNode], CultureInfo.InvariantCulture),
+                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.NormalNode + XMLhandler.MaxResponseTimeNode], CultureInfo.InvariantCulture),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.NormalNode + XMLhandler.RightDiceSidesNode]),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.NormalNode + XMLhandler.RightDiceSidesValidNode]),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.NormalNode + XMLhandler.WrongDiceSidesNode]),
@@ -53,8 +54,8 @@ namespace Assets.Scenes.Core.Script.Utils
                 );
 
             AIModel.difficultySettings[AIDifficulty.Hard] = new DifficultySettings(
-                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.HardNode + XMLhandler.MinResponseTimeNode]),
-                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.HardNode + XMLhandler.MaxResponseTimeNode]),
+                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.HardNode + XMLhandler.MinResponseTimeNode], CultureInfo.InvariantCulture),
+                (float)Convert.ToDouble(XMLhandler.xmldata[XMLhandler.HardNode + XMLhandler.MaxResponseTimeNode], CultureInfo.InvariantCulture),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.HardNode + XMLhandler.RightDiceSidesNode]),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.HardNode + XMLhandler.RightDiceSidesValidNode]),
                 Convert.ToInt32(XMLhandler.xmldata[XMLhandler.HardNode + XMLhandler.WrongDiceSidesNode]),

@@ -94,13 +94,13 @@ namespace Assets.Scenes.Core.Script.Utils
                             case SetupNode:
                                 reader.ReadToDescendant(AITopLeftLevelNode_P1);
                                 xmldata.Add(AITopLeftLevelNode_P1, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(AITopRightLevelNode_P2);
+                                if (!reader.IsStartElement(AITopRightLevelNode_P2)) reader.ReadToNextSibling(AITopRightLevelNode_P2);
                                 xmldata.Add(AITopRightLevelNode_P2, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(AIBotRightLevelNode_P3);
+                                if (!reader.IsStartElement(AIBotRightLevelNode_P3)) reader.ReadToNextSibling(AIBotRightLevelNode_P3);
                                 xmldata.Add(AIBotRightLevelNode_P3, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(AIBotLeftLevelNode_P4);
+                                if (!reader.IsStartElement(AIBotLeftLevelNode_P4)) reader.ReadToNextSibling(AIBotLeftLevelNode_P4);
                                 xmldata.Add(AIBotLeftLevelNode_P4, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(DebugModeNode);
+                                if (!reader.IsStartElement(DebugModeNode)) reader.ReadToNextSibling(DebugModeNode);
                                 // Dictionary.Add throws on a duplicate key, so a second setup,
                                 // easy, normal or hard element in the file fails the read.
                                 xmldata.Add(DebugModeNode, reader.ReadElementContentAsString());
@@ -113,15 +113,15 @@ namespace Assets.Scenes.Core.Script.Utils
                                 string currentNode = reader.Name;
                                 reader.ReadToDescendant(MinResponseTimeNode);
                                 xmldata.Add(currentNode + MinResponseTimeNode, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(MaxResponseTimeNode);
+                                if (!reader.IsStartElement(MaxResponseTimeNode)) reader.ReadToNextSibling(MaxResponseTimeNode);
                                 xmldata.Add(currentNode + MaxResponseTimeNode, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(RightDiceSidesNode);
+                                if (!reader.IsStartElement(RightDiceSidesNode)) reader.ReadToNextSibling(RightDiceSidesNode);
                                 xmldata.Add(currentNode + RightDiceSidesNode, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(RightDiceSidesValidNode);
+                                if (!reader.IsStartElement(RightDiceSidesValidNode)) reader.ReadToNextSibling(RightDiceSidesValidNode);
                                 xmldata.Add(currentNode + RightDiceSidesValidNode, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(WrongDiceSidesNode);
+                                if (!reader.IsStartElement(WrongDiceSidesNode)) reader.ReadToNextSibling(WrongDiceSidesNode);
                                 xmldata.Add(currentNode + WrongDiceSidesNode, reader.ReadElementContentAsString());
-                                reader.ReadToNextSibling(WrongDiceSidesValidNode);
+                                if (!reader.IsStartElement(WrongDiceSidesValidNode)) reader.ReadToNextSibling(WrongDiceSidesValidNode);
                                 xmldata.Add(currentNode + WrongDiceSidesValidNode, reader.ReadElementContentAsString());
                                 break;
                         }
