@@ -23,9 +23,9 @@ public class MenuHeader : MonoBehaviour
 		LanguageManager.Instance.OnChangeLanguage += OnLanguageChange;
 		lastLabelText = label.text;
 		
-		particle.renderer.material = 
+		particle.renderer.material = particleMat =
 			new Material(Shader.Find("Particles/Alpha Blended"));
-        particle.renderer.material.mainTexture = 
+        particleMat.mainTexture = 
 			Resources.Load("MenuHeaderParticle") as Texture2D;
 	}
 	
@@ -40,6 +40,7 @@ public class MenuHeader : MonoBehaviour
 		{
 			LanguageManager.Instance.OnChangeLanguage -= OnLanguageChange;
 		}
+		Destroy(particleMat);
 	}
 	
 	void Update()
@@ -49,7 +50,7 @@ public class MenuHeader : MonoBehaviour
 		if (background.drawCall != null && renderQueue != 3000 + background.drawCall.renderQueue - 1)
 		{
 			renderQueue = 3000 + background.drawCall.renderQueue - 1;
-			particle.renderer.material.renderQueue = renderQueue;
+			particleMat.renderQueue = renderQueue;
 		}
 		RedrawElements();
 	}

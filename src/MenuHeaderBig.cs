@@ -28,9 +28,9 @@ public class MenuHeaderBig : MonoBehaviour
 		
 		lastLabelText = label.text;
 		
-		particle.renderer.material = 
+		particle.renderer.material = particleMat =
 			new Material(Shader.Find("Particles/Alpha Blended"));
-        particle.renderer.material.mainTexture = 
+        particleMat.mainTexture = 
 			Resources.Load("MenuHeaderParticle") as Texture2D;
 	}
 	
@@ -45,6 +45,7 @@ public class MenuHeaderBig : MonoBehaviour
 		{
 			LanguageManager.Instance.OnChangeLanguage -= OnLanguageChange;
 		}
+		Destroy(particleMat);
 	}
 	
 	void Update()
@@ -52,7 +53,7 @@ public class MenuHeaderBig : MonoBehaviour
 		if (background.drawCall != null && renderQueue != 3000 + background.drawCall.renderQueue - 1)
 		{
 			renderQueue = 3000 + background.drawCall.renderQueue - 1;
-			particle.renderer.material.renderQueue = renderQueue;
+			particleMat.renderQueue = renderQueue;
 		}
 		RedrawElements();
 	}

@@ -293,7 +293,9 @@ public class PlayersScreen : MonoBehaviour
     private void OnTouchEnded(object sender, MetaGestureEventArgs data)
     {
 
-        if (PlayersModel.Instance.NumberOfHumans >= startGameTreshold && data.TouchPoint.Id == firstTouchID)
+        // The owning touch is released even when the humans dropped below the threshold meanwhile;
+        // OnStartGame checks the threshold itself.
+        if (data.TouchPoint.Id == firstTouchID)
         {
             Ray ray = Core.gameController.playerSelectCamera.ScreenPointToRay(data.TouchPoint.Position);
             RaycastHit hit;
@@ -305,6 +307,7 @@ public class PlayersScreen : MonoBehaviour
    
             }
             // Always released on end, hit or not, so another touch can press the button next.
+            PlayButton.GetComponent<UIButton>().OnPress(false);
             firstTouchID = -1;
         }
         

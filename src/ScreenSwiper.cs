@@ -53,6 +53,8 @@ public class ScreenSwiper : MonoBehaviour {
 		Texture[] textures = Resources.LoadAll<Texture>("Menu/Instructions");
 		foreach (Texture tex in textures)	
 			screens.Add(CreateItem(tex));
+		// OnEnable ran before the pages existed, so the current page is shown now.
+		GotoScreen();
 	}
 
 	void OnPress(bool state)

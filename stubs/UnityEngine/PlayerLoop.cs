@@ -347,7 +347,8 @@ namespace UnityEngine
                 s_snapshot = null;
                 return;
             }
-            Component comp = (Component)o;
+            Component comp = o as Component;
+            if (comp == null) { o.m_destroyed = true; return; }    // an asset such as a material
             comp.m_dying = true;
             if (comp.m_enabledCalled) { comp.m_enabledCalled = false; Call(comp, "OnDisable"); }
             if (comp.m_awoken) Call(comp, "OnDestroy");

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Scenes.Game.Script;
+using Example;
 using HalliGalli.CoreScript;
 using HalliGalli.GameScript;
 using HalliGalli.PlayerSelectScript;
 using TouchScript;
+using TouchScript.Gestures.Simple;
 using UnityEngine;
 using Xunit;
 
@@ -49,6 +51,18 @@ namespace Game.Tests
 				Assert.Contains("Player2/HumanPlayer/Label: Human", Play.Shown());
 				Play.Tap("Player1/HumanPlayer");
 				Assert.Equal(PlayersModel.PlayerColors.blue, Play.Seat(0).color);
+
+				// P4 leaves with a second finger while Play is held: the held touch lets go all the same
+				Vector2 play, cancel;
+				Assert.True(Host.Locate("PlayButton", out play));
+				Host.Press(play);
+				Assert.True(Host.Locate("Player4/CancelButton", out cancel));
+				MetaGesture panel = Play.Find("Player4").GetComponent<PlayerPanel>().theTouchGesture;
+				panel.BeginTouch(new TouchPoint(9, cancel));
+				panel.EndTouch(new TouchPoint(9, cancel));
+				Host.Release(play);
+				Assert.Equal(GameModel.State.PlayerSelect, GameModel.Instance.CurrentState);
+				Play.Tap("Player4/HumanPlayer");
 
 				Play.Tap("PlayButton");
 				Play.Until(() => GameModel.Instance.CurrentPhase == GameModel.Phase.DetermineFirstPlayer, 10);
@@ -163,7 +177,9 @@ namespace Game.Tests
 		[Fact]
 		public void J10_PlayerOutThenResultScreenAndRestart()
 		{
+			Screen.height = 1080;    // 1.5 screen pixels to a unit of the 720 high UI roots
 			using (Output output = new Output())
+			try
 			{
 				Play.ToGame(true, 1, 3);
 				while (Play.Seat(0).playingPile.AmountOfCards > 0)
@@ -178,6 +194,9 @@ namespace Game.Tests
 				Assert.Contains("Header/Label: Congratulations!", shown);
 				Assert.Contains("Player/Label: You have won!", shown);
 				Assert.Contains("Sound: GameCongratulations", output.Text);
+				// half the corner sprite (200) and the seat marker (120) inward, in screen pixels
+				Assert.Equal(new Vector2(-150, 150), Play.Find("Corner_PlayerWon").GetComponent<UIAnchor>().pixelOffset);
+				Assert.Equal(new Vector2(90, -90), Play.Find("P1_feedback/win").GetComponent<UIAnchor>().pixelOffset);
 
 				Play.Tap("WonPanel/RestartButton");    // the same seats play again
 				Play.Until(() => GameModel.Instance.CurrentPhase == GameModel.Phase.DetermineFirstPlayer, 10);
@@ -185,6 +204,10 @@ namespace Game.Tests
 				Assert.Equal(new[] { 0, 2 }, PlayersModel.Instance.RemainingPlayers);
 				Assert.Equal(new[] { 28, 28 }, new[] { Counter(0), Counter(2) });
 				Assert.Equal(2, Core.timesPlayed);
+			}
+			finally
+			{
+				Screen.height = 720;
 			}
 		}
 

@@ -1,4 +1,5 @@
 using Example;
+using Example.Scenes;
 using HalliGalli.CoreScript;
 using UnityEngine;
 using Xunit;
@@ -25,6 +26,7 @@ namespace Game.Tests
 			PlayerLoop.Run(0.1f);
 			Assert.Equal("Loading", Application.loadedLevelName);
 			Assert.Contains("guitext LoadingText: Loading", Play.Shown());
+			Assert.InRange(Play.Find("LoadingBar").GetComponent<UIPanel>().clipRange.x, -710f, 0f);    // the clip moves toward the full bar at 0
 
 			Play.Until(() => Application.loadedLevelName == "Menu", 5);
 			PlayerLoop.Frame();
@@ -92,6 +94,14 @@ namespace Game.Tests
 			Play.Tap("BackButton");
 			PlayerLoop.Run(1f);
 			Assert.Contains("label MenuPanel/NewGameButton/Label: New game", Play.Shown());
+
+			// A swiper that is shown when it is made: OnEnable ran before Start made the pages.
+			GameObject swiper = Build.WidgetCollider(Build.Panel("ShownSwiper", Play.Find("MenuPanel"), 0, 0, new Vector4(0, 0, 800, 520)), 800, 520);
+			Build.Label(swiper, "ScreenTitle", "", false);
+			Build.Obj("Container", swiper);
+			swiper.AddComponent<ScreenSwiper>();
+			PlayerLoop.Frame();
+			Assert.True(swiper.transform.Find("Container").Find("page1").gameObject.activeSelf);
 		}
 
 		[Fact]

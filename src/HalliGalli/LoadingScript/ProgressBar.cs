@@ -30,9 +30,9 @@ internal class ProgressBar
 			if (Core.sceneController.AsyncProgress != progress) 
 			{	
                 progress = Core.sceneController.AsyncProgress;
-                // The clip x is 710 plus the filled width; at 50% that is 710 + 355 = 1065.
+                // The clip x is -710 plus the filled width; at 50% that is -710 + 355 = -355.
                 float filledWidth = _scrollbarWidth * progress;
-                foreground.GetComponent<UIPanel>().clipRange = new Vector4(_scrollbarWidth+filledWidth, 1, _scrollbarWidth, 60);
+                foreground.GetComponent<UIPanel>().clipRange = new Vector4(-_scrollbarWidth+filledWidth, 1, _scrollbarWidth, 60);
 			}
 		}
 		else

@@ -82,7 +82,7 @@ namespace HalliGalli.MenuScript{
             {
                 // Goes through CurrentValue, so the result is clamped and the event fires. With
                 // range (0,10), 0.25 gives 2.5.
-                CurrentValue = value * (valueRange.y - valueRange.x);
+                CurrentValue = valueRange.x + value * (valueRange.y - valueRange.x);
             }
         }
 
@@ -112,7 +112,7 @@ namespace HalliGalli.MenuScript{
 
                 // With range (0,10), a value of 4 gives 0.4. With an empty range (0,0) this is
                 // 0/0, which is NaN and is turned into 0 below.
-                percentage = currentValue / (valueRange.y - valueRange.x);
+                percentage = (currentValue - valueRange.x) / (valueRange.y - valueRange.x);
 
                 if (float.IsNaN(percentage))
                 {

@@ -22,7 +22,7 @@ namespace HalliGalli.MenuScript
 				// 3 are stored but leave the markers as they were.
 				id = value;
 				// Scales sprite sizes from the UIRoot's virtual height to the win camera's pixels.
-				float percentage = Core.gameController.winCamera.pixelHeight / NGUITools.FindInParents<UIRoot>(gameObject).activeHeight;
+				float percentage = (float)Core.gameController.winCamera.pixelHeight / NGUITools.FindInParents<UIRoot>(gameObject).activeHeight;
 				switch(id) {
 				case 0:
 					// Each seat shifts the markers by half their scaled size; the signs choose the

@@ -172,7 +172,7 @@ namespace HalliGalli.MenuScript
 			CornerSunburst.GetComponent<UITexture> ().enabled = false;
 			// Converts root units to camera pixels: a 1536 px camera over activeHeight 768 gives
 			// 2. width / 2 is integer division, so width 101 gives 50, then 100 px.
-			float pixelSizeAdjustment = Core.gameController.winCamera.pixelHeight / NGUITools.FindInParents<UIRoot>(this.gameObject).activeHeight;
+			float pixelSizeAdjustment = (float)Core.gameController.winCamera.pixelHeight / NGUITools.FindInParents<UIRoot>(this.gameObject).activeHeight;
 			// The player index addresses playerFeebacks directly, so players.Count must not exceed
 			// four. If several players are not game over, the last one decides the corner.
 			for (int i = 0; i < PlayersModel.Instance.players.Count; i++)
