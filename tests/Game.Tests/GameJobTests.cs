@@ -281,7 +281,7 @@ namespace Game.Tests
 			Play.Until(() => GameModel.Instance.CurrentPhase == GameModel.Phase.Discard, 10);    // the computer claimed and play goes on
 			Assert.Empty(PlayerLoop.exceptions);
 		}
-	
+
 		[Fact]
 		public void J12_AComputerRingingAfterAHumanLeavesTheHumansSymbolAlone()
 		{
