@@ -5,7 +5,7 @@ using HalliGalli.GameScript;
 namespace Example.Scenes
 {
 	/// <summary>
-	/// The Game scene's prefabs (SCENES.md 3 and 3.1): objects no scene holds, copied by Instantiate.
+	/// The Game scene's prefabs: objects no scene holds, copied by Instantiate.
 	/// </summary>
 	public static class GamePrefabs
 	{

@@ -15,16 +15,16 @@ namespace Example.Scenes
 		static readonly float[] CORNER_Z = { 1, 1, -1, -1 };
 
 		/// <summary>
-		/// SCENES.md 2.4: the table (XZ plane at the origin, seen by PlayCamera from straight above), the
-		/// four NGUI roots with their cameras, the models and views. Objects are made in the Start order
-		/// of SCENES.md 1.4: GameInitializer first, PlayersScreen and the seats, the result and pause
+		/// The table (XZ plane at the origin, seen by PlayCamera from straight above), the
+		/// four NGUI roots with their cameras, the models and views. Objects are made in the Start order:
+		/// GameInitializer first, PlayersScreen and the seats, the result and pause
 		/// panels, the bell, ..., CardsView last. Every camera and looked-up object starts active.
 		/// </summary>
 		public static void Game()
 		{
 			Build.Obj("GameInitializer", null).AddComponent<GameInitializer>();
 
-			// 8 units above the table (SCENES.md 4.2: the drag symbol's 15-unit rays must reach the pile corners).
+			// 8 units above the table (the drag symbol's 15-unit rays must reach the pile corners).
 			GameObject playCamera = Build.Obj("PlayCamera", null, 0, 8, 0);
 			playCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
 			Camera play = playCamera.AddComponent<Camera>();
@@ -108,7 +108,7 @@ namespace Example.Scenes
 		}
 
 		/// <summary>
-		/// What lies on the table, below the cards (SCENES.md 4.1): the red/green flash, the corner glows,
+		/// What lies on the table, below the cards: the red/green flash, the corner glows,
 		/// the empty-stack graphics, the counter balloons and the NGUI counter labels (placed by CardsView).
 		/// </summary>
 		static void TableDecor(GameObject pTable, Material pEmptyStack)

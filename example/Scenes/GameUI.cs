@@ -6,7 +6,7 @@ using HalliGalli.PlayerSelectScript;
 namespace Example.Scenes
 {
 	/// <summary>
-	/// The Game scene's NGUI parts (SCENES.md 2.4, 4.5): player selection, the result screen, the pause
+	/// The Game scene's NGUI parts: player selection, the result screen, the pause
 	/// overlay and the HUD, each under its own UIRoot and camera, away from the table's column.
 	/// </summary>
 	public static class GameUI

@@ -6,7 +6,7 @@ using Assets.Scenes.Core.Script;
 namespace Example.Scenes
 {
 	/// <summary>
-	/// The scenes the game looks up, built the way SCENES.md lists them (one file per scene).
+	/// The scenes the game looks up (one file per scene).
 	/// </summary>
 	public static partial class Scenes
 	{
@@ -37,7 +37,7 @@ namespace Example.Scenes
 		}
 
 		/// <summary>
-		/// SCENES.md 2.0: the "Core" object (Core first, so its Awake fills the statics, then the
+		/// The "Core" object (Core first, so its Awake fills the statics, then the
 		/// controllers), FontManager with the fonts it reads, and VersionManager. Made only once;
 		/// their own Awakes keep them across scene loads.
 		/// </summary>

@@ -6,7 +6,7 @@ namespace Example.Scenes
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// SCENES.md 2.2: LoadingScreen (loads the remembered scene), the progress bar with its clipped
+		/// LoadingScreen (loads the remembered scene), the progress bar with its clipped
 		/// "LoadingBar" panel and turning sunburst, and a LocalizedGUIText showing "Loading".
 		/// </summary>
 		public static void Loading()

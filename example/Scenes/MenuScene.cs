@@ -6,7 +6,7 @@ namespace Example.Scenes
 	public static partial class Scenes
 	{
 		/// <summary>
-		/// SCENES.md 2.3: MainMenu over its four panels, each panel's children made before the panel
+		/// MainMenu over its four panels, each panel's children made before the panel
 		/// script (so ScreenSwiper and the sliders wake before the panels that use them) and MainMenu
 		/// added last (its Start hides every panel but the main one after their own Starts ran).
 		/// </summary>

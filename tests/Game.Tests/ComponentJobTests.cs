@@ -17,11 +17,11 @@ namespace Game.Tests
 		}
 	}
 
-	/// <summary>J14 localized GUI text and texture, J15 EventManager, J16 sounds at the chosen volume.</summary>
+	/// <summary>Localized GUI text and texture, EventManager, sounds at the chosen volume.</summary>
 	public class ComponentJobTests
 	{
 		[Fact]
-		public void J14_LocalizedGUITextAndTextureFollowTheLanguage()
+		public void LocalizedGUITextAndTextureFollowTheLanguage()
 		{
 			Play.ToMenu();
 			GUITexture title = Play.Find("TitleImage").GetComponent<GUITexture>();
@@ -45,7 +45,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J15_EventManagerReachesListenersOfTheRootOrTheTree()
+		public void EventManagerReachesListenersOfTheRootOrTheTree()
 		{
 			Play.Clean();
 			GameObject root = new GameObject("root");
@@ -75,7 +75,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J16_SoundEffectsPlayAtTheChosenVolume()
+		public void SoundEffectsPlayAtTheChosenVolume()
 		{
 			Play.ToMenu();
 			using (Output output = new Output())

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J6-J12: player selection and the card game, driven with the mouse like the example.</summary>
+	/// <summary>Player selection and the card game, driven with the mouse like the example.</summary>
 	public class GameJobTests
 	{
 		static int Counter(int pSeat)
@@ -22,7 +22,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J6_SeatingColoursAndTheTwoHumanGate()
+		public void SeatingColoursAndTheTwoHumanGate()
 		{
 			using (Output output = new Output())
 			{
@@ -73,7 +73,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J6_BackGoesToTheMenuAndANewGameDealsOnce()
+		public void BackGoesToTheMenuAndANewGameDealsOnce()
 		{
 			Play.ToGame(false);
 			Play.Tap("PlayerSelectPanel/BackButton");
@@ -94,7 +94,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J7_DealtGameWithADiscardAndATurnChange()
+		public void DealtGameWithADiscardAndATurnChange()
 		{
 			using (Output output = new Output())
 			{
@@ -121,7 +121,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J8_RightRingClaimedWrongRingPaid()
+		public void RightRingClaimedWrongRingPaid()
 		{
 			using (Output output = new Output())
 			{
@@ -150,7 +150,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J9_StaleMateReturnsThePilesAfterTwoSeconds()
+		public void StaleMateReturnsThePilesAfterTwoSeconds()
 		{
 			Play.ToGame(true, 1, 3);
 			while (Play.Seat(0).playingPile.AmountOfCards + Play.Seat(2).playingPile.AmountOfCards > 1)
@@ -175,7 +175,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J10_PlayerOutThenResultScreenAndRestart()
+		public void PlayerOutThenResultScreenAndRestart()
 		{
 			Screen.height = 1080;    // 1.5 screen pixels to a unit of the 720 high UI roots
 			using (Output output = new Output())
@@ -212,7 +212,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J11_PauseHoldsTheGameUntilResumedAndQuitsToTheMenu()
+		public void PauseHoldsTheGameUntilResumedAndQuitsToTheMenu()
 		{
 			Play.ToGame(true, 1, 3);
 			Play.Flick(0);
@@ -260,7 +260,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J12_ComputerOpponentsDiscardAndRing()
+		public void ComputerOpponentsDiscardAndRing()
 		{
 			int discards = 0, rings = 0;
 			ToGameWithComputers();
@@ -283,7 +283,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J12_AComputerRingingAfterAHumanLeavesTheHumansSymbolAlone()
+		public void AComputerRingingAfterAHumanLeavesTheHumansSymbolAlone()
 		{
 			ToGameWithComputers();
 			Play.Flick(0, 0.2f);

@@ -6,13 +6,13 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J1-J5: intro, main menu, instructions, settings and credits, driven like the example.</summary>
+	/// <summary>Intro, main menu, instructions, settings and credits, driven like the example.</summary>
 	public class MenuJobTests
 	{
 		const string STORE = "OpenURL: http://play.google.com/store/apps/details?id=nl.talbelio.halligalli";
 
 		[Fact]
-		public void J1_IntroSlidesThenLoadingThenMenu()
+		public void IntroSlidesThenLoadingThenMenu()
 		{
 			Play.Start();
 			PlayerLoop.Frame();
@@ -34,7 +34,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J1_EscapeSkipsTheWholeIntro()
+		public void EscapeSkipsTheWholeIntro()
 		{
 			Play.Start();
 			PlayerLoop.Frame();
@@ -44,7 +44,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J2_MainMenuShowsVersionAndAdAndOpensStoreAndQuits()
+		public void MainMenuShowsVersionAndAdAndOpensStoreAndQuits()
 		{
 			using (Output output = new Output())
 			{
@@ -65,7 +65,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J3_InstructionsPageWithArrowsAndSwipeAndGoBack()
+		public void InstructionsPageWithArrowsAndSwipeAndGoBack()
 		{
 			Play.ToMenu();
 			Play.Tap("HowToPlayButton");
@@ -105,7 +105,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J4_LanguageAndVolumesAreKeptAfterARestart()
+		public void LanguageAndVolumesAreKeptAfterARestart()
 		{
 			Play.ToMenu();
 			Play.Tap("SettingsButton");
@@ -143,7 +143,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J5_CreditsShowTheirTextAndGoBack()
+		public void CreditsShowTheirTextAndGoBack()
 		{
 			Play.ToMenu();
 			Play.Tap("CreditsButton");

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-	/// <summary>J13 (the tweak settings file) and the small rules of settings, version, fonts, slider and debug layer.</summary>
+	/// <summary>The tweak settings file and the small rules of settings, version, fonts, slider and debug layer.</summary>
 	public class SettingsTests
 	{
 		const string LEVEL = "<minResponseTime>{0}</minResponseTime>\n<maxResponseTime>{1}</maxResponseTime>\n<rightDiceSides>6</rightDiceSides>\n"
@@ -55,7 +55,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void J13_TweakSettingsSetTheSeatLevelsTimingsAndDebugMode()
+		public void TweakSettingsSetTheSeatLevelsTimingsAndDebugMode()
 		{
 			LoadSettings("easy hard Normal normal", "True", true, () =>
 			{
