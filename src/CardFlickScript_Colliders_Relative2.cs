@@ -145,12 +145,12 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 		}
 	}
 
-	private bool humanOnwned = false;
+	private bool humanOwned = false;
 	public bool HumanOwned
 	{
 		set
 		{
-			humanOnwned = value;
+			humanOwned = value;
 		}
 	}
 
@@ -456,7 +456,7 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 	private void OnTouchBegan(object sender, MetaGestureEventArgs data)
 	{
 		// Cards held by computer players react only to simulated touches.
-		if(!humanOnwned && !virtualTouch)
+		if(!humanOwned && !virtualTouch)
 			return;
 
 		if(canControlCard && !didSwipe && canBeTouched)
@@ -491,7 +491,7 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 	
 	private void OnTouchMoved(object sender, MetaGestureEventArgs data)
 	{
-		if(!humanOnwned && !virtualTouch)
+		if(!humanOwned && !virtualTouch)
 			return;
 
 		if(canControlCard && !didSwipe && !canBeTouched && (firstTouchID==data.TouchPoint.Id))
@@ -565,7 +565,7 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 	
 	private void OnTouchEnded(object sender, MetaGestureEventArgs data)
 	{
-		if(!humanOnwned && !virtualTouch)
+		if(!humanOwned && !virtualTouch)
 			return;
 
 		// Any release of the owning touch throws the card, whatever the drag distance.
@@ -659,7 +659,7 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 	/// <summary>
 	/// Has no body.
 	/// </summary>
-	private void OnCardFinsihedDiscardMoving()
+	private void OnCardFinishedDiscardMoving()
 	{
 	}
 }

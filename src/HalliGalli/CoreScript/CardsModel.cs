@@ -6,7 +6,7 @@ namespace HalliGalli.CoreScript {
     /// <summary>
     /// The cards of the game in the Game scene: the 56-card game deck, references to the players'
     /// discard piles and the five-of-a-kind rule. The card moves it is asked for are handed on to
-    /// CardsView, and CardsView's CardFlipped and CardsHaveBeenDelt events are raised again here,
+    /// CardsView, and CardsView's CardFlipped and CardsHaveBeenDealt events are raised again here,
     /// so GameController only talks to the model. Awake publishes the latest instance as Instance.
     /// </summary>
     public class CardsModel : MonoBehaviour {
@@ -33,8 +33,8 @@ namespace HalliGalli.CoreScript {
         public delegate void CardFlippedHandler(object sender, CardEventArgs data);
         public event CardFlippedHandler CardFlipped;
 
-        public delegate void CardsHaveBeenDeltHandler(object sender, EventArgs data);
-        public event CardsHaveBeenDeltHandler CardsHaveBeenDelt;
+        public delegate void CardsHaveBeenDealtHandler(object sender, EventArgs data);
+        public event CardsHaveBeenDealtHandler CardsHaveBeenDealt;
         #endregion
 
         #region Getters/Setters
@@ -97,7 +97,7 @@ namespace HalliGalli.CoreScript {
             // Every Awake of the scene has run by now, so CardsView.Instance exists. Both live and
             // die with the Game scene.
             CardsView.Instance.CardFlipped += OnCardFlipped;
-            CardsView.Instance.CardsHaveBeenDelt += OnCardsHaveBeenDelt;
+            CardsView.Instance.CardsHaveBeenDealt += OnCardsHaveBeenDealt;
         }
         #endregion
 
@@ -179,9 +179,9 @@ namespace HalliGalli.CoreScript {
             }
         }
 
-        protected void OnCardsHaveBeenDelt(object sender, EventArgs data) {
-            if (CardsHaveBeenDelt != null) {
-                CardsHaveBeenDelt(this, data);
+        protected void OnCardsHaveBeenDealt(object sender, EventArgs data) {
+            if (CardsHaveBeenDealt != null) {
+                CardsHaveBeenDealt(this, data);
             }
         }
         #endregion

@@ -529,7 +529,7 @@ namespace HalliGalli.CoreScript {
             SetPhase(GameModel.Phase.Discard);
         }
 
-        private void CardsHaveBeenDelt_Handler(object sender, System.EventArgs data) {
+        private void CardsHaveBeenDealt_Handler(object sender, System.EventArgs data) {
             SetPhase(GameModel.Phase.DetermineFirstPlayer);
         }
         
@@ -653,7 +653,7 @@ namespace HalliGalli.CoreScript {
             if (data.PlayerID == PlayersModel.Instance.currentPlayer) {
                 print("<b><color=#FF0000>!!!!!</color> Possible problem in the past <color=#FF0000>!!!!!</color></b>");                
             }
-            CardsView.Instance.SetEmpyCardStackGameOver(data.PlayerID);
+            CardsView.Instance.SetEmptyCardStackGameOver(data.PlayerID);
             PlayersBGView.Instance.SetGameOverTexture(data.PlayerID);
             if (PlayersModel.Instance.players[data.PlayerID].playerType == PlayerVO.PlayerType.AI)
             {
@@ -860,7 +860,7 @@ namespace HalliGalli.CoreScript {
                 case GameModel.Phase.None:
                     break;
                 case GameModel.Phase.DealingCards:
-                    CardsModel.Instance.CardsHaveBeenDelt -= new CardsModel.CardsHaveBeenDeltHandler(CardsHaveBeenDelt_Handler);
+                    CardsModel.Instance.CardsHaveBeenDealt -= new CardsModel.CardsHaveBeenDealtHandler(CardsHaveBeenDealt_Handler);
                     break;
                 case GameModel.Phase.DetermineFirstPlayer:
                     CardsView.Instance.DisableAllTopCards(PlayersModel.Instance.TopIndicesPlayingPiles);
@@ -884,7 +884,7 @@ namespace HalliGalli.CoreScript {
                 case GameModel.Phase.None:
                     break;
                 case GameModel.Phase.DealingCards:
-                    CardsModel.Instance.CardsHaveBeenDelt += new CardsModel.CardsHaveBeenDeltHandler(CardsHaveBeenDelt_Handler);
+                    CardsModel.Instance.CardsHaveBeenDealt += new CardsModel.CardsHaveBeenDealtHandler(CardsHaveBeenDealt_Handler);
                     dealCardsAnimation.Init(PlayersModel.Instance.PlayersActive);
                     DealCards();
                     break;

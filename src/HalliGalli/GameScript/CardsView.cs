@@ -92,8 +92,8 @@ namespace HalliGalli.GameScript
 		public delegate void StartedHandler (object sender, EventArgs data);
 		public event StartedHandler Started;
 		
-		public delegate void CardsHaveBeenDeltHandler (object sender, EventArgs data);
-		public event CardsHaveBeenDeltHandler CardsHaveBeenDelt;
+		public delegate void CardsHaveBeenDealtHandler (object sender, EventArgs data);
+		public event CardsHaveBeenDealtHandler CardsHaveBeenDealt;
 		
 		public delegate void CardFlippedHandler (object sender, CardEventArgs data);
 		public event CardFlippedHandler CardFlipped;
@@ -955,7 +955,7 @@ namespace HalliGalli.GameScript
 			GoToOwnPiles();
 		}
 		
-		public void SetEmpyCardStackGameOver(int pPlayerID)
+		public void SetEmptyCardStackGameOver(int pPlayerID)
 		{
 			cardCounterBalloons[pPlayerID].renderer.enabled = false;
 			cardCounterTextNGUI[pPlayerID].label.enabled = false;
@@ -1245,7 +1245,7 @@ namespace HalliGalli.GameScript
 			// dealt cards lands, and the counter is reset for the next deal.
 			if(cardsDealtCounter >= cardViews.Count - 1)
 			{
-				OnCardsHaveBeenDeltHandler(this, new EventArgs());
+				OnCardsHaveBeenDealtHandler(this, new EventArgs());
 				cardsDealtCounter = 0;
 			}
 			else
@@ -1255,11 +1255,11 @@ namespace HalliGalli.GameScript
 		}
 		
 		// notify listeners that cards are done
-		public void OnCardsHaveBeenDeltHandler (object sender, EventArgs data)
+		public void OnCardsHaveBeenDealtHandler (object sender, EventArgs data)
 		{
-			if(CardsHaveBeenDelt != null)
+			if(CardsHaveBeenDealt != null)
 			{
-				CardsHaveBeenDelt(this, data);
+				CardsHaveBeenDealt(this, data);
 			}
 		}
 

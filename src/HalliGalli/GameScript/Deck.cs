@@ -128,20 +128,20 @@ namespace HalliGalli.GameScript {
 			return l_amount;
 		}
 		
-		public int AmountOfCardsOfSuit(CardVO.Suit pSuite) {
+		public int AmountOfCardsOfSuit(CardVO.Suit pSuit) {
 			int l_amount = 0;
 			foreach (CardVO card in cards) {
-				if ( pSuite == card.suit ) {
+				if ( pSuit == card.suit ) {
 					l_amount++;
 				}
 			}
 			return l_amount;
 		}
 		
-		public int AmountOfCardsOfSuitAndRank(CardVO.Suit pSuite, CardVO.Rank pRank) {
+		public int AmountOfCardsOfSuitAndRank(CardVO.Suit pSuit, CardVO.Rank pRank) {
 			int l_amount = 0;
 			foreach (CardVO card in cards) {
-				if ( pSuite == card.suit && pRank == card.rank ) {
+				if ( pSuit == card.suit && pRank == card.rank ) {
 					l_amount++;
 				}
 			}
@@ -252,13 +252,13 @@ namespace HalliGalli.GameScript {
 
 		#region Serialization
 		#region ToShortString
-		public string ToShortString(bool pReversedOrder, bool pGameDependendSuit) {
+		public string ToShortString(bool pReversedOrder, bool pGameDependentSuit) {
 			string l_deckString = string.Empty;
 			
 			if (pReversedOrder) {
 				l_deckString += "Top [" ;
 				for (int i=cards.Count-1; i>=0; i--) {
-					l_deckString += cards[i].ToShortString(pGameDependendSuit);
+					l_deckString += cards[i].ToShortString(pGameDependentSuit);
 					if ( i != 0 ) { l_deckString += ", "; }
 				}
 				l_deckString += "] Bot";
@@ -267,7 +267,7 @@ namespace HalliGalli.GameScript {
 			else {
 				l_deckString += "Bot [";
 				for (int i=0; i<cards.Count; i++) {
-					l_deckString += cards[i].ToShortString(pGameDependendSuit);
+					l_deckString += cards[i].ToShortString(pGameDependentSuit);
 					if ( i != (cards.Count - 1) ) { l_deckString += ", "; }
 				}
 				l_deckString += "] Top";

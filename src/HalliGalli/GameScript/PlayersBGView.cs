@@ -14,7 +14,7 @@ namespace HalliGalli.GameScript
 		public GameObject BG_BR;
 		public GameObject BG_BL;
 		
-		private readonly Color DARKNED_NO_PLAYER_COLOR = new Color(0.25f, 0.25f, 0.25f);
+		private readonly Color DARKENED_NO_PLAYER_COLOR = new Color(0.25f, 0.25f, 0.25f);
 		
 		// PlayersBGView Singleton
 		public static PlayersBGView Instance { get; private set; }
@@ -31,7 +31,7 @@ namespace HalliGalli.GameScript
 		/// </summary>
 		public void SetPlayerSelectNoPlayerIntensity()
 		{
-			Color tDARKNED_NO_PLAYER_COLOR = DARKNED_NO_PLAYER_COLOR;
+			Color tDARKNED_NO_PLAYER_COLOR = DARKENED_NO_PLAYER_COLOR;
 			BG_TL.renderer.material.color = BG_TR.renderer.material.color = BG_BR.renderer.material.color = BG_BL.renderer.material.color = tDARKNED_NO_PLAYER_COLOR;
 		}
 		
@@ -66,21 +66,21 @@ namespace HalliGalli.GameScript
 			}
 		}
 		
-		public void SetIntensityToDarkned(int pPlayerID)
+		public void SetIntensityToDarkened(int pPlayerID)
 		{
 			switch (pPlayerID)
 			{
 				case 0:
-					BG_TL.renderer.material.color = DARKNED_NO_PLAYER_COLOR;
+					BG_TL.renderer.material.color = DARKENED_NO_PLAYER_COLOR;
 					break;
 				case 1:
-					BG_TR.renderer.material.color = DARKNED_NO_PLAYER_COLOR;
+					BG_TR.renderer.material.color = DARKENED_NO_PLAYER_COLOR;
 					break;
 				case 2:
-					BG_BR.renderer.material.color = DARKNED_NO_PLAYER_COLOR;
+					BG_BR.renderer.material.color = DARKENED_NO_PLAYER_COLOR;
 					break;
 				case 3:
-					BG_BL.renderer.material.color = DARKNED_NO_PLAYER_COLOR;
+					BG_BL.renderer.material.color = DARKENED_NO_PLAYER_COLOR;
 					break;
 			}
 		}
@@ -228,7 +228,7 @@ namespace HalliGalli.GameScript
 			}
 			
 			// Releasing a seat also darkens it, unlike AssignPlayerBackground with an empty seat.
-			this.SetIntensityToDarkned(pPlayerVO.ID);
+			this.SetIntensityToDarkened(pPlayerVO.ID);
 		}
 		
 		/// <summary>

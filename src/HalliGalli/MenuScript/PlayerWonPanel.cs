@@ -35,7 +35,7 @@ namespace HalliGalli.MenuScript
 		private Quaternion rotQuat = new Quaternion(0, 0, 14f, 0);
 		private Vector3 endPos = new Vector3(90, 111, 0);
 		private UnityTimer crownTimer;
-		private List<GameObject> playerFeebacks;
+		private List<GameObject> playerFeedbacks;
 
 		private UILabel headerLabel;
 		private UILabel playerLabel;
@@ -97,17 +97,17 @@ namespace HalliGalli.MenuScript
 			crownTimer.RepeatCount = 1;           
 			crownTimer.timerComplete += OnCrownTimerComplete;
 
-			playerFeebacks = new List<GameObject>();
+			playerFeedbacks = new List<GameObject>();
 			// Each feedback ID equals its list index, which AppearOnScreen treats as the player
 			// index (P1 is 0, P4 is 3).
-			playerFeebacks.Add(transform.FindChild("P1_feedback").gameObject);
-			playerFeebacks[playerFeebacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeebacks.Count - 1;
-			playerFeebacks.Add(transform.FindChild("P2_feedback").gameObject);
-			playerFeebacks[playerFeebacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeebacks.Count - 1;
-			playerFeebacks.Add(transform.FindChild("P3_feedback").gameObject);
-			playerFeebacks[playerFeebacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeebacks.Count - 1;
-			playerFeebacks.Add(transform.FindChild("P4_feedback").gameObject);
-			playerFeebacks[playerFeebacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeebacks.Count - 1;
+			playerFeedbacks.Add(transform.FindChild("P1_feedback").gameObject);
+			playerFeedbacks[playerFeedbacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeedbacks.Count - 1;
+			playerFeedbacks.Add(transform.FindChild("P2_feedback").gameObject);
+			playerFeedbacks[playerFeedbacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeedbacks.Count - 1;
+			playerFeedbacks.Add(transform.FindChild("P3_feedback").gameObject);
+			playerFeedbacks[playerFeedbacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeedbacks.Count - 1;
+			playerFeedbacks.Add(transform.FindChild("P4_feedback").gameObject);
+			playerFeedbacks[playerFeedbacks.Count - 1].GetComponent<PlayerFeedback>().ID = playerFeedbacks.Count - 1;
 			UpdateLabels();
 		}
 
@@ -173,12 +173,12 @@ namespace HalliGalli.MenuScript
 			// Converts root units to camera pixels: a 1536 px camera over activeHeight 768 gives
 			// 2. width / 2 is integer division, so width 101 gives 50, then 100 px.
 			float pixelSizeAdjustment = (float)Core.gameController.winCamera.pixelHeight / NGUITools.FindInParents<UIRoot>(this.gameObject).activeHeight;
-			// The player index addresses playerFeebacks directly, so players.Count must not exceed
+			// The player index addresses playerFeedbacks directly, so players.Count must not exceed
 			// four. If several players are not game over, the last one decides the corner.
 			for (int i = 0; i < PlayersModel.Instance.players.Count; i++)
 			{
 				if (PlayersModel.Instance.players [i].playerType != PlayerVO.PlayerType.None) {
-					playerFeebacks [i].GetComponent<PlayerFeedback> ().ShowWin (pWin && !PlayersModel.Instance.players [i].gameOver);
+					playerFeedbacks [i].GetComponent<PlayerFeedback> ().ShowWin (pWin && !PlayersModel.Instance.players [i].gameOver);
 					if (!PlayersModel.Instance.players [i].gameOver) {
 						// Seats run clockwise from the top-left. Each offset moves the sprite half
 						// its size inward from that corner, and the rotation steps 90 degrees per
