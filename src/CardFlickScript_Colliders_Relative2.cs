@@ -258,8 +258,8 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 
 			// Target is turned into local space and scaled to 30%; for example a local target of
 			// (-3, 0, 0) makes the card move to x = -0.9.
-			Vector3 tempEndPosition = this.transform.InverseTransformPoint(flickEndPosition)*0.3f;
-			iTween.MoveTo(this.gameObject, iTween.Hash("x", tempEndPosition.x, "z", tempEndPosition.z, "time", 1f, "easetype", "easeOutQuad", "islocal" , true));
+			Vector3 localEndPosition = this.transform.InverseTransformPoint(flickEndPosition)*0.3f;
+			iTween.MoveTo(this.gameObject, iTween.Hash("x", localEndPosition.x, "z", localEndPosition.z, "time", 1f, "easetype", "easeOutQuad", "islocal" , true));
 
 			iTween.RotateTo(this.gameObject, iTween.Hash("rotation", flickEndRotation, "time", 1f, "islocal" , true, "easetype", "easeOutQuad"));
 			
@@ -506,7 +506,7 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 				{
 					// get green collider local position (local to root, which is the cards gameobject)
 					// since the cards root doesnt translate, we only have to worry about rotation
-					Vector3 touchHitLocalPoint1 = transform.InverseTransformPoint(touchMovedHit.point);
+					Vector3 touchHitLocalPoint = transform.InverseTransformPoint(touchMovedHit.point);
 					
 					// our local touch collider goes from x -6 to 0.  so if we take absolute value of
 					// values,  our input should range between 0 and 6
@@ -514,7 +514,7 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 					// use x value for animation pos.  other points dont matter
 					
 					
-					float percentAlongTouchZoneWidth = 1 - ((touchHitLocalPoint1.x - -6) / 6);
+					float percentAlongTouchZoneWidth = 1 - ((touchHitLocalPoint.x - -6) / 6);
 					
 					// only need the one animans
 					swipeTouchCurrentPositionX = percentAlongTouchZoneWidth;

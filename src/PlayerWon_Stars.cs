@@ -7,7 +7,7 @@ public class PlayerWon_Stars : MonoBehaviour
 {
     private float starsMovementOffset;
     private Vector3 startPosition;
-    private float starsWaveSpeed = 0.05f;
+    private float starsWaveAmplitude = 0.05f;
 
     // Use this for initialization
     void Start()
@@ -22,6 +22,6 @@ public class PlayerWon_Stars : MonoBehaviour
     {
         // Offset = sin(phase + time) * 0.05, so a star stays within 0.05 units above or below its
         // start. One full cycle takes about 6.28 seconds.
-        this.transform.position = startPosition + new Vector3(0, Mathf.Sin(starsMovementOffset + Time.time) * starsWaveSpeed, 0);
+        this.transform.position = startPosition + new Vector3(0, Mathf.Sin(starsMovementOffset + Time.time) * starsWaveAmplitude, 0);
     }
 }

@@ -189,14 +189,14 @@ public class PlayersScreen : MonoBehaviour
 
                     // Subtracting 90 degrees turns the panel's rotation into the direction from
                     // the centre toward its seat.
-                    Vector2 vec = screenCenter + new Vector2(distance*Mathf.Cos(((playerAreas[i].transform.Find("HumanPlayer").rotation).eulerAngles.z-90)*Mathf.Deg2Rad), distance*Mathf.Sin(((playerAreas[i].transform.Find("HumanPlayer").rotation).eulerAngles.z-90)*Mathf.Deg2Rad));
+                    Vector2 anchorOffset = screenCenter + new Vector2(distance*Mathf.Cos(((playerAreas[i].transform.Find("HumanPlayer").rotation).eulerAngles.z-90)*Mathf.Deg2Rad), distance*Mathf.Sin(((playerAreas[i].transform.Find("HumanPlayer").rotation).eulerAngles.z-90)*Mathf.Deg2Rad));
 
-                    playerAreas[i].transform.Find("HumanPlayer").gameObject.GetComponent<UIAnchor>().pixelOffset = vec;
+                    playerAreas[i].transform.Find("HumanPlayer").gameObject.GetComponent<UIAnchor>().pixelOffset = anchorOffset;
 
                     playerAreas[i].transform.Find("SelectionHuman").rotation
                             = Quaternion.Euler(0,0,90-pRotations[i].eulerAngles.y);
          
-                    playerAreas[i].transform.Find("SelectionHuman").gameObject.GetComponent<UIAnchor>().pixelOffset = vec;
+                    playerAreas[i].transform.Find("SelectionHuman").gameObject.GetComponent<UIAnchor>().pixelOffset = anchorOffset;
                 }
         
     }

@@ -64,8 +64,8 @@ public class iTween : MonoBehaviour
 		iTween t = target.AddComponent<iTween>();
 		t.kind = kind;
 		t.args = h;
-		t.duration = F(h["time"]);
-		t.delayLeft = h.ContainsKey("delay") ? F(h["delay"]) : 0f;
+		t.duration = ToFloat(h["time"]);
+		t.delayLeft = h.ContainsKey("delay") ? ToFloat(h["delay"]) : 0f;
 		t.isLocal = h.ContainsKey("islocal") && (bool)h["islocal"];
 		t.easeName = h.ContainsKey("easetype") ? h["easetype"].ToString().ToLowerInvariant() : "easeoutquad";
 		tweens.Add(h);
@@ -130,7 +130,7 @@ public class iTween : MonoBehaviour
 				else
 				{
 					c1 = c0;
-					c1.a = F(args["amount"]);
+					c1.a = ToFloat(args["amount"]);
 				}
 				break;
 			case Kind.PunchPosition:
@@ -147,9 +147,9 @@ public class iTween : MonoBehaviour
 
 	Vector3 Override(Vector3 v)
 	{
-		if (args.ContainsKey("x")) v.x = F(args["x"]);
-		if (args.ContainsKey("y")) v.y = F(args["y"]);
-		if (args.ContainsKey("z")) v.z = F(args["z"]);
+		if (args.ContainsKey("x")) v.x = ToFloat(args["x"]);
+		if (args.ContainsKey("y")) v.y = ToFloat(args["y"]);
+		if (args.ContainsKey("z")) v.z = ToFloat(args["z"]);
 		return v;
 	}
 
@@ -158,7 +158,7 @@ public class iTween : MonoBehaviour
 		if (o is Vector3) { if (setKind) valueKind = ValueKind.Vector3; return (Vector3)o; }
 		if (o is Vector2) { if (setKind) valueKind = ValueKind.Vector2; Vector2 v = (Vector2)o; return new Vector3(v.x, v.y, 0f); }
 		if (setKind) valueKind = ValueKind.Float;
-		return new Vector3(F(o), 0f, 0f);
+		return new Vector3(ToFloat(o), 0f, 0f);
 	}
 
 	void Apply(float p)
@@ -228,5 +228,5 @@ public class iTween : MonoBehaviour
 		}
 	}
 
-	static float F(object o) { return Convert.ToSingle(o, CultureInfo.InvariantCulture); }
+	static float ToFloat(object o) { return Convert.ToSingle(o, CultureInfo.InvariantCulture); }
 }

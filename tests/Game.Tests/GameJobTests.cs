@@ -57,9 +57,9 @@ namespace Game.Tests
 				Assert.True(Host.Locate("PlayButton", out play));
 				Host.Press(play);
 				Assert.True(Host.Locate("Player4/CancelButton", out cancel));
-				MetaGesture panel = Play.Find("Player4").GetComponent<PlayerPanel>().theTouchGesture;
-				panel.BeginTouch(new TouchPoint(9, cancel));
-				panel.EndTouch(new TouchPoint(9, cancel));
+				MetaGesture gesture = Play.Find("Player4").GetComponent<PlayerPanel>().theTouchGesture;
+				gesture.BeginTouch(new TouchPoint(9, cancel));
+				gesture.EndTouch(new TouchPoint(9, cancel));
 				Host.Release(play);
 				Assert.Equal(GameModel.State.PlayerSelect, GameModel.Instance.CurrentState);
 				Play.Tap("Player4/HumanPlayer");

@@ -82,9 +82,9 @@ namespace Game.Tests
 			});
 		}
 
-		static string Numbers(DifficultySettings p)
+		static string Numbers(DifficultySettings pSettings)
 		{
-			return string.Join(" ", new object[] { p.minResponseTime, p.maxResponseTime, p.rightDiceSidesValid, p.wrongDiceSides }
+			return string.Join(" ", new object[] { pSettings.minResponseTime, pSettings.maxResponseTime, pSettings.rightDiceSidesValid, pSettings.wrongDiceSides }
 				.Select(o => Convert.ToString(o, CultureInfo.InvariantCulture)));
 		}
 

@@ -198,11 +198,11 @@ namespace HalliGalli.CoreScript {
             bell.GetComponent<SimpleBellScript>().TouchDown += new SimpleBellScript.TouchDownHandler(BellMouseDown_Handler);
             bell.GetComponent<SimpleBellScript>().DragSymbolReleased += new SimpleBellScript.DragSymbolReleasedHandler(DragSymbolReleased_Handler);
             
-            var mi = GameObject.Find("TouchScriptObject").GetComponent<TouchScript.InputSources.MouseInput>();
+            var mouseInput = GameObject.Find("TouchScriptObject").GetComponent<TouchScript.InputSources.MouseInput>();
             // Mouse input and touch visuals follow the build flags each time the scene starts.
-            mi.enabled = Flags.UseMouseInGame;
-            var td = GameObject.Find("TouchScriptObject").GetComponent<TouchScript.Debugging.TouchDebugger>();
-            td.enabled = Flags.ShowInGameTouchVisuals;
+            mouseInput.enabled = Flags.UseMouseInGame;
+            var touchDebugger = GameObject.Find("TouchScriptObject").GetComponent<TouchScript.Debugging.TouchDebugger>();
+            touchDebugger.enabled = Flags.ShowInGameTouchVisuals;
 
             GameObject.Find("CardsViewObject").GetComponent<CardsView>().Started += new CardsView.StartedHandler(OnCardsViewStarted);
 
@@ -918,11 +918,11 @@ namespace HalliGalli.CoreScript {
                     CardsView.Instance.DisableAllTopCards(PlayersModel.Instance.TopIndicesPlayingPiles);
                     bell.GetComponent<SimpleBellScript>().PlayersActive = PlayersModel.Instance.PlayersActive;
 
-                    foreach(GameObject aIs in PlayersModel.Instance.AIs) {
+                    foreach(GameObject ai in PlayersModel.Instance.AIs) {
                         // Only the AI recorded by the bell as in control of this ring is asked to
                         // drag the symbol toward a player.
-                        if(aIs.GetComponent<AIModel>().PlayerID == bell.GetComponent<SimpleBellScript>().AIPlayerInControlID) {
-                            aIs.GetComponent<AIModel>().StartThinkingAbout(AIModel.Actions.ClaimingTheBell);
+                        if(ai.GetComponent<AIModel>().PlayerID == bell.GetComponent<SimpleBellScript>().AIPlayerInControlID) {
+                            ai.GetComponent<AIModel>().StartThinkingAbout(AIModel.Actions.ClaimingTheBell);
                             break;
                         }
                     }
@@ -954,7 +954,7 @@ namespace HalliGalli.CoreScript {
                     CardsModel.Instance.TakeTotalAmountOfDiscardedCardsSnapshot();
                     // Taken before the penalty, because PlayerPaysPenalty can knock the target out
                     // and shrink RemainingPlayers.
-                    bool cachedCopy = PlayersModel.Instance.RemainingPlayers.Count == 3;
+                    bool hadThreePlayersBeforePenalty = PlayersModel.Instance.RemainingPlayers.Count == 3;
                     // The collect sound plays only if the target still has cards to pay with. It
                     // is checked before PlayerPaysPenalty removes them.
                     if (PlayersModel.Instance.players[targetPlayer].HasPlayingPileCards) {
@@ -966,7 +966,7 @@ namespace HalliGalli.CoreScript {
                     // three before the penalty, so the game was already down to two. The one
                     // opponent then takes the discarded cards. Otherwise every card returns to its
                     // own pile.
-                    if (PlayersModel.Instance.RemainingPlayers.Count <= 2 && !cachedCopy) {
+                    if (PlayersModel.Instance.RemainingPlayers.Count <= 2 && !hadThreePlayersBeforePenalty) {
                         // Only the first remaining player other than the target gets the cards,
                         // which with two players is the sole opponent.
                         foreach(int i in PlayersModel.Instance.RemainingPlayers) {

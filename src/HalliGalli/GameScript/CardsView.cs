@@ -305,16 +305,16 @@ namespace HalliGalli.GameScript
 				// re-pinned in both cases because MoveTowards also changes height.
 				if(distance < diameter)
 				{
-					Vector3 as3Pos 											= Vector3.MoveTowards(cardCounterBalloons[i].transform.position, Vector3.zero, 0.2f);
-					cardCounterBalloons[i].transform.position 				= new Vector3(as3Pos.x, BG_ELEMENTS_DEPTH, as3Pos.z);
+					Vector3 balloonPosition 								= Vector3.MoveTowards(cardCounterBalloons[i].transform.position, Vector3.zero, 0.2f);
+					cardCounterBalloons[i].transform.position 				= new Vector3(balloonPosition.x, BG_ELEMENTS_DEPTH, balloonPosition.z);
 				
-					Vector3 as3PosNGUIAs3DObject 							= Vector3.MoveTowards(cardCounterTextNGUI[i].gameObject.transform.position, Vector3.zero, 0.275f);
-					cardCounterTextNGUI[i].gameObject.transform.position	= new Vector3(as3PosNGUIAs3DObject.x, CARD_COUNTER_TXT_DEPTH, as3PosNGUIAs3DObject.z);
+					Vector3 textPosition 									= Vector3.MoveTowards(cardCounterTextNGUI[i].gameObject.transform.position, Vector3.zero, 0.275f);
+					cardCounterTextNGUI[i].gameObject.transform.position	= new Vector3(textPosition.x, CARD_COUNTER_TXT_DEPTH, textPosition.z);
 				}
 				else
 				{
-					Vector3 as3PosNGUIAs3DObject 							= Vector3.MoveTowards(cardCounterTextNGUI[i].gameObject.transform.position, Vector3.zero, CARD_COUNTER_ROT_CORRECTION);
-					cardCounterTextNGUI[i].gameObject.transform.position	= new Vector3(as3PosNGUIAs3DObject.x, CARD_COUNTER_TXT_DEPTH, as3PosNGUIAs3DObject.z);
+					Vector3 textPosition 									= Vector3.MoveTowards(cardCounterTextNGUI[i].gameObject.transform.position, Vector3.zero, CARD_COUNTER_ROT_CORRECTION);
+					cardCounterTextNGUI[i].gameObject.transform.position	= new Vector3(textPosition.x, CARD_COUNTER_TXT_DEPTH, textPosition.z);
 				}
 			}
 			
@@ -358,12 +358,12 @@ namespace HalliGalli.GameScript
 			// top cards.
 			if(Flags.IsDebug)
 			{
-					string cvls = string.Empty;
+					string enabledCardsInfo = string.Empty;
 					for(int i = 0; i < cardViews.Count; i++)
 					{
 						if(cardViews[i].IsScriptEnabled)
 						{
-							cvls += cardViews[i].CardVO.ToFullInfoShortString(true) + " -- ";
+							enabledCardsInfo += cardViews[i].CardVO.ToFullInfoShortString(true) + " -- ";
 						}
 					}
 					
@@ -373,7 +373,7 @@ namespace HalliGalli.GameScript
 					}
 						
 					GUI.contentColor = Color.white;
-					GUI.Label(new Rect(10, Screen.height / 2, Screen.width - 20, Screen.height / 8 - 4), cvls);
+					GUI.Label(new Rect(10, Screen.height / 2, Screen.width - 20, Screen.height / 8 - 4), enabledCardsInfo);
 			}
 		}
 		
@@ -476,12 +476,12 @@ namespace HalliGalli.GameScript
 			// view cards that are on the stage
 			for (int i = 0; i < pGameCards.AmountOfCards; i++)
 			{
-				GameObject gameObject		= new GameObject();
-				gameObject.AddComponent<CardView>();
+				GameObject cardViewObject	= new GameObject();
+				cardViewObject.AddComponent<CardView>();
 				
-				gameObject.name 			= "CardViewObject " + i.ToString();
-				gameObject.transform.parent = transform;
-				cardViews.Add(gameObject.GetComponent<CardView>());
+				cardViewObject.name 		= "CardViewObject " + i.ToString();
+				cardViewObject.transform.parent = transform;
+				cardViews.Add(cardViewObject.GetComponent<CardView>());
 				
 				// Handlers are attached here. CleanUpCardViews must remove them before this list
 				// is replaced.
@@ -849,7 +849,7 @@ namespace HalliGalli.GameScript
 			// The array starts at None for each pile. Each card found on a pile raises it by one
 			// step, and it stops at FullStrength. For example, 0 cards give None, 1 gives OneCard,
 			// and 2 or more give FullStrength.
-			StackShadowStrength[] sss = new StackShadowStrength[4];
+			StackShadowStrength[] stackShadowStrengths = new StackShadowStrength[4];
 			
 			for(int i = 0; i < cardViews.Count; i++)
 			{
@@ -894,29 +894,29 @@ namespace HalliGalli.GameScript
 				
 				if(index != -1)
 				{
-					switch(sss[index])
+					switch(stackShadowStrengths[index])
 					{
 					case StackShadowStrength.None:
-						sss[index] = StackShadowStrength.OneCard;
+						stackShadowStrengths[index] = StackShadowStrength.OneCard;
 						break;
 					case StackShadowStrength.OneCard:
-						sss[index] = StackShadowStrength.FullStrength;
+						stackShadowStrengths[index] = StackShadowStrength.FullStrength;
 						break;
 					}
 				}
 			}
 			
-			for(int i = 0; i < sss.Length; i++)
+			for(int i = 0; i < stackShadowStrengths.Length; i++)
 			{
 				// A fade starts only when the target alpha differs from the current colour, so
 				// unchanged piles keep running fades.
-				if(cardStackPPShadows[i].transform.Find(STACK_SHADOW_OBJECT).renderer.material.color != StackShadowColors[(int)sss[i]])
+				if(cardStackPPShadows[i].transform.Find(STACK_SHADOW_OBJECT).renderer.material.color != StackShadowColors[(int)stackShadowStrengths[i]])
 				{
 					iTween.FadeTo(
 						cardStackPPShadows[i].transform.Find(STACK_SHADOW_OBJECT).gameObject, 
 						iTween.Hash(
 							"time", 		1.0f,
-							"amount", 		StackShadowColors[(int)sss[i]].a
+							"amount", 		StackShadowColors[(int)stackShadowStrengths[i]].a
 				));
 				}
 			}

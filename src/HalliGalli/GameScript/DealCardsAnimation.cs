@@ -55,18 +55,18 @@ namespace HalliGalli.GameScript {
 				CleanUp();
 			}
 			cardDistributionObjects = new List<GameObject>();
-			Transform t_particleDistritbutionTransform;
-			int t_particleAmount = 0;
+			Transform t_particleDistributionTransform;
+			int t_activePlayerCount = 0;
 
 			for (int i=0; i<4; i++) {
 				// One emitter is made for every seat, active or not, so index i always matches
 				// player i.
 				cardDistributionObjects.Add((GameObject)Instantiate(CardDistributionPrefab, transform.position, Quaternion.identity));
 				cardDistributionObjects[i].GetComponent<ParticleSystem>().Stop();
-				t_particleDistritbutionTransform = cardDistributionObjects[i].GetComponent<ParticleSystem>().transform;
+				t_particleDistributionTransform = cardDistributionObjects[i].GetComponent<ParticleSystem>().transform;
 				cardDistributionObjects[i].transform.parent = transform;
 				cardDistributionObjects[i].name = "CDO P"+(i+1);
-				t_particleDistritbutionTransform.rotation = Quaternion.Euler(
+				t_particleDistributionTransform.rotation = Quaternion.Euler(
 					CardsView.playingPileRotations[i].eulerAngles.x,
 					CardsView.playingPileRotations[i].eulerAngles.y -90 +180,
 					CardsView.playingPileRotations[i].eulerAngles.z
@@ -75,9 +75,9 @@ namespace HalliGalli.GameScript {
 				// Only active players play, and each waits START_DELAY longer than the one before:
 				// with players 0 and 2 active the delays are 0 and 0.2 seconds.
 				if(pPlayersActive[i]){
-					cardDistributionObjects[i].GetComponent<ParticleSystem>().startDelay = t_particleAmount*START_DELAY;
+					cardDistributionObjects[i].GetComponent<ParticleSystem>().startDelay = t_activePlayerCount*START_DELAY;
 					cardDistributionObjects[i].GetComponent<ParticleSystem>().Play();
-					t_particleAmount++;
+					t_activePlayerCount++;
 				}
 			}
 

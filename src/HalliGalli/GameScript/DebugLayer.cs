@@ -15,7 +15,7 @@ namespace HalliGalli.GameScript {
 
 		#region Private Variables
 		private int lineCounter;
-		private string theString = "Debug layer" + NEW_LINE + "Test";
+		private string debugString = "Debug layer" + NEW_LINE + "Test";
 		private Rect drawRect;
 		private bool isPresent = false;
 
@@ -44,7 +44,7 @@ namespace HalliGalli.GameScript {
 					GUI.DrawTexture(drawRect, BGTextures.Instance.debugFillTex);
 				}
 				GUI.contentColor = debugColor;
-				GUI.Label(drawRect, theString);
+				GUI.Label(drawRect, debugString);
 			}
 		}
 		#endregion
@@ -59,7 +59,7 @@ namespace HalliGalli.GameScript {
 		}
 		
 		public void SetDebugString(string pString) {
-			theString = pString;
+			debugString = pString;
 		}
 
 		/// <summary>
@@ -69,16 +69,16 @@ namespace HalliGalli.GameScript {
 		public void AddDebugData(string pString) {
 			lineCounter ++;
 			if (CountNewLines() >= MAX_LINES) {
-				theString = theString.Substring(theString.IndexOf(NEW_LINE) + NEW_LINE.Length);
-				theString += NEW_LINE + lineCounter + ": " + pString;
+				debugString = debugString.Substring(debugString.IndexOf(NEW_LINE) + NEW_LINE.Length);
+				debugString += NEW_LINE + lineCounter + ": " + pString;
 			} else {
-				theString += NEW_LINE + lineCounter + ": " + pString;
+				debugString += NEW_LINE + lineCounter + ": " + pString;
 			}
 		}
 		
 		private int CountNewLines() {
 			int l_lineCount = 0;
-			string l_searchString = theString;
+			string l_searchString = debugString;
 			int l_index = 0;
 			// Counts newlines by cutting the string after each one, stopping when IndexOf finds
 			// none.

@@ -448,11 +448,11 @@ namespace HalliGalli.GameScript
 				if (Vector2.Distance(new Vector2(theHit.point.x, theHit.point.z), Vector2.zero) > deadZone.Radius)
 				{	
 					// The Next Statments Will Decide Where To Glow
-					float gUITextureSize = 300f;
+					float guiTextureSize = 300f;
 					
 					// Glow alpha grows with the touch's pixel distance from screen centre. For
 					// example, 150 px gives 0.5 and 300 px gives 1; values are not clamped.
-					this.playerAreaGlow_Alpha = Vector2.Distance(new Vector2(Core.gameController.playCamera.pixelWidth/2f, Core.gameController.playCamera.pixelHeight/2f), data.TouchPoint.Position) / gUITextureSize;
+					this.playerAreaGlow_Alpha = Vector2.Distance(new Vector2(Core.gameController.playCamera.pixelWidth/2f, Core.gameController.playCamera.pixelHeight/2f), data.TouchPoint.Position) / guiTextureSize;
 					
 					this.angleEuler = Mathf.Rad2Deg * Mathf.Atan2(theHit.point.z, theHit.point.x); 
                   	if (this.angleEuler < 0) { this.angleEuler += 360; }

@@ -22,35 +22,35 @@ namespace HalliGalli.MenuScript
 				// 3 are stored but leave the markers as they were.
 				id = value;
 				// Scales sprite sizes from the UIRoot's virtual height to the win camera's pixels.
-				float percentage = (float)Core.gameController.winCamera.pixelHeight / NGUITools.FindInParents<UIRoot>(gameObject).activeHeight;
+				float pixelSizeAdjustment = (float)Core.gameController.winCamera.pixelHeight / NGUITools.FindInParents<UIRoot>(gameObject).activeHeight;
 				switch(id) {
 				case 0:
 					// Each seat shifts the markers by half their scaled size; the signs choose the
 					// direction, here right and down.
-					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(winFeedback.GetComponent<UISprite>().width / 2 * percentage, -winFeedback.GetComponent<UISprite>().height / 2 * percentage);
-					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(loseFeedback.GetComponent<UISprite>().width / 2 * percentage, -loseFeedback.GetComponent<UISprite>().height / 2 * percentage);
+					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(winFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, -winFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
+					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(loseFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, -loseFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
 					// Each seat's lose marker is turned 90 degrees past its win marker.
 					winFeedback.transform.rotation = Quaternion.Euler(0, 0, 180);
 					loseFeedback.transform.rotation = Quaternion.Euler(0, 0, 270);
 
 					break;
 				case 1:
-					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-winFeedback.GetComponent<UISprite>().width / 2 * percentage, -winFeedback.GetComponent<UISprite>().height / 2 * percentage);
-					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-loseFeedback.GetComponent<UISprite>().width / 2 * percentage, -loseFeedback.GetComponent<UISprite>().height / 2 * percentage);
+					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-winFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, -winFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
+					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-loseFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, -loseFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
 					winFeedback.transform.rotation = Quaternion.Euler(0, 0, 90);
 					loseFeedback.transform.rotation = Quaternion.Euler(0, 0, 180	);
 					break;
 
 				case 2:
-					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-winFeedback.GetComponent<UISprite>().width / 2 * percentage, winFeedback.GetComponent<UISprite>().height / 2 * percentage);
-					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-loseFeedback.GetComponent<UISprite>().width / 2 * percentage, loseFeedback.GetComponent<UISprite>().height / 2 * percentage);
+					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-winFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, winFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
+					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(-loseFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, loseFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
 					winFeedback.transform.rotation = Quaternion.Euler(0, 0, 0);
 					loseFeedback.transform.rotation = Quaternion.Euler(0, 0, 90);
 					break;
 
 				case 3:
-					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(winFeedback.GetComponent<UISprite>().width / 2 * percentage, winFeedback.GetComponent<UISprite>().height / 2 * percentage);
-					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(loseFeedback.GetComponent<UISprite>().width / 2 * percentage, loseFeedback.GetComponent<UISprite>().height / 2 * percentage);
+					winFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(winFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, winFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
+					loseFeedback.GetComponent<UIAnchor>().pixelOffset = new Vector2(loseFeedback.GetComponent<UISprite>().width / 2 * pixelSizeAdjustment, loseFeedback.GetComponent<UISprite>().height / 2 * pixelSizeAdjustment);
 					winFeedback.transform.rotation = Quaternion.Euler(0, 0, 270);
 					loseFeedback.transform.rotation = Quaternion.Euler(0, 0, 0);
 					break;

@@ -296,13 +296,13 @@ namespace HalliGalli.PlayerSelectScript
         /// <summary>
         /// Tints the color background.
         /// </summary>
-        /// <param name="c">C.</param>
-        private void tintColor(PlayersModel.PlayerColors c)
+        /// <param name="pColor">P color.</param>
+        private void tintColor(PlayersModel.PlayerColors pColor)
         {
             // Fallback for values not handled below. Each named colour also moves the selection
             // marker onto its button.
             Color32 colorTo = new Color32(255, 0, 0, 255);
-            switch (c)
+            switch (pColor)
             {
                 //226 77 77
                 case PlayersModel.PlayerColors.red:
@@ -438,20 +438,20 @@ namespace HalliGalli.PlayerSelectScript
         /// <summary>
         /// Checks the touch move position of a specific object. If still over the object, hover, else unhover.
         /// </summary>
-        /// <param name="pGO">P GO.</param>
+        /// <param name="pButton">P button.</param>
         /// <param name="pRay">P ray.</param>
         /// <param name="pHit">P hit.</param>
-        private void CheckTouchMovePosition(GameObject pGO, Ray pRay, out RaycastHit pHit)
+        private void CheckTouchMovePosition(GameObject pButton, Ray pRay, out RaycastHit pHit)
         {
             // Same 15 unit collider raycast as touch began and ended, so hover agrees with where a
             // release would fire.
-            if (pGO.GetComponent<Collider>().Raycast(pRay, out pHit, 15.0f))
+            if (pButton.GetComponent<Collider>().Raycast(pRay, out pHit, 15.0f))
             {
-                pGO.GetComponent<UIButton>().OnHover(true);
+                pButton.GetComponent<UIButton>().OnHover(true);
             }
             else
             {
-                pGO.GetComponent<UIButton>().OnHover(false);
+                pButton.GetComponent<UIButton>().OnHover(false);
             }
         }
         #endregion
