@@ -903,8 +903,8 @@ namespace HalliGalli.CoreScript {
                     }
                     if (PlayersModel.Instance.IsStaleMate) {
                         // During Discard entry, a stalemate hands over to the StaleMate phase. The
-                        // nested call records StaleMate as current, so the return must keep line
-                        // 892 from overwriting it with Discard.
+                        // nested call records StaleMate as current, so the return must keep the last
+                        // line of SetPhase from overwriting it with Discard.
                         SetPhase(GameModel.Phase.StaleMate);
                         return;
                     } else {
@@ -1006,8 +1006,8 @@ namespace HalliGalli.CoreScript {
                     break;
             }
             // CurrentPhase is only updated here, after both switches. Code in the entry cases
-            // still sees the old phase, which line 811 relies on. An early return skips this line,
-            // because the nested call has already set the phase.
+            // still sees the old phase, which the Discard entry's StaleMate check relies on. An
+            // early return skips this line, because the nested call has already set the phase.
             GameModel.Instance.CurrentPhase = pNewPhase;
         }
 

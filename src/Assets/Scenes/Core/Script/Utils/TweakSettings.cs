@@ -18,7 +18,7 @@ namespace Assets.Scenes.Core.Script.Utils
         #region Public Functions
 
         /// <summary>
-        /// Loads all the values from the TweakSetting.xml file.
+        /// Loads all the values from the tweakSettings.xml file.
         /// </summary>
         public static void LoadValues()
         {

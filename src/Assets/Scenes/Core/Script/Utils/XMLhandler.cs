@@ -7,7 +7,7 @@ using System.Collections.Generic;
 namespace Assets.Scenes.Core.Script.Utils
 {
     /// <summary>
-    /// This class reads the values from the TweakSetting.xml file.
+    /// This class reads the values from the tweakSettings.xml file.
     /// This is done because Unity3d apps cannot use the foreign  System.Data.dll library.
     /// https://answers.unity.com/questions/959934/why-can39t-i-add-a-reference-to-systemdata-warning.html
     /// </summary>
