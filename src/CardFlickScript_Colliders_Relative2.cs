@@ -544,10 +544,8 @@ public class CardFlickScript_Colliders_Relative2 : MonoBehaviour
 						// Fraction of the path still left from the first hit; half the clip length
 						// is the most a drag can set. Starting at 1.2 and moving to 1.5 gives 0.3
 						// / -0.2 = -1.5.
-						float currentPositionRatio = (float)dragCurrentDistance/(1 - dragBeginPositionX);
+						float currentPositionRatio = dragCurrentDistance/(1 - dragBeginPositionX);
 						
-						float animationPositionValue1 = currentPositionRatio * (animation["DefaultAnim"].length/2);
-							
 						privateAnimValue = currentPositionRatio * (animation["DefaultAnim"].length/2);
 					}
 				}	

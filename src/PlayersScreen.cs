@@ -181,7 +181,7 @@ public class PlayersScreen : MonoBehaviour
                     // example a 200-unit sprite at activeHeight 768 on a 1536-pixel camera gives
                     // 100 * 2 = 200 pixels.
                     float pixelHeightOfHalfSpriteOfPlayerPanel = playerAreas[i].transform.Find("HumanPlayer").GetComponent<UISprite>().height/2f 
-                        * (float)(Core.gameController.playerSelectCamera.pixelHeight/(float)NGUITools.FindInParents<UIRoot>(gameObject).activeHeight);
+                        * (Core.gameController.playerSelectCamera.pixelHeight/(float)NGUITools.FindInParents<UIRoot>(gameObject).activeHeight);
                     
 
 

@@ -59,8 +59,7 @@ public class LanguageManager : MonoBehaviour
 	/// <summary>The text in the current language, else in English, else the key itself.</summary>
 	public string GetTextValue(string key)
 	{
-		string value = Lookup(key);
-		return value ?? key;
+		return Lookup(key) ?? key;
 	}
 
 	/// <summary>The texture whose Resources path the current language gives for the key.</summary>

@@ -268,8 +268,8 @@ namespace HalliGalli.CoreScript {
                         // Each active seat gets a debug quadrant. Its playing pile is listed at
                         // one eighth of the screen height down, and its discard pile one more
                         // eighth plus 20 px below that.
-                        posX1 = 10; posY1 = MARGIN + (Screen.height / 8);
-                        posX2 = 10; posY2 = MARGIN + (Screen.height / 8) * 2 + 20;
+                        posX1 = MARGIN; posY1 = MARGIN + (Screen.height / 8);
+                        posX2 = MARGIN; posY2 = MARGIN + (Screen.height / 8) * 2 + 20;
                         break;
                     case 1:
                         posX1 = Screen.width / 2 + MARGIN; posY1 = MARGIN + (Screen.height / 8);
@@ -280,8 +280,8 @@ namespace HalliGalli.CoreScript {
                         posX2 = Screen.width / 2 + MARGIN; posY2 = Screen.height / 2 + MARGIN + (Screen.height / 8) * 2 + 20;
                         break;
                     case 3:
-                        posX1 = 10; posY1 = Screen.height / 2 + MARGIN + (Screen.height / 8);
-                        posX2 = 10; posY2 = Screen.height / 2 + MARGIN + (Screen.height / 8) * 2 + 20;
+                        posX1 = MARGIN; posY1 = Screen.height / 2 + MARGIN + (Screen.height / 8);
+                        posX2 = MARGIN; posY2 = Screen.height / 2 + MARGIN + (Screen.height / 8) * 2 + 20;
                         break;
                 }
 

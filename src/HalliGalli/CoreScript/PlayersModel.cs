@@ -129,7 +129,7 @@ namespace HalliGalli.CoreScript
         {
             get 
             {
-                bool[] result = new bool[4];
+                bool[] result = new bool[NUMBER_OF_PLAYERS];
 
                 for (int i = 0; i < players.Count; i++)
                 {
@@ -1098,11 +1098,9 @@ namespace HalliGalli.CoreScript
 
 
 
-        public bool ColorAvailable(PlayerColors c)
+        public bool ColorAvailable(PlayerColors pColor)
         {
-            bool result = (players[0].color != c && players[1].color != c && players[2].color != c && players[3].color != c);
-
-            return result;
+            return players[0].color != pColor && players[1].color != pColor && players[2].color != pColor && players[3].color != pColor;
         }
 
 

@@ -34,7 +34,7 @@ namespace HalliGalli.GameScript
             // least four entries.
             for (int i = 0; i < 4; i++)
             {
-                activePlayerIndicators.Add(((GameObject)Instantiate(activePlayerIndicatorPrefab)).gameObject);
+                activePlayerIndicators.Add((GameObject)Instantiate(activePlayerIndicatorPrefab));
                 activePlayerIndicators[i].transform.parent = gameObject.transform;
                 activePlayerIndicators[i].name = "ActivePlayerIndicator_P" + (i + 1).ToString();
                 // Sits 13% of the way from each pile toward the table centre.

@@ -175,8 +175,7 @@ namespace HalliGalli.GameScript {
 		}
 		
 		public void FlipCardAt(int pIndex) {
-			CardVO l_card = cards[pIndex];
-			l_card.orientation = (cards[pIndex].orientation == CardVO.Orientation.FaceUp ? 
+			cards[pIndex].orientation = (cards[pIndex].orientation == CardVO.Orientation.FaceUp ? 
 				CardVO.Orientation.FaceDown : CardVO.Orientation.FaceUp);
 		}
 

@@ -31,8 +31,7 @@ namespace HalliGalli.GameScript
 		/// </summary>
 		public void SetPlayerSelectNoPlayerIntensity()
 		{
-			Color tDARKNED_NO_PLAYER_COLOR = DARKENED_NO_PLAYER_COLOR;
-			BG_TL.renderer.material.color = BG_TR.renderer.material.color = BG_BR.renderer.material.color = BG_BL.renderer.material.color = tDARKNED_NO_PLAYER_COLOR;
+			BG_TL.renderer.material.color = BG_TR.renderer.material.color = BG_BR.renderer.material.color = BG_BL.renderer.material.color = DARKENED_NO_PLAYER_COLOR;
 		}
 		
 		/// <summary>
@@ -40,8 +39,7 @@ namespace HalliGalli.GameScript
 		/// </summary>
 		public void SetPlayNoPlayerIntensity()
 		{
-			Color tWHITECOLOR = Color.white;
-			BG_TL.renderer.material.color = BG_TR.renderer.material.color = BG_BR.renderer.material.color = BG_BL.renderer.material.color = tWHITECOLOR;
+			BG_TL.renderer.material.color = BG_TR.renderer.material.color = BG_BR.renderer.material.color = BG_BL.renderer.material.color = Color.white;
 		}
 		
 		/// <summary>
