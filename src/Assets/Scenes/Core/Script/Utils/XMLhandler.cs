@@ -94,13 +94,13 @@ namespace Assets.Scenes.Core.Script.Utils
                             case SetupNode:
                                 reader.ReadToDescendant(AITopLeftLevelNode_P1);
                                 xmldata.Add(AITopLeftLevelNode_P1, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(AITopRightLevelNode_P2)) reader.ReadToNextSibling(AITopRightLevelNode_P2);
+                                MoveToSibling(reader, AITopRightLevelNode_P2);
                                 xmldata.Add(AITopRightLevelNode_P2, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(AIBotRightLevelNode_P3)) reader.ReadToNextSibling(AIBotRightLevelNode_P3);
+                                MoveToSibling(reader, AIBotRightLevelNode_P3);
                                 xmldata.Add(AIBotRightLevelNode_P3, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(AIBotLeftLevelNode_P4)) reader.ReadToNextSibling(AIBotLeftLevelNode_P4);
+                                MoveToSibling(reader, AIBotLeftLevelNode_P4);
                                 xmldata.Add(AIBotLeftLevelNode_P4, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(DebugModeNode)) reader.ReadToNextSibling(DebugModeNode);
+                                MoveToSibling(reader, DebugModeNode);
                                 // Dictionary.Add throws on a duplicate key, so a second setup,
                                 // easy, normal or hard element in the file fails the read.
                                 xmldata.Add(DebugModeNode, reader.ReadElementContentAsString());
@@ -113,15 +113,15 @@ namespace Assets.Scenes.Core.Script.Utils
                                 string currentNode = reader.Name;
                                 reader.ReadToDescendant(MinResponseTimeNode);
                                 xmldata.Add(currentNode + MinResponseTimeNode, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(MaxResponseTimeNode)) reader.ReadToNextSibling(MaxResponseTimeNode);
+                                MoveToSibling(reader, MaxResponseTimeNode);
                                 xmldata.Add(currentNode + MaxResponseTimeNode, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(RightDiceSidesNode)) reader.ReadToNextSibling(RightDiceSidesNode);
+                                MoveToSibling(reader, RightDiceSidesNode);
                                 xmldata.Add(currentNode + RightDiceSidesNode, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(RightDiceSidesValidNode)) reader.ReadToNextSibling(RightDiceSidesValidNode);
+                                MoveToSibling(reader, RightDiceSidesValidNode);
                                 xmldata.Add(currentNode + RightDiceSidesValidNode, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(WrongDiceSidesNode)) reader.ReadToNextSibling(WrongDiceSidesNode);
+                                MoveToSibling(reader, WrongDiceSidesNode);
                                 xmldata.Add(currentNode + WrongDiceSidesNode, reader.ReadElementContentAsString());
-                                if (!reader.IsStartElement(WrongDiceSidesValidNode)) reader.ReadToNextSibling(WrongDiceSidesValidNode);
+                                MoveToSibling(reader, WrongDiceSidesValidNode);
                                 xmldata.Add(currentNode + WrongDiceSidesValidNode, reader.ReadElementContentAsString());
                                 break;
                         }
@@ -132,5 +132,17 @@ namespace Assets.Scenes.Core.Script.Utils
             return string.Empty;
         }
         #endregion Public Functions
+
+        #region Private Functions
+
+        /// <summary>
+        /// Moves to the next sibling element with this name, unless the reader already stands on
+        /// it: ReadElementContentAsString ends on the next element when no whitespace comes between.
+        /// </summary>
+        private static void MoveToSibling(XmlReader pReader, string pName)
+        {
+            if (!pReader.IsStartElement(pName)) pReader.ReadToNextSibling(pName);
+        }
+        #endregion Private Functions
     }
 }
