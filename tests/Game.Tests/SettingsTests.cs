@@ -26,7 +26,7 @@ namespace Game.Tests
 			string folder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(folder);
 			string file = Path.Combine(folder, "tweakSettings.xml");
-			// XMLhandler reads sibling after sibling: like the shipped file, each element stands on its own line.
+			// Like the shipped file, each element stands on its own line.
 			string[] seats = pSeats.Split(' ');
 			string setup = !pSetup ? "" : "<setup>\n<aiTopLeftLevel_P1>" + seats[0] + "</aiTopLeftLevel_P1>\n<aiTopRightLevel_P2>" + seats[1]
 				+ "</aiTopRightLevel_P2>\n<aiBotRightLevel_P3>" + seats[2] + "</aiBotRightLevel_P3>\n<aiBotLeftLevel_P4>" + seats[3]
